@@ -45,12 +45,14 @@ namespace RalroRex.Camera
                 if (0 != re)
                 {
                     Log("DT Create Failed :" + dt.GetErrorInfo(re));
+                    dt.Dispose();
                     return Ready;
                 }
                 re = Initializte();
                 if (0 != re)
                 {
                     Log("DT Init Failed :" + dt.GetErrorInfo(re));
+                    dt.Dispose();
                     return Ready;
                 }
                 Ready = true;
@@ -320,6 +322,8 @@ namespace RalroRex.Camera
             try
             {
                 bool result = false;
+                // A frame that came after the last wait timed out must not count for this grab.
+                this.ev_wait.Reset();
                 this.StartGrab();
                 // Waits up to overTime (30 s) for the callback; the grab is stopped whether or not
                 // a frame arrived.
@@ -352,6 +356,7 @@ namespace RalroRex.Camera
             catch (Exception ex)
             {
                 Log(ex.Message);
+                return false;
             }
             return true;
         }

@@ -69,17 +69,17 @@ namespace RalroRex.Camera
         /// <returns></returns>
         public static bool BuildFactory(XCameraType T)
         {
-            // Only C_0505 creates an instance; for the other types instance keeps its earlier
-            // value, and on a first call it is null, so line 75 throws.
+            // Only C_0505 creates an instance; the other types have no camera class, so they
+            // return false and leave instance as it was.
             switch (T)
             {
                 case XCameraType.C_1207:
-                    break;
+                    return false;
                 case XCameraType.C_0505:
                     instance = new Camera0505();
                     break;
                 case XCameraType.C_Old_1207:
-                    break;
+                    return false;
             }
             instance.XType = T;
             return true;

@@ -121,15 +121,15 @@ namespace RalroRex
                 hv_Sigma_.Dispose();
                 hv_Sigma_ = new HTuple(hv_MeasureSigma);
                 hv_Function_.Dispose();
-                HOperatorSet.CreateFunct1dArray(hv_GrayValues_, ref hv_Function_);
+                HOperatorSet.CreateFunct1dArray(hv_GrayValues_, out hv_Function_);
                 hv_SmoothedFunction_.Dispose();
                 // MeasureSigma sets the Gaussian smoothing width. A larger value merges nearby
                 // edges and weakens faint ones before differentiation.
-                HOperatorSet.SmoothFunct1dGauss(hv_Function_, hv_Sigma_, ref hv_SmoothedFunction_);
+                HOperatorSet.SmoothFunct1dGauss(hv_Function_, hv_Sigma_, out hv_SmoothedFunction_);
                 hv_Derivative_.Dispose();
                 // In the first derivative, positive values are rising brightness along the profile
                 // and negative values are falling brightness.
-                HOperatorSet.DerivateFunct1d(hv_SmoothedFunction_, "first", ref hv_Derivative_);
+                HOperatorSet.DerivateFunct1d(hv_SmoothedFunction_, "first", out hv_Derivative_);
                 hv_BaseRow_.Dispose();
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
@@ -149,7 +149,7 @@ namespace RalroRex
                 hv_Maxs_.Dispose();
                 // These are only strict local extrema of the derivative, including the ends. Their
                 // positions are profile distances, not image coordinates.
-                HOperatorSet.LocalMinMaxFunct1d(hv_Derivative_, "strict_min_max", "true", ref hv_Mins_, ref hv_Maxs_);
+                HOperatorSet.LocalMinMaxFunct1d(hv_Derivative_, "strict_min_max", "true", out hv_Mins_, out hv_Maxs_);
                 hv_Extrema_.Dispose();
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
@@ -161,7 +161,7 @@ namespace RalroRex
                 // between neighbours can be grouped in the loop below.
                 HOperatorSet.TupleSort(hv_Extrema_, out hv_SortedExtrema_);
                 hv_Y_Values_.Dispose();
-                HOperatorSet.GetYValueFunct1d(hv_Derivative_, hv_SortedExtrema_, "constant", ref hv_Y_Values_);
+                HOperatorSet.GetYValueFunct1d(hv_Derivative_, hv_SortedExtrema_, "constant", out hv_Y_Values_);
                 hv_P_Rows_.Dispose();
                 hv_P_Rows_ = new HTuple();
                 hv_P_Columns_.Dispose();

@@ -146,7 +146,7 @@ namespace RalroRex
                 // changes, both the spread check and the mean-width check shift with it.
                 HOperatorSet.TupleMean(hv_TVec, out hv_TVecMean);//*看宽度
                 hv_TVecDev.Dispose();
-                HOperatorSet.TupleSub(hv_TVec, hv_TVecMean, ref hv_TVecDev);
+                HOperatorSet.TupleSub(hv_TVec, hv_TVecMean, out hv_TVecDev);
                 hv_TVecVetBelt.Dispose();
                 hv_TVecVetBelt = hv_TVecDev.TuplePow(2);//*计算乘方
                 //*后面计算方差

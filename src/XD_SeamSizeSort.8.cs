@@ -294,7 +294,7 @@ namespace RalroRex
                 // mean width. The sum is not divided by the count, so the limit applies to the
                 // total. For example, if every one of the 30 rows is off by 6, the result is
                 // sqrt(30*36), about 32.9, which fails.
-                HOperatorSet.TupleSub(hv_tmpWidth, avg, ref tmpSub);
+                HOperatorSet.TupleSub(hv_tmpWidth, avg, out tmpSub);
                 tmpDiff.Dispose();
                 using (new HDevDisposeHelper())
                 {

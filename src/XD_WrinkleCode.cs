@@ -85,19 +85,19 @@ namespace RalroRex
                     // The function's x values are the array indices 0..Width-1. The line starts at
                     // column 0, so an x value equals an image column, and the extrema positions
                     // are used directly as columns below.
-                    HOperatorSet.CreateFunct1dArray(hv_AbsoluteHisto, ref hv_Function);
+                    HOperatorSet.CreateFunct1dArray(hv_AbsoluteHisto, out hv_Function);
                     hv_FunctionSmoothed.Dispose();
                     // Gaussian smoothing with sigma 5 is applied before differentiating, so
                     // single-pixel noise does not create extrema. A larger sigma merges nearby
                     // edges into one.
-                    HOperatorSet.SmoothFunct1dGauss(hv_Function, 5, ref hv_FunctionSmoothed);
+                    HOperatorSet.SmoothFunct1dGauss(hv_Function, 5, out hv_FunctionSmoothed);
                     hv_FunctionFirstDerivative.Dispose();
-                    HOperatorSet.DerivateFunct1d(hv_FunctionSmoothed, "first", ref hv_FunctionFirstDerivative);
+                    HOperatorSet.DerivateFunct1d(hv_FunctionSmoothed, "first", out hv_FunctionFirstDerivative);
                     hv_Max.Dispose(); hv_Min.Dispose();
                     // Only strict local extrema of the derivative are kept. Plateaus give no
                     // position.
                     HOperatorSet.LocalMinMaxFunct1d(hv_FunctionFirstDerivative, "strict_min_max",
-                        "true", ref hv_Max, ref hv_Min);
+                        "true", out hv_Max, out hv_Min);
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
                         hv_Extrema.Dispose();
@@ -106,7 +106,7 @@ namespace RalroRex
                         HOperatorSet.TupleSort(hv_Max.TupleConcat(hv_Min), out hv_Extrema);
                     }
                     hv_YValues.Dispose();
-                    HOperatorSet.GetYValueFunct1d(hv_FunctionFirstDerivative, hv_Extrema, "constant", ref hv_YValues);
+                    HOperatorSet.GetYValueFunct1d(hv_FunctionFirstDerivative, hv_Extrema, "constant", out hv_YValues);
                     hv_Greater.Dispose();
                     // Only derivative peaks above +10 count as rising edges. The threshold is in
                     // gray values per pixel of the smoothed profile.
@@ -376,11 +376,11 @@ namespace RalroRex
                 hv_Sigma.Dispose();
                 hv_Sigma = new HTuple(hv_MeasureSigma);
                 hv_Function.Dispose();
-                HOperatorSet.CreateFunct1dArray(hv_ValuesSmoothold, ref hv_Function);
+                HOperatorSet.CreateFunct1dArray(hv_ValuesSmoothold, out hv_Function);
                 hv_ValuesSmooth.Dispose();
-                HOperatorSet.SmoothFunct1dGauss(hv_Function, hv_Sigma, ref hv_ValuesSmooth);
+                HOperatorSet.SmoothFunct1dGauss(hv_Function, hv_Sigma, out hv_ValuesSmooth);
                 hv_ValuesSmoothDeriv.Dispose();
-                HOperatorSet.DerivateFunct1d(hv_ValuesSmooth, "first", ref hv_ValuesSmoothDeriv);
+                HOperatorSet.DerivateFunct1d(hv_ValuesSmooth, "first", out hv_ValuesSmoothDeriv);
                 hv_RowStart.Dispose();
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
@@ -398,7 +398,7 @@ namespace RalroRex
                 hv_XMin.Dispose(); hv_XMax.Dispose();
                 // The x range of the derivative runs over the profile indices. Each index is one
                 // pixel step along the line from the start end.
-                HOperatorSet.XRangeFunct1d(hv_ValuesSmoothDeriv, ref hv_XMin, ref hv_XMax);
+                HOperatorSet.XRangeFunct1d(hv_ValuesSmoothDeriv, out hv_XMin, out hv_XMax);
                 hv_tuple.Dispose();
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
@@ -408,7 +408,7 @@ namespace RalroRex
                 // L1 holds the smoothed first derivative at every integer position. Positive
                 // values mean the gray value rises towards the end point, and negative values mean
                 // it falls.
-                HOperatorSet.GetYValueFunct1d(hv_ValuesSmoothDeriv, hv_tuple, "constant", ref hv_L1);
+                HOperatorSet.GetYValueFunct1d(hv_ValuesSmoothDeriv, hv_tuple, "constant", out hv_L1);
                 // Polarity selects which derivative sample becomes the result. Any value other
                 // than "Second", "Max" or "Min" falls back to the strongest positive slope.
                 if ((int)(hv_Polarity.TupleEqual("Second")) != 0)

@@ -62,42 +62,5 @@ namespace HalconDotNet
         public static void CloseWindow(HTuple windowHandle)
         {
         }
-
-        // HALCON's operators return through out parameters; some files pass ref instead. A method
-        // cannot be overloaded on ref/out alone, so these forms take an extra unused parameter.
-        public static void CreateFunct1dArray(HTuple yValues, ref HTuple function, bool byRef = true)
-        {
-            CreateFunct1dArray(yValues, out function);
-        }
-
-        public static void DerivateFunct1d(HTuple function, HTuple mode, ref HTuple derivative, bool byRef = true)
-        {
-            DerivateFunct1d(function, mode, out derivative);
-        }
-
-        public static void GetYValueFunct1d(HTuple function, HTuple x, HTuple border, ref HTuple y, bool byRef = true)
-        {
-            GetYValueFunct1d(function, x, border, out y);
-        }
-
-        public static void LocalMinMaxFunct1d(HTuple function, HTuple mode, HTuple interpolation, ref HTuple min, ref HTuple max, bool byRef = true)
-        {
-            LocalMinMaxFunct1d(function, mode, interpolation, out min, out max);
-        }
-
-        public static void SmoothFunct1dGauss(HTuple function, HTuple sigma, ref HTuple smoothedFunction, bool byRef = true)
-        {
-            SmoothFunct1dGauss(function, sigma, out smoothedFunction);
-        }
-
-        public static void TupleSub(HTuple d1, HTuple d2, ref HTuple diff, bool byRef = true)
-        {
-            TupleSub(d1, d2, out diff);
-        }
-
-        public static void XRangeFunct1d(HTuple function, ref HTuple xMin, ref HTuple xMax, bool byRef = true)
-        {
-            XRangeFunct1d(function, out xMin, out xMax);
-        }
     }
 }

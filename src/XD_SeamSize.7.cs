@@ -195,7 +195,7 @@ namespace RalroRex
                                 hv_Sorted_Tuple_ = ExpTmpLocalVar_Sorted_Tuple_;
                             }
                             // On the last index, a run that the last extremum continues is emitted
-                            // here. Nothing after the loop emits a pending run.
+                            // here; a run of one that it opens is emitted at the end of the loop.
                             if ((int)(new HTuple(hv_I_.TupleEqual((new HTuple(hv_Y_Values_.TupleLength())) - 1))) != 0)
                             {
                                 hv_AbsValues_.Dispose();
@@ -318,6 +318,20 @@ namespace RalroRex
                             HTuple ExpTmpLocalVar_Sorted_Tuple_ = hv_Sorted_Tuple_.TupleConcat(hv_SortedExtrema_.TupleSelect(hv_I_));
                             hv_Sorted_Tuple_.Dispose();
                             hv_Sorted_Tuple_ = ExpTmpLocalVar_Sorted_Tuple_;
+                        }
+                    }
+                    // A run of one opened by the last extremum has no later sign change to close
+                    // it, so it is emitted as it stands: its position and its signed value.
+                    if ((int)((new HTuple(hv_I_.TupleEqual((new HTuple(hv_Y_Values_.TupleLength())) - 1))).TupleAnd(new HTuple((new HTuple(hv_Tuple1_.TupleLength())).TupleEqual(1)))) != 0)
+                    {
+                        using (HDevDisposeHelper dh = new HDevDisposeHelper())
+                        {
+                            HTuple ExpTmpLocalVar_P_Rows_ = hv_P_Rows_.TupleConcat(hv_Sorted_Tuple_);
+                            hv_P_Rows_.Dispose();
+                            hv_P_Rows_ = ExpTmpLocalVar_P_Rows_;
+                            HTuple ExpTmpLocalVar_P_Columns_ = hv_P_Columns_.TupleConcat(hv_Tuple1_);
+                            hv_P_Columns_.Dispose();
+                            hv_P_Columns_ = ExpTmpLocalVar_P_Columns_;
                         }
                     }
                 }

@@ -193,7 +193,8 @@ namespace RalroRex
                                 hv_GoodResults = hv_GoodResults.TupleConcat(hv_ExtremaIndex.TupleSelect(hv_0));
                             }
                             // On the last extremum the open cluster has to be closed here, because
-                            // no later sign change would close it.
+                            // no later sign change would close it; a cluster of one that it opens
+                            // is closed at the end of the loop.
                             if ((int)(hv_0.TupleEqual((new HTuple(hv_ExtremaValues.TupleLength())) - 1)) != 0)
                             {
                                 hv_tmp.Dispose();
@@ -304,6 +305,16 @@ namespace RalroRex
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
                             hv_GoodResults = hv_GoodResults.TupleConcat(hv_ExtremaIndex.TupleSelect(hv_0));
+                        }
+                    }
+                    // A cluster of one opened by the last extremum is closed as it stands: its
+                    // position and its signed strength.
+                    if ((int)((hv_0.TupleEqual((new HTuple(hv_ExtremaValues.TupleLength())) - 1)).TupleAnd((new HTuple(hv_check.TupleLength())).TupleEqual(1))) != 0)
+                    {
+                        using (HDevDisposeHelper dh = new HDevDisposeHelper())
+                        {
+                            hv_Foot = hv_Foot.TupleConcat(hv_GoodResults);
+                            hv_LastCoordinate = hv_LastCoordinate.TupleConcat(hv_check);
                         }
                     }
                 }

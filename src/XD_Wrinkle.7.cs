@@ -218,7 +218,8 @@ namespace RalroRex
                                 hv_GroupPositions = ExpTmpLocalVar_GroupPositions;
                             }
                             // The last extremum joined the open group, so that group is closed
-                            // here. No sign change follows to trigger it.
+                            // here. No sign change follows to trigger it; a group of one that the
+                            // last extremum opens is closed at the end of the loop.
                             if ((int)(new HTuple(hv_Index.TupleEqual((new HTuple(hv_YValues.TupleLength()
                                 )) - 1))) != 0)
                             {
@@ -353,6 +354,20 @@ namespace RalroRex
                             HTuple ExpTmpLocalVar_GroupPositions = hv_GroupPositions.TupleConcat(hv_ExtremaSorted.TupleSelect(hv_Index));
                             hv_GroupPositions.Dispose();
                             hv_GroupPositions = ExpTmpLocalVar_GroupPositions;
+                        }
+                    }
+                    // A group of one opened by the last extremum is closed as it stands: its
+                    // position and its signed value.
+                    if ((int)((new HTuple(hv_Index.TupleEqual((new HTuple(hv_YValues.TupleLength())) - 1))).TupleAnd(new HTuple((new HTuple(hv_GroupValues.TupleLength())).TupleEqual(1)))) != 0)
+                    {
+                        using (HDevDisposeHelper dh = new HDevDisposeHelper())
+                        {
+                            HTuple ExpTmpLocalVar_Positions = hv_Positions.TupleConcat(hv_GroupPositions);
+                            hv_Positions.Dispose();
+                            hv_Positions = ExpTmpLocalVar_Positions;
+                            HTuple ExpTmpLocalVar_Amplitudes = hv_Amplitudes.TupleConcat(hv_GroupValues);
+                            hv_Amplitudes.Dispose();
+                            hv_Amplitudes = ExpTmpLocalVar_Amplitudes;
                         }
                     }
                 }

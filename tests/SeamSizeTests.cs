@@ -53,6 +53,18 @@ public class SeamSizeTests
         }
     }
 
+    // Without the faint dip the belt edge is the last extremum of each cut and a run of its own:
+    // it must still count, or each cut has only three rising edges.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void LastEdgeOfTheCutCountsOnItsOwn(bool sorted)
+    {
+        Point[] points;
+        Assert.Equal(1, Detect(Draw(Main.Concat(new[] { new[] { 295, 305, 160 } }).ToArray()), out points, sorted));
+        for (int k = 0; k < 8; k++) Assert.InRange(points[k].X, Edges[k] - 1, Edges[k] + 1);
+    }
+
     [Fact]
     public void AllPointsGiveEveryCutOfEveryEdge()
     {

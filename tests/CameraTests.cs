@@ -142,6 +142,16 @@ public class CameraTests : IDisposable
     }
 
     [Fact]
+    public void FactoryRefusesTypesWithoutCameraClass()
+    {
+        Assert.True(XCamera.BuildFactory(XCameraType.C_0505));
+        Assert.False(XCamera.BuildFactory(XCameraType.C_1207));
+        Assert.False(XCamera.BuildFactory(XCameraType.C_Old_1207));
+        Assert.IsType<Camera0505>(XCamera.Instance);
+        Assert.Equal(XCameraType.C_0505, XCamera.Instance.XType);
+    }
+
+    [Fact]
     public void InitFailsWithoutFrame()
     {
         XCamera.BuildFactory(XCameraType.C_0505);

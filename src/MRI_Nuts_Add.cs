@@ -63,6 +63,7 @@ namespace RalroRex
                 // edge rather than just the first or last.
                 HOperatorSet.MeasurePos(Image.Img, hv_MeasureHandle, 5, 30, "positive", "all",
                     out hv_RowEdge, out hv_ColumnEdge, out hv_Amplitude, out hv_distanc);
+                hv_MeasureHandle.Dispose(); ho_Rectangle.Dispose(); ImageReduced.Dispose();
             }
             catch (Exception ex)
             {

@@ -92,16 +92,19 @@ namespace RalroRex
 
                 ho_FunctionPair.Dispose();
                 ho_RefEdgeRectangelContoure.Dispose();
+                hv_MeasureHandle.Dispose();
 
-                // hv_outRow and hv_outColumn are returned as the empty tuples created at entry.
-                // The derivatives and their y-range are computed here but never copied into the
-                // outputs.
+                // The outputs are the point 66 pixels along the line, Row4 and Column4. The
+                // derivatives and their y-range are computed here but not used.
+                hv_outRow = new HTuple(hv_Row4);
+                hv_outColumn = new HTuple(hv_Column4);
                 return;
             }
             catch (HalconException HDevExpDefaultException)
             {
                 ho_FunctionPair.Dispose();
                 ho_RefEdgeRectangelContoure.Dispose();
+                hv_MeasureHandle.Dispose();
 
                 throw HDevExpDefaultException;
             }

@@ -274,15 +274,18 @@ namespace RalroRex
                                 }
                             }
                         }
-                        // Whatever the retries returned, the first point is pinned at row 0 and
+                        // When no retry found a point, the first point is pinned at row 0 and
                         // column ColBegin + 2. This guarantees that index 0 exists before any
                         // later row copies the column of index i - 1.
-                        hv_inRows1.Dispose();
-                        hv_inRows1 = 0;
-                        using (HDevDisposeHelper dh = new HDevDisposeHelper())
+                        if ((int)(new HTuple(new HTuple(hv_inRows1.TupleLength()).TupleLessEqual(0))) != 0)
                         {
-                            hv_inColumns1.Dispose();
-                            hv_inColumns1 = hv_ColBegin.TupleSelect(0) + 2;
+                            hv_inRows1.Dispose();
+                            hv_inRows1 = 0;
+                            using (HDevDisposeHelper dh = new HDevDisposeHelper())
+                            {
+                                hv_inColumns1.Dispose();
+                                hv_inColumns1 = hv_ColBegin.TupleSelect(0) + 2;
+                            }
                         }
 
 

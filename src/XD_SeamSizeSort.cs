@@ -231,6 +231,10 @@ namespace RalroRex
                 HOperatorSet.GenRectangle2ContourXld(out ho_Rectangle, hv_CenterRow, hv_CenterColumn, hv_Phi, hv_Length1, hv_Length2);
                 ho_Cross.Dispose();
                 ho_Rectangle.Dispose();
+                hv_outRow.Dispose();
+                hv_outRow = new HTuple(hv_CrossRow);
+                hv_outColumn.Dispose();
+                hv_outColumn = new HTuple(hv_CrossColumn);
 
                 hv_Row1.Dispose();
                 hv_Column1.Dispose();
@@ -259,8 +263,8 @@ namespace RalroRex
                 hv_CrossRow.Dispose();
                 hv_CrossColumn.Dispose();
 
-                // Every HTuple has been released above; output tuples are the ones created before
-                // the try.
+                // Every local HTuple has been released above; the outputs hold copies of the
+                // cross point.
                 return;
             }
             catch (HalconException HDevExpDefaultException)

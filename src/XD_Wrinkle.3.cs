@@ -571,7 +571,8 @@ namespace RalroRex
                 hv_PointsRow = new HTuple(_Row);
                 hv_PointsColunm.Dispose();
                 hv_PointsColunm = new HTuple(_Column);
-                // The model is cleared only on this success path.
+                // The model is cleared on this success path; on an error the catch below
+                // releases its handle.
                 HOperatorSet.ClearMetrologyModel(_hdl);
                 ho_Contour.Dispose();
                 return;
@@ -579,6 +580,7 @@ namespace RalroRex
             catch (HalconException HDevExpDefaultException)
             {
                 ho_Contour.Dispose();
+                _hdl.Dispose();
                 throw HDevExpDefaultException;
             }
         }

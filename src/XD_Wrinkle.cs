@@ -196,6 +196,8 @@ namespace RalroRex
                     result = float.Parse(result.ToString("N0"));
                 }
                 ToColorImage(img_defect, buff, w, h, color, defect1_Region, outlist.ToArray(), paints.ToArray(), paints_h.ToArray(), param, out dst_Image);
+                hImage.Dispose(); defect2_Region.Dispose(); Region.Dispose(); invert_image.Dispose();
+                origin_image.Dispose(); defect1_Region.Dispose(); defect3_Region.Dispose();
             }
             catch (Exception exp)
             {
@@ -314,7 +316,8 @@ namespace RalroRex
                 }
             }
             g2.Dispose();
-
+            font2.Dispose();
+            img.Dispose();
         }
 
         unsafe HImage RawToHImage(ushort[] img_raw, int width, int height)

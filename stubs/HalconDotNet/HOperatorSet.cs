@@ -1,5 +1,4 @@
-// Replacement for HALCON's .NET library (HalconDotNet): the object and display operators of HOperatorSet,
-// and the forms of some operators that the files call with ref instead of out.
+// Replacement for HALCON's .NET library (HalconDotNet): the object and display operators of HOperatorSet.
 // Own code, written from the calls that RalroRex makes; not HALCON's implementation.
 using System;
 using System.Linq;

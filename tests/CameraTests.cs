@@ -142,6 +142,24 @@ public class CameraTests : IDisposable
     }
 
     [Fact]
+    public void SnapAfterStoredImageOfAnotherSizeGivesFreshPreview()
+    {
+        frame[(1068 - 5) * 1536 + 1167 - 7] = 3000;
+        string path = Path.Combine(dir, "stored.png");
+        using (Bitmap b = new Bitmap(1000, 700))
+            b.Save(path);
+        Camera0505 cam = Open();
+        cam.LoadImage(path);
+        Assert.True(cam.SnapSingleImage());
+        using (Bitmap preview = cam.GetImage(false))
+        {
+            Assert.Equal(new Size(800, 600), preview.Size);
+            Assert.Equal(255, preview.GetPixel(7, 5).R);
+        }
+        cam.Disconnect();
+    }
+
+    [Fact]
     public void FactoryRefusesTypesWithoutCameraClass()
     {
         Assert.True(XCamera.BuildFactory(XCameraType.C_0505));

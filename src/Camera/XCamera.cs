@@ -200,7 +200,8 @@ namespace RalroRex.Camera
             System.Runtime.InteropServices.Marshal.Copy(DataImg_24bit, 0, BmpData.Scan0, DataImg_24bit.Length);
             Img_24bit.UnlockBits(BmpData);
             //----------------------------------
-            if (Img_32bit_800x600 == null)
+            // A stored image from LoadImage may have another size; the preview is then made anew.
+            if (Img_32bit_800x600 == null || Img_32bit_800x600.Size != new Size(SIZE_TARGET_WIDTH, SIZE_TARGET_HEIGHT))
                 Img_32bit_800x600 = new Bitmap(SIZE_TARGET_WIDTH, SIZE_TARGET_HEIGHT, PixelFormat.Format32bppRgb);
             // The bitmap is 32-bit but is locked as 24bpp, so GDI+ accepts packed 3-byte rows;
             // 800*3 = 2400 is a multiple of 4, which lets the tight buffer match the stride.

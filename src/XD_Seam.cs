@@ -34,31 +34,31 @@ namespace RalroRex
             try
             {
                 HObject mImage = ToHImage(Img);
-                HObject point;
-                HTuple re, reType, y, x;
-                int Width = 200;
+                HObject contours;
+                HTuple isOk, errorMessage, y, x;
+                int pointNumber = 200;
                 if (IsSortVersion)
                 {
-                    XD_SeamSizeSort.Instance.Get_All_Edges(mImage, out point, Width, V_SeamLength, 21, out re, out reType, out y, out x);
+                    XD_SeamSizeSort.Instance.Get_All_Edges(mImage, out contours, pointNumber, V_SeamLength, 21, out isOk, out errorMessage, out y, out x);
                 }
                 else
                 {
-                    XD_SeamSize.Instance.Get_All_Edges(mImage, out point, Width, V_SeamLength, out re, out reType, out y, out x);
+                    XD_SeamSize.Instance.Get_All_Edges(mImage, out contours, pointNumber, V_SeamLength, out isOk, out errorMessage, out y, out x);
                 }
                 mImage.Dispose();
-                point.Dispose();
-                Log("Size Detect Is OK =" + re);
-                // Return codes: a negative re gives -1, other values except 1 give 0, and an
+                contours.Dispose();
+                Log("Size Detect Is OK =" + isOk);
+                // Return codes: a negative isOk gives -1, other values except 1 give 0, and an
                 // exception also gives 0.
-                if ((int)re != 1)
+                if ((int)isOk != 1)
                 {
-                    Log(reType.ToString());
+                    Log(errorMessage.ToString());
                     for (int i = 0; i < Points_8.Length; i++)
                     {
                         Points_8[i].X = 0;
                         Points_8[i].Y = 0;
                     }
-                    if (re < 0)
+                    if (isOk < 0)
                         return -1;
                     return 0;
                 }
@@ -66,12 +66,12 @@ namespace RalroRex
                 double[] dX = x.DArr;
                 if (!IsAllPoints)
                 {
-                    // Edges come in 8 runs of Width (200) samples each; the middle sample of each
+                    // Edges come in 8 runs of pointNumber (200) samples each; the middle sample of each
                     // run, index i*200+100, is kept as that edge's point.
-                    int mind = Width / 2;
+                    int mid = pointNumber / 2;
                     for (int i = 0; i < 8; i++)
                     {
-                        Points_8[i] = new Point((int)dX[i * Width + mind], (int)dY[i * Width + mind]);
+                        Points_8[i] = new Point((int)dX[i * pointNumber + mid], (int)dY[i * pointNumber + mid]);
                     }
                 }
                 else

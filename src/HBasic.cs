@@ -18,13 +18,13 @@ namespace RalroRex
             {
                 // The clone is converted and then disposed, so the caller's bitmap is left
                 // unlocked and unchanged.
-                Bitmap bitmap_0 = (Bitmap)bitmap.Clone();
-                BitmapData srcBmpData = bitmap_0.LockBits(new Rectangle(0, 0, bitmap_0.Width, bitmap_0.Height), ImageLockMode.ReadOnly, PixelFormat.Format32bppRgb);
+                Bitmap copy = (Bitmap)bitmap.Clone();
+                BitmapData srcBmpData = copy.LockBits(new Rectangle(0, 0, copy.Width, copy.Height), ImageLockMode.ReadOnly, PixelFormat.Format32bppRgb);
                 // The "bgrx" layout matches the 4-byte BGRX pixels of a 32bpp lock; if conversion
                 // throws, an empty HImage is returned.
-                hImage.GenImageInterleaved(srcBmpData.Scan0, "bgrx", bitmap_0.Width, bitmap_0.Height, -1, "byte", bitmap_0.Width, bitmap_0.Height, 0, 0, -1, 0);
-                bitmap_0.UnlockBits(srcBmpData);
-                bitmap_0.Dispose();
+                hImage.GenImageInterleaved(srcBmpData.Scan0, "bgrx", copy.Width, copy.Height, -1, "byte", copy.Width, copy.Height, 0, 0, -1, 0);
+                copy.UnlockBits(srcBmpData);
+                copy.Dispose();
             }
             catch
             {

@@ -37,7 +37,7 @@ namespace RalroRex
         {
             // Channel order is B, G, R, the byte order of Format32bppRgb pixels, so the ramp
             // starts at pure blue.
-            byte[] tl = new byte[] { 0xFF, 0, 0 };
+            byte[] bgr = new byte[] { 0xFF, 0, 0 };
             int color_count = ColorL, index = 0;
 
             /*准备灰度颜色*/
@@ -48,9 +48,9 @@ namespace RalroRex
             // about 510 raise R to 255, then the rest lower G towards 0.
             for (int i = 0; i < color_count; i++)
             {
-                color[i, 0] = tl[0];
-                color[i, 1] = tl[1];
-                color[i, 2] = tl[2];
+                color[i, 0] = bgr[0];
+                color[i, 1] = bgr[1];
+                color[i, 2] = bgr[2];
 
                 count++;
                 if (count >= 2)
@@ -58,28 +58,28 @@ namespace RalroRex
                     count = 0;
                     if (flag == 0)
                     {
-                        tl[1]++;
-                        if (tl[1] >= 200)
+                        bgr[1]++;
+                        if (bgr[1] >= 200)
                         {
                             // Reaching G = 200 switches to B = 0, G = 255. The `flag == 1` test
                             // below runs in the same pass, so R starts rising immediately.
                             flag = 1;
-                            tl[0] = 0;
-                            tl[1] = 255;
+                            bgr[0] = 0;
+                            bgr[1] = 255;
                         }
                     }
                     if (flag == 1)
                     {
-                        tl[2]++;
-                        if (tl[2] >= 255)
+                        bgr[2]++;
+                        if (bgr[2] >= 255)
                         {
                             flag = 2;
                         }
                     }
                     else if (flag == 2)
                     {
-                        tl[1]--;
-                        if (tl[1] <= 0)
+                        bgr[1]--;
+                        if (bgr[1] <= 0)
                         {
                             // With flag 3 no branch runs, so any entries left keep the last
                             // colour.
@@ -94,7 +94,7 @@ namespace RalroRex
             // The table has one entry per raw value from 0 to LUT_MAX inclusive. That is why
             // ToColorImage only indexes it for values below LUT_MAX.
             LUT_TABLE = new byte[LUT_MAX + 1];
-            ushort flmtGap = (ushort)(LUT_MAX - LUT_MIN);
+            ushort lutRange = (ushort)(LUT_MAX - LUT_MIN);
             float f;
             for (int i = 0; i <= LUT_MAX; i++)
             {
@@ -106,7 +106,7 @@ namespace RalroRex
                     // This is a linear stretch of LUT_MIN..LUT_MAX onto 0..255. For example, a raw
                     // value of 4000 gives (1000 * 255) / 2000 = 127.5, stored as 127. Every value
                     // at or below 3000 maps to 0.
-                    f = ((f - LUT_MIN) * 255) / (flmtGap * 1f);
+                    f = ((f - LUT_MIN) * 255) / lutRange;
                     // With fGamma = 1 the power is the identity, so the curve stays linear.
                     f = (float)Math.Pow(f / 255, 1.0f / fGamma) * 255;
                     if (f < 0) index = 0;
@@ -147,7 +147,7 @@ namespace RalroRex
                                                                param.DefectAutoThreshold, param.DefectMinArea, param.DefectUpDistance,
                                                                out HTuple rows, out HTuple Paintheights, out HTuple Paintwidths, out HTuple cols,
                                                                out HTuple lengths, out HTuple areas, out HTuple surfaces);
-                double[] wdith = null;
+                double[] area = null;
                 double[] post = null;
                 double[] paint = null;
                 double[] height_p = null;
@@ -155,7 +155,7 @@ namespace RalroRex
                 // skipped and the image is rendered without labels.
                 if (areas.TupleLength() > 0)
                 {
-                    wdith = areas.DArr;
+                    area = areas.DArr;
                     post = surfaces.DArr;
 
                     paint = Paintwidths.DArr;
@@ -182,7 +182,7 @@ namespace RalroRex
                         // The score is the share of the area not covered by the surface. For
                         // example, a surface of 30 over an area of 100 gives 70. Scores below 60
                         // are dropped, so they never lower the result or get a label.
-                        post[i] = 100 - ((post[i] / wdith[i]) * 100.0);
+                        post[i] = 100 - ((post[i] / area[i]) * 100.0);
                         if (post[i] >= 60)
                         {
                             outlist.Add(post[i]);
@@ -238,9 +238,8 @@ namespace RalroRex
             double avg = sum / icount;
             // MinP and MaxP are fractions of the mean. For example, avg 1000, MinP 0.2 and MaxP
             // 0.3 give a window of 800..1300 and a gap of 500.
-            double region_min = avg * (1 - V_Params.MinP);
-            double region_max1 = avg * (1 + V_Params.MaxP);
-            region_max = region_max1; raw_min = region_min;
+            raw_min = avg * (1 - V_Params.MinP);
+            region_max = avg * (1 + V_Params.MaxP);
 
             double gap = region_max - raw_min;
             // up and left stay 0, so the output has the same size as the input and nothing is
@@ -253,7 +252,7 @@ namespace RalroRex
             BitmapData bmp = img.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format32bppRgb);
             IntPtr iptr = bmp.Scan0;
             // Writing at i*4 assumes a stride of width*4, which holds for 32 bits per pixel.
-            byte* bytePtr = (byte*)(void*)iptr;
+            byte* bytePtr = (byte*)iptr;
             int color_index = 0;
             for (int i = 0; i < raw.Length; i++)
             {
@@ -296,10 +295,10 @@ namespace RalroRex
             ////创建透明区域
             img.MakeTransparent(Color.White);
             //创建面
-            Graphics g2 = Graphics.FromImage(img_dst);
-            Font font2 = new Font("Asia", 15.0f);
-            g2.FillRectangle(Brushes.Gray, 0, 0, width, height + up);
-            g2.DrawImage(img, new Point(left, up));
+            Graphics g = Graphics.FromImage(img_dst);
+            Font font = new Font("Asia", 15.0f);
+            g.FillRectangle(Brushes.Gray, 0, 0, width, height + up);
+            g.DrawImage(img, new Point(left, up));
             // x, y and values are parallel arrays taken from the kept defects: x is the column and
             // y is the lower end of the marker line.
             if ((x != null) && (x.Length > 0))
@@ -310,13 +309,13 @@ namespace RalroRex
                     // unlabelled.
                     if (values[i] < 100)
                     {
-                        g2.DrawLine(Pens.White, new Point((int)x[i], 20), new Point((int)x[i], (int)y[i] + up));
-                        g2.DrawString(values[i].ToString("N0") + "%", font2, Brushes.White, new Point((int)x[i] - 15, 5));
+                        g.DrawLine(Pens.White, new Point((int)x[i], 20), new Point((int)x[i], (int)y[i] + up));
+                        g.DrawString(values[i].ToString("N0") + "%", font, Brushes.White, new Point((int)x[i] - 15, 5));
                     }
                 }
             }
-            g2.Dispose();
-            font2.Dispose();
+            g.Dispose();
+            font.Dispose();
             img.Dispose();
         }
 
@@ -350,9 +349,9 @@ namespace RalroRex
             try
             {
                 HTuple pointer = null, type = null;
-                HOperatorSet.GetImagePointer1(img, out pointer, out type, out HTuple widtht, out HTuple heightt);
-                width = widtht.I;
-                height = heightt.I;
+                HOperatorSet.GetImagePointer1(img, out pointer, out type, out HTuple imageWidth, out HTuple imageHeight);
+                width = imageWidth.I;
+                height = imageHeight.I;
                 img_raw = new ushort[width * height];
                 int len = width * height;
                 ushort* data = (ushort*)pointer.L;
@@ -436,7 +435,7 @@ namespace RalroRex
                 hv_Mx.Dispose();
                 HOperatorSet.TupleMax(hv_Columns, out hv_Mx);
                 hv_grap.Dispose();
-                using (HDevDisposeHelper dh1 = new HDevDisposeHelper())
+                using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
                     // This is the spacing between lines. For example, a maximum column of 1000
                     // with 50 points gives 20, placing lines at columns 10, 30, ..., 990.
@@ -444,7 +443,7 @@ namespace RalroRex
                 }
                 for (hv_Index = 0; hv_Index.Continue((hv_PointNumber_COPY_INP_TMP - 1), 1); hv_Index = hv_Index.TupleAdd(1))
                 {
-                    using (HDevDisposeHelper dh2 = new HDevDisposeHelper())
+                    using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
                         hv_Rows.Dispose();
                         hv_Columns1.Dispose();
@@ -460,7 +459,7 @@ namespace RalroRex
                     // bottom one. A line that misses the contour leaves nothing to select, so the
                     // select throws and the catch disposes everything and rethrows.
                     HOperatorSet.TupleSortIndex(hv_Rows, out hv_LongSort);
-                    using (HDevDisposeHelper dh3 = new HDevDisposeHelper())
+                    using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
                         {
                             HTuple
@@ -469,7 +468,7 @@ namespace RalroRex
                             hv_Rows = ExpTmpOutVar_0;
                         }
                     }
-                    using (HDevDisposeHelper dh4 = new HDevDisposeHelper())
+                    using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
                         {
                             HTuple
@@ -479,34 +478,34 @@ namespace RalroRex
                         }
                     }
                     hv_StartX.Dispose();
-                    using (HDevDisposeHelper dh5 = new HDevDisposeHelper())
+                    using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
                         // The top point moves down by UpRetract and the bottom point moves up by
                         // DownRetract before the midpoint splits the span in two.
                         hv_StartX = hv_Rows.TupleSelect(0) + hv_UpRetract;
                     }
                     hv_StartY.Dispose();
-                    using (HDevDisposeHelper dh6 = new HDevDisposeHelper())
+                    using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
                         hv_StartY = hv_Columns1.TupleSelect(0);
                     }
                     hv_EndX.Dispose();
-                    using (HDevDisposeHelper dh7 = new HDevDisposeHelper())
+                    using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
                         hv_EndX = hv_Rows.TupleSelect(new HTuple(hv_Rows.TupleLength()) - 1) - hv_DownRetract;
                     }
                     hv_EndY.Dispose();
-                    using (HDevDisposeHelper dh8 = new HDevDisposeHelper())
+                    using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
                         hv_EndY = hv_Columns1.TupleSelect(new HTuple(hv_Rows.TupleLength()) - 1);
                     }
                     hv_High.Dispose();
-                    using (HDevDisposeHelper dh9 = new HDevDisposeHelper())
+                    using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
                         hv_High = (hv_StartX + hv_EndX) / 2;
                     }
                     hv_Left.Dispose();
-                    using (HDevDisposeHelper dh10 = new HDevDisposeHelper())
+                    using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
                         hv_Left = (hv_StartY + hv_EndY) / 2;
                     }
@@ -521,49 +520,49 @@ namespace RalroRex
                     if ((int)(new HTuple((new HTuple(hv_LeftRow.TupleLength())).TupleGreater(
                         0))) != 0)
                     {
-                        using (HDevDisposeHelper dh11 = new HDevDisposeHelper())
+                        using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
-                            hvec_RowsVec[0] = dh11.Add(new HTupleVector(hvec_RowsVec[0].T.TupleConcat(hv_LeftRow.TupleSelect(0))));
+                            hvec_RowsVec[0] = dh.Add(new HTupleVector(hvec_RowsVec[0].T.TupleConcat(hv_LeftRow.TupleSelect(0))));
                         }
-                        using (HDevDisposeHelper dh12 = new HDevDisposeHelper())
+                        using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
-                            hvec_ColumnsVec[0] = dh12.Add(new HTupleVector(hvec_ColumnsVec[0].T.TupleConcat(hv_LeftColumn.TupleSelect(0))));
+                            hvec_ColumnsVec[0] = dh.Add(new HTupleVector(hvec_ColumnsVec[0].T.TupleConcat(hv_LeftColumn.TupleSelect(0))));
                         }
                     }
                     if ((int)(new HTuple((new HTuple(hv_RightRow.TupleLength())).TupleGreater(
                         0))) != 0)
                     {
-                        using (HDevDisposeHelper dh13 = new HDevDisposeHelper())
+                        using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
-                            hvec_RowsVec[1] = dh13.Add(new HTupleVector(hvec_RowsVec[1].T.TupleConcat(hv_RightRow.TupleSelect(0))));
+                            hvec_RowsVec[1] = dh.Add(new HTupleVector(hvec_RowsVec[1].T.TupleConcat(hv_RightRow.TupleSelect(0))));
                         }
-                        using (HDevDisposeHelper dh14 = new HDevDisposeHelper())
+                        using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
-                            hvec_ColumnsVec[1] = dh14.Add(new HTupleVector(hvec_ColumnsVec[1].T.TupleConcat(hv_RightColumn.TupleSelect(0))));
+                            hvec_ColumnsVec[1] = dh.Add(new HTupleVector(hvec_ColumnsVec[1].T.TupleConcat(hv_RightColumn.TupleSelect(0))));
                         }
                     }
                 }
-                using (HDevDisposeHelper dh15 = new HDevDisposeHelper())
+                using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
                     hv_RowsInverse.Dispose();
                     // The lower points are reversed so the outline comes back along the lower side
                     // toward the start.
                     HOperatorSet.TupleInverse(hvec_RowsVec[1].T, out hv_RowsInverse);
                 }
-                using (HDevDisposeHelper dh16 = new HDevDisposeHelper())
+                using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
                     hv_ColumnsInverse.Dispose();
                     HOperatorSet.TupleInverse(hvec_ColumnsVec[1].T, out hv_ColumnsInverse);
                 }
                 hv_outRows.Dispose();
-                using (HDevDisposeHelper dh17 = new HDevDisposeHelper())
+                using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
                     hv_outRows = new HTuple();
                     hv_outRows = hv_outRows.TupleConcat(hvec_RowsVec[0].ConvertVectorToTuple());
                     hv_outRows = hv_outRows.TupleConcat(hv_RowsInverse);
                 }
                 hv_outColumns.Dispose();
-                using (HDevDisposeHelper dh18 = new HDevDisposeHelper())
+                using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
                     hv_outColumns = new HTuple();
                     hv_outColumns = hv_outColumns.TupleConcat(hvec_ColumnsVec[0].ConvertVectorToTuple());

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
-using HalconDotNet;
 using PRLib;
-using RalroRex.Camera;
 
 namespace RalroRex
 {
@@ -51,14 +49,14 @@ namespace RalroRex
             + "{6},{7}\n"
             + "{8},{9}\n"
             + "{10},{11}\n"
-            + "{12},{13}"; string mstr = string.Format(src_txt,
+            + "{12},{13}";
+            return string.Format(src_txt,
                 StartLocation[0], StartLocation[1], StartLocation[2], StartLocation[3],
                 UpRetract, DownRetract,
                 MaskWidth, MaskHeight,
                 SeamsAutoThreshold, DefectAutoThreshold,
                 DefectMinArea, DefectUpDistance,
                 MinP * 100, MaxP * 100);
-            return mstr;
         }
         /// <summary>
         /// A missing file returns false and leaves every setting unchanged. A relative path is

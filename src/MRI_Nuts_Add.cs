@@ -9,16 +9,16 @@ namespace RalroRex
     /// </summary>
     class MRI_Nuts_Add : HBasic
     {
-        private static MRI_Nuts_Add mRI_Nuts_Add = null;
+        private static MRI_Nuts_Add instance = null;
         public static MRI_Nuts_Add Instance
         {
             get
             {
-                if (mRI_Nuts_Add == null)
+                if (instance == null)
                 {
-                    mRI_Nuts_Add = new MRI_Nuts_Add();
+                    instance = new MRI_Nuts_Add();
                 }
-                return mRI_Nuts_Add;
+                return instance;
             }
         }
 
@@ -39,11 +39,11 @@ namespace RalroRex
         {
             // Stays 0 unless a later step assigns it, so callers receive 0 whenever no exception
             // is thrown.
-            double rus = 0;
+            double result = 0;
             try
             {
                 HTuple hv_MeasureHandle = new HTuple(), hv_RowEdge = new HTuple();
-                HTuple hv_ColumnEdge = new HTuple(), hv_Amplitude = new HTuple(), hv_distanc = new HTuple();
+                HTuple hv_ColumnEdge = new HTuple(), hv_Amplitude = new HTuple(), hv_Distance = new HTuple();
                 HObject ho_Rectangle, ImageReduced;
                 HOperatorSet.GenEmptyObj(out ho_Rectangle);
                 HOperatorSet.GenEmptyObj(out ImageReduced);
@@ -57,21 +57,21 @@ namespace RalroRex
                 // The measure object is built from the same rectangle parameters as the region
                 // above, plus the full image size, which HALCON needs to clip the measure window.
                 HOperatorSet.GenMeasureRectangle2(hv_PointRow, hv_PointColumn, hv_Phi, hv_Length1, hv_Length2, Image.Width, Image.Height, "nearest_neighbor", out hv_MeasureHandle);
-                hv_RowEdge.Dispose(); hv_ColumnEdge.Dispose(); hv_Amplitude.Dispose(); hv_distanc.Dispose();
+                hv_RowEdge.Dispose(); hv_ColumnEdge.Dispose(); hv_Amplitude.Dispose(); hv_Distance.Dispose();
                 // Sigma 5 smooths before edge detection; only "positive" (dark-to-bright)
                 // transitions with amplitude of at least 30 are returned, and "all" keeps every
                 // edge rather than just the first or last.
                 HOperatorSet.MeasurePos(Image.Img, hv_MeasureHandle, 5, 30, "positive", "all",
-                    out hv_RowEdge, out hv_ColumnEdge, out hv_Amplitude, out hv_distanc);
+                    out hv_RowEdge, out hv_ColumnEdge, out hv_Amplitude, out hv_Distance);
                 hv_MeasureHandle.Dispose(); ho_Rectangle.Dispose(); ImageReduced.Dispose();
             }
             catch (Exception ex)
             {
                 // Only the message is carried over; the original exception type and stack trace
                 // are not kept.
-                throw new Exception($"{ex.Message}");
+                throw new Exception(ex.Message);
             }
-            return rus;
+            return result;
         }
 
     }

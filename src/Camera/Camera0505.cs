@@ -48,7 +48,7 @@ namespace RalroRex.Camera
                     dt.Dispose();
                     return Ready;
                 }
-                re = Initializte();
+                re = Initialize();
                 if (0 != re)
                 {
                     Log("DT Init Failed :" + dt.GetErrorInfo(re));
@@ -63,7 +63,7 @@ namespace RalroRex.Camera
             }
             return Ready;
         }
-        int Initializte()
+        int Initialize()
         {
             Log("Connect device" );
 
@@ -105,8 +105,7 @@ namespace RalroRex.Camera
 
             Log("Set correction option" );
 
-            int value = 0;
-            value = 65536;
+            int value = 65536;
             // The three correction-option values are applied in order through the same task ID.
             re = dt.SyncInvoke(6, value, overTime);
             if (0 != re)
@@ -179,8 +178,7 @@ namespace RalroRex.Camera
             try
             {
                 GrabingImaging = true;
-                AttrResult r;
-                r = new AttrResult();
+                AttrResult r = new AttrResult();
                 // The task is started only when the execute status is 1, and stopped only when it
                 // is 2; any other state returns false without starting or stopping.
                 dt.GetAttr((int)eAttrID.ATTR_EXCUTESTATUS, ref r);
@@ -206,8 +204,7 @@ namespace RalroRex.Camera
             try
             {
                 GrabingImaging = false;
-                AttrResult r;
-                r = new AttrResult();
+                AttrResult r = new AttrResult();
                 dt.GetAttr((int)eAttrID.ATTR_EXCUTESTATUS, ref r);
                 if (r.nVal != 2)
                     return re;
@@ -335,7 +332,7 @@ namespace RalroRex.Camera
                 if (!result)
                     return false;
                 // Reads DataRaw_32.Length ushorts from the SDK buffer, 1536*1536 for this camera.
-                ushort* point = (ushort*)(IntPtr)iRayImage.pData;
+                ushort* point = (ushort*)iRayImage.pData;
                 if (IsFirst)
                 {
                     for (int i = 0; i < DataRaw_32.Length; i++)

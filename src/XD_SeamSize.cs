@@ -251,10 +251,10 @@ namespace RalroRex
 
                 //通过控制轮廓取最外边界
                 ho_ObjectSelected.Dispose();
-                HTuple xlength, xout2, xout3, xout4;
-                // Search for the band's outer edge along that vertical line. An empty first length
-                // tuple means no edge was found.
-                Get_Edge_XLD_OutPoints(ho_Image, out ho_ObjectSelected, hv_Row1, hv_Column1, hv_Row2, hv_Column2, "negative", 10, out xlength, out xout2, out xout3, out xout4);
+                HTuple startOutRows, startOutColumns, startPointRows, startPointCols;
+                // Search for the band's outer edge along that vertical line. An empty startOutRows
+                // means no edge was found.
+                Get_Edge_XLD_OutPoints(ho_Image, out ho_ObjectSelected, hv_Row1, hv_Column1, hv_Row2, hv_Column2, "negative", 10, out startOutRows, out startOutColumns, out startPointRows, out startPointCols);
                 {
                     HObject ExpTmpOutVar_0;
                     // The contour is concatenated before the empty check, so a failed search still
@@ -263,7 +263,7 @@ namespace RalroRex
                     ho_Contours.Dispose();
                     ho_Contours = ExpTmpOutVar_0;
                 }
-                if ((int)(new HTuple(((new HTuple(xlength.TupleLength())).TupleLessEqual(0)))) != 0)
+                if ((int)(new HTuple(((new HTuple(startOutRows.TupleLength())).TupleLessEqual(0)))) != 0)
                 {
                     hv_IsOk = 0;
                     hv_errorMessage = "找起始线失败.";
@@ -282,7 +282,7 @@ namespace RalroRex
 
 
                 ho_BeltContours.Dispose();
-                HTuple ytmp, yout2, yout3, yout4;
+                HTuple lastOutRows, lastOutColumns, lastPointRows, lastPointCols;
                 {
                     HDevDisposeHelper ddDisp = new HDevDisposeHelper();
                     // The second edge is searched on the same line shifted right by BeltWidths and
@@ -290,7 +290,7 @@ namespace RalroRex
                     // both searches use the "negative" polarity. Because of this, BeltWidths must
                     // be in pixels.
                     Get_Edge_XLD_OutPoints(ho_Image, out ho_BeltContours, hv_Row2, hv_Column2 + hv_BeltWidths,
-                        hv_Row1, hv_Column1 + hv_BeltWidths, "negative", 10, out ytmp, out yout2, out yout3, out yout4);
+                        hv_Row1, hv_Column1 + hv_BeltWidths, "negative", 10, out lastOutRows, out lastOutColumns, out lastPointRows, out lastPointCols);
                 }
                 {
                     HObject ExpTmpOutVar_0;
@@ -299,7 +299,7 @@ namespace RalroRex
                     ho_Contours = ExpTmpOutVar_0;
                 }
 
-                if ((int)(new HTuple(((new HTuple(ytmp.TupleLength())).TupleLessEqual(0)))) != 0)
+                if ((int)(new HTuple(((new HTuple(lastOutRows.TupleLength())).TupleLessEqual(0)))) != 0)
                 {
                     hv_IsOk = 0;
                     hv_errorMessage = "找最后一条轮廓线失败.";
@@ -317,11 +317,11 @@ namespace RalroRex
                 }
 
                 //要求不能出现右边带子
-                HTuple res;
+                HTuple rightBeltIsNg;
                 // Runs only after both edges exist, because it uses the two contours. Any nonzero
                 // result rejects the part with IsOk -1.
-                JudgeRightBelt(ho_Image, ho_ObjectSelected, ho_BeltContours, hv_BeltWidths, out res);
-                if ((int)res != 0)
+                JudgeRightBelt(ho_Image, ho_ObjectSelected, ho_BeltContours, hv_BeltWidths, out rightBeltIsNg);
+                if ((int)rightBeltIsNg != 0)
                 {
                     hv_IsOk = -1;
                     hv_errorMessage = "右边拉环占位.";
@@ -339,9 +339,9 @@ namespace RalroRex
                 }
 
                 //-----------等分点分割图像并且找白带与背景的交点-------------
-                HTuple outRows, outColumns, dists;
-                // The returned points come only from this step. The dists output is discarded.
-                Get_All_Points(ho_Image, ho_ObjectSelected, ho_BeltContours, hv_PointNumber, hv_BeltWidths, out outRows, out outColumns, out dists);
+                HTuple outRows, outColumns, pointsMessage;
+                // The returned points come only from this step. The message output is discarded.
+                Get_All_Points(ho_Image, ho_ObjectSelected, ho_BeltContours, hv_PointNumber, hv_BeltWidths, out outRows, out outColumns, out pointsMessage);
                 hv_outRows = outRows.Clone();
                 hv_outColumns = outColumns.Clone();
 

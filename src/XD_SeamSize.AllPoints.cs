@@ -24,13 +24,13 @@ namespace RalroRex
             HTuple hv_StartPoint_Pixels = new HTuple(), hv_EndPoint_Pixels = new HTuple();
             HTuple hv_StartMeasure_Tokenize_Pixels = new HTuple();
             HTuple hv_EndMeasure_Tokenize_Pixels = new HTuple(), hv_Index = new HTuple();
-            HTuple hv_j = new HTuple(), hv_TouchPawModelPoints_Temp_1 = new HTuple();
-            HTuple hv_k = new HTuple(), hv_TouchPawModelPoints_Temp_2 = new HTuple();
+            HTuple hv_j = new HTuple(), hv_Col_Current = new HTuple();
+            HTuple hv_k = new HTuple(), hv_Col_Neighbour = new HTuple();
             HTuple hv_Row = new HTuple(), hv_Column = new HTuple();
-            HTuple hv_pointtype_befor = new HTuple(), hv_max_type_temp = new HTuple();
+            HTuple hv_Column_Before = new HTuple(), hv_LongestLength = new HTuple();
             HTuple hv_index_1 = new HTuple(), hv_index_2 = new HTuple();
-            HTuple hv_Temp_1 = new HTuple(), hv_pointtype_temp = new HTuple();
-            HTuple hv_MidRows_Temp_1 = new HTuple(), hv_MidColumns_Temp_1 = new HTuple();
+            HTuple hv_Temp_1 = new HTuple(), hv_Run_Count = new HTuple();
+            HTuple hv_Left_Done = new HTuple(), hv_Right_Done = new HTuple();
             HTuple hv_Index_Temp = new HTuple(), hv_Index_Temp_2 = new HTuple();
             HTuple hv_Temp_2 = new HTuple(), hv_p = new HTuple();
             HTuple hv_Length_Current = new HTuple();
@@ -40,7 +40,7 @@ namespace RalroRex
             HTupleVector vec_MidCol_Temp = new HTupleVector(1);
             // Works on a local tuple so that raising the count to 50 leaves the caller's
             // hv_PointNumber unchanged.
-            HTuple hv_Tuple = new HTuple(hv_PointNumber);
+            HTuple hv_LineNumber = new HTuple(hv_PointNumber);
             // Initialize local and output iconic variables 
             hv_outRows = new HTuple();
             hv_outColumns = new HTuple();
@@ -53,10 +53,10 @@ namespace RalroRex
                 HOperatorSet.GetImageSize(ho_Image, out hv_Width, out hv_Height);
                 // Fewer than 50 cut lines requested is raised to 50. Larger requests are used as
                 // given.
-                if ((int)(new HTuple(hv_Tuple.TupleLess(50))) != 0)
+                if ((int)(new HTuple(hv_LineNumber.TupleLess(50))) != 0)
                 {
-                    hv_Tuple.Dispose();
-                    hv_Tuple = 50;
+                    hv_LineNumber.Dispose();
+                    hv_LineNumber = 50;
                 }
 
                 ////Initialization
@@ -75,9 +75,9 @@ namespace RalroRex
                 {
                     // Band height per cut line. Example: a height of 1000 with 50 lines gives 20
                     // pixels, so the cuts fall at rows 10, 30, ... 990.
-                    hv_InitDelta_Pixels = hv_Height / (hv_Tuple * 1.0);
+                    hv_InitDelta_Pixels = hv_Height / (hv_LineNumber * 1.0);
                 }
-                for (hv_i = 0; hv_i.Continue(hv_Tuple - 1, 1); hv_i = hv_i.TupleAdd(1))
+                for (hv_i = 0; hv_i.Continue(hv_LineNumber - 1, 1); hv_i = hv_i.TupleAdd(1))
                 {
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
@@ -142,50 +142,50 @@ namespace RalroRex
                     }
                 }
                 ////Fill missing points from nearby lines
-                for (hv_i = 0; hv_i.Continue(hv_Tuple - 1, 1); hv_i = hv_i.TupleAdd(1))
+                for (hv_i = 0; hv_i.Continue(hv_LineNumber - 1, 1); hv_i = hv_i.TupleAdd(1))
                 {
                     for (hv_j = 0; (int)hv_j <= 7; hv_j = (int)hv_j + 1)
                     {
-                        hv_TouchPawModelPoints_Temp_1.Dispose();
+                        hv_Col_Current.Dispose();
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
-                            // Each of the eight slots needs at least Tuple entries. If a slot has
+                            // Each of the eight slots needs at least LineNumber entries. If a slot has
                             // fewer, TupleSelect throws, and the catch block below rethrows.
-                            hv_TouchPawModelPoints_Temp_1 = vec_MidCols[(int)hv_j].T.TupleSelect(hv_i);
+                            hv_Col_Current = vec_MidCols[(int)hv_j].T.TupleSelect(hv_i);
                         }
                         // A column of 0 marks a missing point on this line. The search looks up to
                         // 100 lines away and tries the earlier line before the later one at each
                         // distance. Earlier lines have already been filled, so a filled value can
                         // spread forward. Only the column is replaced; the row stays as stored.
-                        if ((int)(new HTuple(hv_TouchPawModelPoints_Temp_1.TupleEqual(0))) != 0)
+                        if ((int)(new HTuple(hv_Col_Current.TupleEqual(0))) != 0)
                         {
                             for (hv_k = 1; (int)hv_k <= 100; hv_k = (int)hv_k + 1)
                             {
                                 if ((int)(new HTuple(((hv_i - hv_k)).TupleGreaterEqual(0))) != 0)
                                 {
-                                    hv_TouchPawModelPoints_Temp_2.Dispose();
+                                    hv_Col_Neighbour.Dispose();
                                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                                     {
-                                        hv_TouchPawModelPoints_Temp_2 = vec_MidCols[(int)hv_j].T.TupleSelect(hv_i - hv_k);
+                                        hv_Col_Neighbour = vec_MidCols[(int)hv_j].T.TupleSelect(hv_i - hv_k);
                                     }
                                     // Only a positive column counts as a donor. If nothing within
                                     // 100 lines qualifies, the 0 remains.
-                                    if ((int)(new HTuple(hv_TouchPawModelPoints_Temp_2.TupleGreater(0))) != 0)
+                                    if ((int)(new HTuple(hv_Col_Neighbour.TupleGreater(0))) != 0)
                                     {
-                                        vec_MidCols[(int)hv_j].T[hv_i] = hv_TouchPawModelPoints_Temp_2;
+                                        vec_MidCols[(int)hv_j].T[hv_i] = hv_Col_Neighbour;
                                         break;
                                     }
                                 }
-                                if ((int)(new HTuple(((hv_i + hv_k)).TupleLessEqual((hv_Tuple - 1)))) != 0)
+                                if ((int)(new HTuple(((hv_i + hv_k)).TupleLessEqual((hv_LineNumber - 1)))) != 0)
                                 {
-                                    hv_TouchPawModelPoints_Temp_2.Dispose();
+                                    hv_Col_Neighbour.Dispose();
                                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                                     {
-                                        hv_TouchPawModelPoints_Temp_2 = vec_MidCols[(int)hv_j].T.TupleSelect(hv_i + hv_k);
+                                        hv_Col_Neighbour = vec_MidCols[(int)hv_j].T.TupleSelect(hv_i + hv_k);
                                     }
-                                    if ((int)(new HTuple(hv_TouchPawModelPoints_Temp_2.TupleGreater(0))) != 0)
+                                    if ((int)(new HTuple(hv_Col_Neighbour.TupleGreater(0))) != 0)
                                     {
-                                        vec_MidCols[(int)hv_j].T[hv_i] = hv_TouchPawModelPoints_Temp_2;
+                                        vec_MidCols[(int)hv_j].T[hv_i] = hv_Col_Neighbour;
                                         break;
                                     }
                                 }
@@ -238,10 +238,10 @@ namespace RalroRex
                     {
                         vec_MidCol_Temp[0] = dh.Add(new HTupleVector(hv_Column.TupleSelect(0)));
                     }
-                    hv_pointtype_befor.Dispose();
-                    hv_pointtype_befor = 0;
-                    hv_max_type_temp.Dispose();
-                    hv_max_type_temp = 0;
+                    hv_Column_Before.Dispose();
+                    hv_Column_Before = 0;
+                    hv_LongestLength.Dispose();
+                    hv_LongestLength = 0;
                     hv_index_1.Dispose();
                     hv_index_1 = 0;
                     hv_index_2 = 0;
@@ -253,10 +253,10 @@ namespace RalroRex
                     {
                         if ((int)(new HTuple(hv_index_2.TupleEqual(0))) != 0)
                         {
-                            hv_pointtype_befor.Dispose();
+                            hv_Column_Before.Dispose();
                             using (HDevDisposeHelper dh = new HDevDisposeHelper())
                             {
-                                hv_pointtype_befor = hv_Column.TupleSelect(hv_index_2);
+                                hv_Column_Before = hv_Column.TupleSelect(hv_index_2);
                             }
                         }
                         else
@@ -264,79 +264,79 @@ namespace RalroRex
                             using (HDevDisposeHelper dh = new HDevDisposeHelper())
                             {
                                 hv_Temp_1.Dispose();
-                                HOperatorSet.TupleAbs(hv_Column.TupleSelect(hv_index_2) - hv_pointtype_befor, out hv_Temp_1);
+                                HOperatorSet.TupleAbs(hv_Column.TupleSelect(hv_index_2) - hv_Column_Before, out hv_Temp_1);
                             }
-                            hv_pointtype_temp.Dispose();
+                            hv_Run_Count.Dispose();
                             using (HDevDisposeHelper dh = new HDevDisposeHelper())
                             {
                                 // The number of runs so far equals the length of the temporary
                                 // vector. That count minus 1 is always the run that receives the
                                 // current point.
-                                hv_pointtype_temp = new HTuple(vec_MidCol_Temp.Length);
+                                hv_Run_Count = new HTuple(vec_MidCol_Temp.Length);
                             }
                             if ((int)(new HTuple(hv_Temp_1.TupleGreater(3))) != 0)
                             {
                                 // A run is measured only when it closes, either here at a jump or
                                 // at the last point below. The comparison is strictly greater, so
                                 // on equal lengths the earlier run stays in index_1.
-                                if ((int)(new HTuple(((new HTuple(vec_MidRows_Temp[(int)(hv_pointtype_temp - 1)].T.TupleLength()
-                                    ))).TupleGreater(hv_max_type_temp))) != 0)
+                                if ((int)(new HTuple(((new HTuple(vec_MidRows_Temp[(int)(hv_Run_Count - 1)].T.TupleLength()
+                                    ))).TupleGreater(hv_LongestLength))) != 0)
                                 {
                                     hv_index_1.Dispose();
                                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                                     {
-                                        hv_index_1 = hv_pointtype_temp - 1;
+                                        hv_index_1 = hv_Run_Count - 1;
                                     }
-                                    hv_max_type_temp.Dispose();
+                                    hv_LongestLength.Dispose();
                                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                                     {
-                                        hv_max_type_temp = new HTuple(vec_MidRows_Temp[(int)(hv_pointtype_temp - 1)].T.TupleLength()
+                                        hv_LongestLength = new HTuple(vec_MidRows_Temp[(int)(hv_Run_Count - 1)].T.TupleLength()
                                             );
                                     }
                                 }
                                 // Opens an empty run after the one just closed. The current point
                                 // is appended to it below.
-                                vec_MidRows_Temp[(int)hv_pointtype_temp] = new HTupleVector(new HTuple());
-                                vec_MidCol_Temp[(int)hv_pointtype_temp] = new HTupleVector(new HTuple());
+                                vec_MidRows_Temp[(int)hv_Run_Count] = new HTupleVector(new HTuple());
+                                vec_MidCol_Temp[(int)hv_Run_Count] = new HTupleVector(new HTuple());
                                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                                 {
-                                    HTuple ExpTmpLocalVar_pointtype_temp = hv_pointtype_temp + 1;
-                                    hv_pointtype_temp.Dispose();
-                                    hv_pointtype_temp = ExpTmpLocalVar_pointtype_temp;
+                                    HTuple ExpTmpLocalVar_Run_Count = hv_Run_Count + 1;
+                                    hv_Run_Count.Dispose();
+                                    hv_Run_Count = ExpTmpLocalVar_Run_Count;
                                 }
                             }
                             using (HDevDisposeHelper dh = new HDevDisposeHelper())
                             {
-                                vec_MidRows_Temp[(int)(hv_pointtype_temp - 1)] = dh.Add(new HTupleVector(vec_MidRows_Temp[(int)(hv_pointtype_temp - 1)].T.TupleConcat(
+                                vec_MidRows_Temp[(int)(hv_Run_Count - 1)] = dh.Add(new HTupleVector(vec_MidRows_Temp[(int)(hv_Run_Count - 1)].T.TupleConcat(
                                     hv_Row.TupleSelect(hv_index_2))));
                             }
                             using (HDevDisposeHelper dh = new HDevDisposeHelper())
                             {
-                                vec_MidCol_Temp[(int)(hv_pointtype_temp - 1)] = dh.Add(new HTupleVector(vec_MidCol_Temp[(int)(hv_pointtype_temp - 1)].T.TupleConcat(
+                                vec_MidCol_Temp[(int)(hv_Run_Count - 1)] = dh.Add(new HTupleVector(vec_MidCol_Temp[(int)(hv_Run_Count - 1)].T.TupleConcat(
                                     hv_Column.TupleSelect(hv_index_2))));
                             }
-                            hv_pointtype_befor.Dispose();
+                            hv_Column_Before.Dispose();
                             using (HDevDisposeHelper dh = new HDevDisposeHelper())
                             {
-                                hv_pointtype_befor = hv_Column.TupleSelect(hv_index_2);
+                                hv_Column_Before = hv_Column.TupleSelect(hv_index_2);
                             }
                             // The last point closes the final run, so that run can also win as the
                             // longest. Without this check a longest run at the end would never be
                             // counted.
                             if ((int)(new HTuple(((new HTuple(hv_Row.TupleLength())) - 1).TupleEqual(hv_index_2))) != 0)
                             {
-                                if ((int)(new HTuple(((new HTuple(vec_MidRows_Temp[(int)(hv_pointtype_temp - 1)].T.TupleLength()
-                                    ))).TupleGreater(hv_max_type_temp))) != 0)
+                                if ((int)(new HTuple(((new HTuple(vec_MidRows_Temp[(int)(hv_Run_Count - 1)].T.TupleLength()
+                                    ))).TupleGreater(hv_LongestLength))) != 0)
                                 {
                                     hv_index_1.Dispose();
                                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                                     {
-                                        hv_index_1 = hv_pointtype_temp - 1;
+                                        hv_index_1 = hv_Run_Count - 1;
                                     }
-                                    hv_max_type_temp.Dispose();
+                                    hv_LongestLength.Dispose();
                                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                                     {
-                                        hv_max_type_temp = new HTuple(vec_MidRows_Temp[(int)(hv_pointtype_temp - 1)].T.TupleLength()
+                                        hv_LongestLength = new HTuple(vec_MidRows_Temp[(int)(hv_Run_Count - 1)].T.TupleLength()
                                             );
                                     }
                                 }
@@ -350,10 +350,10 @@ namespace RalroRex
                     // in its original row order.
                     for (hv_index_2 = 0; hv_index_2.Continue((new HTuple(vec_MidCol_Temp.Length)) - 1, 1); hv_index_2 = hv_index_2.TupleAdd(1))
                     {
-                        hv_MidRows_Temp_1.Dispose();
-                        hv_MidRows_Temp_1 = 0;
-                        hv_MidColumns_Temp_1.Dispose();
-                        hv_MidColumns_Temp_1 = 0;
+                        hv_Left_Done.Dispose();
+                        hv_Left_Done = 0;
+                        hv_Right_Done.Dispose();
+                        hv_Right_Done = 0;
                         hv_Index_Temp.Dispose();
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
@@ -418,8 +418,8 @@ namespace RalroRex
                         }
                         else
                         {
-                            hv_MidRows_Temp_1.Dispose();
-                            hv_MidRows_Temp_1 = 1;
+                            hv_Left_Done.Dispose();
+                            hv_Left_Done = 1;
                         }
                         // True only while a run to the right of index_1 is left.
                         if ((int)(new HTuple(hv_Index_Temp_2.TupleLess(new HTuple(vec_MidCol_Temp.Length)))) != 0)
@@ -480,13 +480,13 @@ namespace RalroRex
                         }
                         else
                         {
-                            hv_MidColumns_Temp_1.Dispose();
-                            hv_MidColumns_Temp_1 = 1;
+                            hv_Right_Done.Dispose();
+                            hv_Right_Done = 1;
                         }
                         // Stops only once both sides have run past the list of groups. With a
                         // single group, both flags are set on the first pass and nothing is
                         // merged.
-                        if ((int)(hv_MidRows_Temp_1.TupleAnd(hv_MidColumns_Temp_1)) != 0)
+                        if ((int)(hv_Left_Done.TupleAnd(hv_Right_Done)) != 0)
                         {
                             break;
                         }
@@ -519,7 +519,7 @@ namespace RalroRex
                     hv_outColumns.Dispose();
                     hv_outColumns = ExpTmpLocalVar_outColumns;
                 }
-                hv_Tuple.Dispose();
+                hv_LineNumber.Dispose();
                 hv_Width.Dispose();
                 hv_Height.Dispose();
                 hv_i.Dispose();
@@ -536,19 +536,19 @@ namespace RalroRex
                 hv_EndMeasure_Tokenize_Pixels.Dispose();
                 hv_Index.Dispose();
                 hv_j.Dispose();
-                hv_TouchPawModelPoints_Temp_1.Dispose();
+                hv_Col_Current.Dispose();
                 hv_k.Dispose();
-                hv_TouchPawModelPoints_Temp_2.Dispose();
+                hv_Col_Neighbour.Dispose();
                 hv_Row.Dispose();
                 hv_Column.Dispose();
-                hv_pointtype_befor.Dispose();
-                hv_max_type_temp.Dispose();
+                hv_Column_Before.Dispose();
+                hv_LongestLength.Dispose();
                 hv_index_1.Dispose();
                 hv_index_2.Dispose();
                 hv_Temp_1.Dispose();
-                hv_pointtype_temp.Dispose();
-                hv_MidRows_Temp_1.Dispose();
-                hv_MidColumns_Temp_1.Dispose();
+                hv_Run_Count.Dispose();
+                hv_Left_Done.Dispose();
+                hv_Right_Done.Dispose();
                 hv_Index_Temp.Dispose();
                 hv_Index_Temp_2.Dispose();
                 hv_Temp_2.Dispose();
@@ -562,7 +562,7 @@ namespace RalroRex
             }
             catch (HalconException HDevExpDefaultException)
             {
-                hv_Tuple.Dispose();
+                hv_LineNumber.Dispose();
                 hv_Width.Dispose();
                 hv_Height.Dispose();
                 hv_i.Dispose();
@@ -579,19 +579,19 @@ namespace RalroRex
                 hv_EndMeasure_Tokenize_Pixels.Dispose();
                 hv_Index.Dispose();
                 hv_j.Dispose();
-                hv_TouchPawModelPoints_Temp_1.Dispose();
+                hv_Col_Current.Dispose();
                 hv_k.Dispose();
-                hv_TouchPawModelPoints_Temp_2.Dispose();
+                hv_Col_Neighbour.Dispose();
                 hv_Row.Dispose();
                 hv_Column.Dispose();
-                hv_pointtype_befor.Dispose();
-                hv_max_type_temp.Dispose();
+                hv_Column_Before.Dispose();
+                hv_LongestLength.Dispose();
                 hv_index_1.Dispose();
                 hv_index_2.Dispose();
                 hv_Temp_1.Dispose();
-                hv_pointtype_temp.Dispose();
-                hv_MidRows_Temp_1.Dispose();
-                hv_MidColumns_Temp_1.Dispose();
+                hv_Run_Count.Dispose();
+                hv_Left_Done.Dispose();
+                hv_Right_Done.Dispose();
                 hv_Index_Temp.Dispose();
                 hv_Index_Temp_2.Dispose();
                 hv_Temp_2.Dispose();

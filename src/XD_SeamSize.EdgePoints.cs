@@ -25,8 +25,8 @@ namespace RalroRex
 
             HTuple hv_Width = new HTuple(), hv_Height = new HTuple();
             HTuple hv_outRowsX = new HTuple(), hv_outColumnsX = new HTuple();
-            HTuple hv_Length = new HTuple(), hv_i = new HTuple();
-            HTuple hv_outRowsL = new HTuple(), hv_outColumnsL = new HTuple();
+            HTuple hv_RowBegin = new HTuple(), hv_i = new HTuple();
+            HTuple hv_ColBegin = new HTuple(), hv_IsOverlapping = new HTuple();
             HTuple hv_Number = new HTuple();
             HTuple hv_OutRow = new HTuple(), hv_OutColumn = new HTuple();
             // Initialize local and output iconic variables 
@@ -63,21 +63,21 @@ namespace RalroRex
                 {
                     {
                         HDevDisposeHelper dh101 = new HDevDisposeHelper();
-                        hv_Length.Dispose();
-                        hv_outRowsL.Dispose();
-                        hv_outColumnsL.Dispose();
+                        hv_RowBegin.Dispose();
+                        hv_ColBegin.Dispose();
+                        hv_IsOverlapping.Dispose();
                         // Horizontal line across the full width at row i * 5. The first output of
                         // IntersectionLineContourXld holds the intersection rows and the second
                         // the columns.
                         HOperatorSet.IntersectionLineContourXld(ho_Contour, hv_i * hv_Number,
-                            0, hv_i * hv_Number, hv_Width, out hv_Length, out hv_outRowsL, out hv_outColumnsL);
+                            0, hv_i * hv_Number, hv_Width, out hv_RowBegin, out hv_ColBegin, out hv_IsOverlapping);
                         dh101.Dispose();
                     }
                     hv_OutRow.Dispose(); hv_OutColumn.Dispose();
                     // All intersections on this row are passed on, not just the first. Whatever
                     // Get_Right_Point returns is appended, so a row can contribute zero or several
                     // points.
-                    Get_Right_Point(ho_Image, hv_Length, hv_outRowsL, "positive", out hv_OutRow,
+                    Get_Right_Point(ho_Image, hv_RowBegin, hv_ColBegin, "positive", out hv_OutRow,
                         out hv_OutColumn);
 
                     {
@@ -126,10 +126,10 @@ namespace RalroRex
                 hv_Height.Dispose();
                 hv_outRowsX.Dispose();
                 hv_outColumnsX.Dispose();
-                hv_Length.Dispose();
+                hv_RowBegin.Dispose();
                 hv_i.Dispose();
-                hv_outRowsL.Dispose();
-                hv_outColumnsL.Dispose();
+                hv_ColBegin.Dispose();
+                hv_IsOverlapping.Dispose();
                 hv_Number.Dispose();
                 hv_OutRow.Dispose();
                 hv_OutColumn.Dispose();
@@ -145,10 +145,10 @@ namespace RalroRex
                 hv_Height.Dispose();
                 hv_outRowsX.Dispose();
                 hv_outColumnsX.Dispose();
-                hv_Length.Dispose();
+                hv_RowBegin.Dispose();
                 hv_i.Dispose();
-                hv_outRowsL.Dispose();
-                hv_outColumnsL.Dispose();
+                hv_ColBegin.Dispose();
+                hv_IsOverlapping.Dispose();
                 hv_Number.Dispose();
                 hv_OutRow.Dispose();
                 hv_OutColumn.Dispose();
@@ -181,8 +181,8 @@ namespace RalroRex
             HTuple hv_Width = new HTuple(), hv_Height = new HTuple();
             HTuple hv_outRowsX = new HTuple(), hv_outColumnsX = new HTuple();
             HTuple hv_outRowsY = new HTuple(), hv_outColumnsY = new HTuple();
-            HTuple hv_Length = new HTuple(), hv_i = new HTuple();
-            HTuple hv_outRowsL = new HTuple(), hv_outColumnsL = new HTuple();
+            HTuple hv_RowBegin = new HTuple(), hv_i = new HTuple();
+            HTuple hv_ColBegin = new HTuple(), hv_IsOverlapping = new HTuple();
             HTuple hv_Number = new HTuple(), hv_j = new HTuple();
             HTuple hv_OutRowY = new HTuple(), hv_OutColumnY = new HTuple();
             HTuple hv_Diff = new HTuple();
@@ -229,15 +229,14 @@ namespace RalroRex
                 {
                     {
                         HDevDisposeHelper dh120 = new HDevDisposeHelper();
-                        hv_Length.Dispose();
-                        hv_outRowsL.Dispose();
-                        hv_outColumnsL.Dispose();
+                        hv_RowBegin.Dispose();
+                        hv_ColBegin.Dispose();
+                        hv_IsOverlapping.Dispose();
                         // Horizontal line across the full width at row i * 5. The first output of
                         // IntersectionLineContourXld is the intersection rows, the second is the
-                        // columns, and the third is the overlap flags. Despite their names,
-                        // hv_Length holds rows and hv_outRowsL holds columns.
+                        // columns, and the third is the overlap flags.
                         HOperatorSet.IntersectionLineContourXld(ho_Contour, hv_i * hv_Number,
-                            0, hv_i * hv_Number, hv_Width, out hv_Length, out hv_outRowsL, out hv_outColumnsL);
+                            0, hv_i * hv_Number, hv_Width, out hv_RowBegin, out hv_ColBegin, out hv_IsOverlapping);
                         dh120.Dispose();
                     }
                     {
@@ -246,7 +245,7 @@ namespace RalroRex
                         // Only the first intersection of the line with the contour is used. If the
                         // line misses the contour, TupleSelect(0) throws a HalconException, which
                         // is rethrown after cleanup.
-                        Get_Right_Point(ho_Image, hv_Length.TupleSelect(0), hv_outRowsL.TupleSelect(
+                        Get_Right_Point(ho_Image, hv_RowBegin.TupleSelect(0), hv_ColBegin.TupleSelect(
                             0), hv_MeasureTransition, out hv_OutRowY, out hv_OutColumnY);
                         dh120.Dispose();
                     }
@@ -269,7 +268,7 @@ namespace RalroRex
                                 {
                                     HDevDisposeHelper dh124 = new HDevDisposeHelper();
                                     hv_OutRowY.Dispose(); hv_OutColumnY.Dispose();
-                                    Get_Right_Point(ho_Image, 5 * hv_j, hv_outRowsL.TupleSelect(0), hv_MeasureTransition,
+                                    Get_Right_Point(ho_Image, 5 * hv_j, hv_ColBegin.TupleSelect(0), hv_MeasureTransition,
                                         out hv_OutRowY, out hv_OutColumnY);
                                     dh124.Dispose();
                                 }
@@ -288,7 +287,7 @@ namespace RalroRex
                             hv_OutRowY.Dispose();
                             hv_OutRowY = 0;
                             hv_OutColumnY.Dispose();
-                            hv_OutColumnY = hv_outRowsL.TupleSelect(0) + 2;
+                            hv_OutColumnY = hv_ColBegin.TupleSelect(0) + 2;
                         }
                     }
 
@@ -403,10 +402,10 @@ namespace RalroRex
                 hv_outColumnsX.Dispose();
                 hv_outRowsY.Dispose();
                 hv_outColumnsY.Dispose();
-                hv_Length.Dispose();
+                hv_RowBegin.Dispose();
                 hv_i.Dispose();
-                hv_outRowsL.Dispose();
-                hv_outColumnsL.Dispose();
+                hv_ColBegin.Dispose();
+                hv_IsOverlapping.Dispose();
                 hv_Number.Dispose();
                 hv_j.Dispose();
                 hv_OutRowY.Dispose();
@@ -427,10 +426,10 @@ namespace RalroRex
                 hv_outColumnsX.Dispose();
                 hv_outRowsY.Dispose();
                 hv_outColumnsY.Dispose();
-                hv_Length.Dispose();
+                hv_RowBegin.Dispose();
                 hv_i.Dispose();
-                hv_outRowsL.Dispose();
-                hv_outColumnsL.Dispose();
+                hv_ColBegin.Dispose();
+                hv_IsOverlapping.Dispose();
                 hv_Number.Dispose();
                 hv_j.Dispose();
                 hv_OutRowY.Dispose();

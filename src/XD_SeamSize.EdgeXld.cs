@@ -88,7 +88,7 @@ namespace RalroRex
                 hv_Angle.Dispose();
                 HOperatorSet.AngleLx(hv_StartRow, hv_StartColumn, hv_EndRow, hv_EndColumn, out hv_Angle);
                 //先找后半段缝隙的边缘
-                for (hv_i = 0; (int)hv_i <= (int)(4); hv_i = (int)hv_i + 1)
+                for (hv_i = 0; (int)hv_i <= 4; hv_i = (int)hv_i + 1)
                 {
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
@@ -388,7 +388,7 @@ namespace RalroRex
                     hv_Angle.Dispose();
                     HOperatorSet.AngleLx(hv_StartRow, hv_StartColumn, hv_EndRow, hv_EndColumn, out hv_Angle);
                     //先找后半段缝隙的边缘
-                    for (hv_i = 0; (int)hv_i <= (int)(4); hv_i = (int)hv_i + 1)
+                    for (hv_i = 0; (int)hv_i <= 4; hv_i = (int)hv_i + 1)
                     {
                         hv_HomMat2D.Dispose();
                         HOperatorSet.VectorAngleToRigid(hv_Px, hv_Py, 0, hv_Px, hv_Py,

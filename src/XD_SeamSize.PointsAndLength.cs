@@ -10,10 +10,10 @@ namespace RalroRex
         /// </summary>
         private void Get_Min_Distance(HTuple hv_UpRows, HTuple hv_UpColumns, HTuple hv_NewRows, HTuple hv_NewColumns, out HTuple hv_Indices)
         {
-            HTuple simDistance = new HTuple();
+            HTuple hv_MinDistances = new HTuple();
             HTuple hv_Index = new HTuple();
             HTuple hv_Distance = new HTuple();
-            HTuple hv_Min = new HTuple();
+            HTuple hv_AbsDistance = new HTuple();
             HTuple hv_MinValue = new HTuple();
             HTuple hv_Find = new HTuple();
 
@@ -23,8 +23,8 @@ namespace RalroRex
             {
                 hv_Indices.Dispose();
                 hv_Indices = new HTuple();
-                simDistance.Dispose();
-                simDistance = new HTuple();
+                hv_MinDistances.Dispose();
+                hv_MinDistances = new HTuple();
                 hv_Index = 0;
                 // If hv_UpRows is empty the loop never runs and hv_Indices comes back empty. The
                 // loop count comes from the row tuple, so hv_UpColumns must be at least as long as
@@ -40,43 +40,43 @@ namespace RalroRex
                         HOperatorSet.TupleSub(hv_UpColumns.TupleSelect(hv_Index),
                             hv_NewColumns, out hv_Distance);
                     }
-                    hv_Min.Dispose();
-                    HOperatorSet.TupleAbs(hv_Distance, out hv_Min);
+                    hv_AbsDistance.Dispose();
+                    HOperatorSet.TupleAbs(hv_Distance, out hv_AbsDistance);
 
                     //一个轮廓点最近距离 相对焊缝 垂线 min_index
                     hv_MinValue.Dispose();
-                    HOperatorSet.TupleMin(hv_Min, out hv_MinValue);
+                    HOperatorSet.TupleMin(hv_AbsDistance, out hv_MinValue);
                     hv_Find.Dispose();
                     // TupleFind returns every index that ties for the minimum, not just the first.
                     // Example: an upper column of 100 against new columns [95, 103, 97] gives abs
                     // values [5, 3, 3] and a minimum of 3, so indices [1, 2] are found. With ties,
                     // hv_Indices can be longer than hv_UpRows and no longer lines up with it
                     // one-to-one.
-                    HOperatorSet.TupleFind(hv_Min, hv_MinValue, out hv_Find);
+                    HOperatorSet.TupleFind(hv_AbsDistance, hv_MinValue, out hv_Find);
 
                     //返回相对轮廓点的垂直点索引
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
                         // Concatenation keeps the matches in the order of the upper points, with
                         // any tied indices kept together.
-                        HTuple hvTmp0 = hv_Indices.TupleConcat(
+                        HTuple ExpTmpLocalVar_Indices = hv_Indices.TupleConcat(
                             hv_Find);
                         hv_Indices.Dispose();
-                        hv_Indices = hvTmp0;
+                        hv_Indices = ExpTmpLocalVar_Indices;
                     }
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
-                        HTuple hvTmp0 = simDistance.TupleConcat(hv_MinValue);
-                        simDistance.Dispose();
-                        simDistance = hvTmp0;
+                        HTuple ExpTmpLocalVar_MinDistances = hv_MinDistances.TupleConcat(hv_MinValue);
+                        hv_MinDistances.Dispose();
+                        hv_MinDistances = ExpTmpLocalVar_MinDistances;
                     }
                     hv_Index = (int)hv_Index + 1;
                 }
 
-                simDistance.Dispose();
+                hv_MinDistances.Dispose();
                 hv_Index.Dispose();
                 hv_Distance.Dispose();
-                hv_Min.Dispose();
+                hv_AbsDistance.Dispose();
                 hv_MinValue.Dispose();
                 hv_Find.Dispose();
 
@@ -84,10 +84,10 @@ namespace RalroRex
             }
             catch (HalconException HDevExpDefaultException)
             {
-                simDistance.Dispose();
+                hv_MinDistances.Dispose();
                 hv_Index.Dispose();
                 hv_Distance.Dispose();
-                hv_Min.Dispose();
+                hv_AbsDistance.Dispose();
                 hv_MinValue.Dispose();
                 hv_Find.Dispose();
 
@@ -233,9 +233,9 @@ namespace RalroRex
                     {
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
-                            HTuple hvTmp0 = hv_Sigma + 1;
+                            HTuple ExpTmpLocalVar_Sigma = hv_Sigma + 1;
                             hv_Sigma.Dispose();
-                            hv_Sigma = hvTmp0;
+                            hv_Sigma = ExpTmpLocalVar_Sigma;
                         }
                     }
                     else if ((int)(new HTuple(((new HTuple(hv_PositionRows.TupleLength())).TupleLess(
@@ -243,9 +243,9 @@ namespace RalroRex
                     {
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
-                            HTuple hvTmp0 = hv_Sigma - 3;
+                            HTuple ExpTmpLocalVar_Sigma = hv_Sigma - 3;
                             hv_Sigma.Dispose();
-                            hv_Sigma = hvTmp0;
+                            hv_Sigma = ExpTmpLocalVar_Sigma;
                         }
                         // Sigma is clamped at a minimum of 1 so that it never reaches zero or goes
                         // negative.
@@ -263,24 +263,24 @@ namespace RalroRex
                 {
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
-                        HTuple hvTmp0 = hv_ResultRows.TupleConcat(
+                        HTuple ExpTmpLocalVar_ResultRows = hv_ResultRows.TupleConcat(
                             hv_PositionRows);
                         hv_ResultRows.Dispose();
-                        hv_ResultRows = hvTmp0;
+                        hv_ResultRows = ExpTmpLocalVar_ResultRows;
                     }
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
-                        HTuple hvTmp0 = hv_ResultColumns.TupleConcat(
+                        HTuple ExpTmpLocalVar_ResultColumns = hv_ResultColumns.TupleConcat(
                             hv_PositionColumns);
                         hv_ResultColumns.Dispose();
-                        hv_ResultColumns = hvTmp0;
+                        hv_ResultColumns = ExpTmpLocalVar_ResultColumns;
                     }
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
-                        HTuple hvTmp0 = hv_ResultLengths.TupleConcat(
+                        HTuple ExpTmpLocalVar_ResultLengths = hv_ResultLengths.TupleConcat(
                             hv_Lengths);
                         hv_ResultLengths.Dispose();
-                        hv_ResultLengths = hvTmp0;
+                        hv_ResultLengths = ExpTmpLocalVar_ResultLengths;
                     }
                 }
 

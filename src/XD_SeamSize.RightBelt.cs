@@ -25,7 +25,7 @@ namespace RalroRex
             // Local control variables 
 
             HTuple hv_Width = new HTuple(), hv_Height = new HTuple();
-            HTuple hv_TVec = new HTuple(), hv_Mean1 = new HTuple();
+            HTuple hv_TVec = new HTuple(), hv_DiffInten = new HTuple();
             HTuple hv_LineCount = new HTuple(), hv_BeltWidthStep = new HTuple();
             HTuple hv_i = new HTuple();
             HTuple hv_Q1Rows = new HTuple(), hv_Q1Cols = new HTuple();
@@ -36,7 +36,7 @@ namespace RalroRex
             HTuple hv_VetBelt = new HTuple(), hv_HorBeltMean = new HTuple();
             HTuple hv_HorBeltDev = new HTuple();
             HTuple hv_TVecMean = new HTuple(), hv_TVecDev = new HTuple();
-            HTuple hv_TVecVetBelt = new HTuple(), hv_SqurtVal = new HTuple();
+            HTuple hv_TVecVetBelt = new HTuple(), hv_SquaredDevSum = new HTuple();
             HTuple hv_DistanceTV = new HTuple(), hv_WidthDiff = new HTuple();
             HTuple hv_deBeltWidthLess = new HTuple(), hv_deBeltWidthLessEqualIndex = new HTuple();
             // Initialize local and output iconic variables 
@@ -65,8 +65,8 @@ namespace RalroRex
                 HOperatorSet.GetImageSize(ho_Image, out hv_Width, out hv_Height);//*获取大小
                 hv_TVec.Dispose();
                 hv_TVec = new HTuple();
-                hv_Mean1.Dispose();
-                hv_Mean1 = new HTuple();
+                hv_DiffInten.Dispose();
+                hv_DiffInten = new HTuple();
                 hv_LineCount.Dispose();
                 hv_LineCount = 30;
                 hv_BeltWidthStep.Dispose();
@@ -134,9 +134,9 @@ namespace RalroRex
 
                     {
                         HTuple
-                          ExpTmpOutVar_1 = hv_Mean1.TupleConcat(hv_HorBeltMean - hv_HorBelt);
-                        hv_Mean1.Dispose();
-                        hv_Mean1 = ExpTmpOutVar_1;
+                          ExpTmpOutVar_1 = hv_DiffInten.TupleConcat(hv_HorBeltMean - hv_HorBelt);
+                        hv_DiffInten.Dispose();
+                        hv_DiffInten = ExpTmpOutVar_1;
                     }
 
                 }//*这个数组用于计算方差
@@ -150,14 +150,14 @@ namespace RalroRex
                 hv_TVecVetBelt.Dispose();
                 hv_TVecVetBelt = hv_TVecDev.TuplePow(2);//*计算乘方
                 //*后面计算方差
-                hv_SqurtVal.Dispose();
+                hv_SquaredDevSum.Dispose();
                 // The result is the square root of the summed squares, never divided by the count,
                 // so the 30-pixel limit on the next check applies to the total spread over all
                 // thirty lines. With thirty lines each 5.5 pixels off the mean it is about 30.1,
                 // which rejects.
-                HOperatorSet.TupleSum(hv_TVecVetBelt, out hv_SqurtVal);
+                HOperatorSet.TupleSum(hv_TVecVetBelt, out hv_SquaredDevSum);
                 hv_DistanceTV.Dispose();
-                hv_DistanceTV = hv_SqurtVal.TupleSqrt();
+                hv_DistanceTV = hv_SquaredDevSum.TupleSqrt();
 
                 //*比较这一切
                 if ((int)(new HTuple(hv_DistanceTV.TupleGreater(30))) != 0)
@@ -171,7 +171,7 @@ namespace RalroRex
                     hv_Width.Dispose();
                     hv_Height.Dispose();
                     hv_TVec.Dispose();
-                    hv_Mean1.Dispose();
+                    hv_DiffInten.Dispose();
                     hv_LineCount.Dispose();
                     hv_BeltWidthStep.Dispose();
                     hv_i.Dispose();
@@ -189,7 +189,7 @@ namespace RalroRex
                     hv_TVecMean.Dispose();
                     hv_TVecDev.Dispose();
                     hv_TVecVetBelt.Dispose();
-                    hv_SqurtVal.Dispose();
+                    hv_SquaredDevSum.Dispose();
                     hv_DistanceTV.Dispose();
                     hv_WidthDiff.Dispose();
                     hv_deBeltWidthLess.Dispose();
@@ -215,7 +215,7 @@ namespace RalroRex
                     hv_Width.Dispose();
                     hv_Height.Dispose();
                     hv_TVec.Dispose();
-                    hv_Mean1.Dispose();
+                    hv_DiffInten.Dispose();
                     hv_LineCount.Dispose();
                     hv_BeltWidthStep.Dispose();
                     hv_i.Dispose();
@@ -233,7 +233,7 @@ namespace RalroRex
                     hv_TVecMean.Dispose();
                     hv_TVecDev.Dispose();
                     hv_TVecVetBelt.Dispose();
-                    hv_SqurtVal.Dispose();
+                    hv_SquaredDevSum.Dispose();
                     hv_DistanceTV.Dispose();
                     hv_WidthDiff.Dispose();
                     hv_deBeltWidthLess.Dispose();
@@ -243,7 +243,7 @@ namespace RalroRex
                 }
                 //比较颠簸数组的数据，若存在小于零的数值则停机
                 hv_deBeltWidthLess.Dispose();
-                HOperatorSet.TupleLessElem(hv_Mean1, 0, out hv_deBeltWidthLess);
+                HOperatorSet.TupleLessElem(hv_DiffInten, 0, out hv_deBeltWidthLess);
                 //*判断每一个数是否小于0
                 hv_deBeltWidthLessEqualIndex.Dispose();
                 // A value of 1 marks lines where the difference was below zero.
@@ -260,7 +260,7 @@ namespace RalroRex
                     hv_Width.Dispose();
                     hv_Height.Dispose();
                     hv_TVec.Dispose();
-                    hv_Mean1.Dispose();
+                    hv_DiffInten.Dispose();
                     hv_LineCount.Dispose();
                     hv_BeltWidthStep.Dispose();
                     hv_i.Dispose();
@@ -278,7 +278,7 @@ namespace RalroRex
                     hv_TVecMean.Dispose();
                     hv_TVecDev.Dispose();
                     hv_TVecVetBelt.Dispose();
-                    hv_SqurtVal.Dispose();
+                    hv_SquaredDevSum.Dispose();
                     hv_DistanceTV.Dispose();
                     hv_WidthDiff.Dispose();
                     hv_deBeltWidthLess.Dispose();
@@ -301,7 +301,7 @@ namespace RalroRex
                 hv_Width.Dispose();
                 hv_Height.Dispose();
                 hv_TVec.Dispose();
-                hv_Mean1.Dispose();
+                hv_DiffInten.Dispose();
                 hv_LineCount.Dispose();
                 hv_BeltWidthStep.Dispose();
                 hv_i.Dispose();
@@ -319,7 +319,7 @@ namespace RalroRex
                 hv_TVecMean.Dispose();
                 hv_TVecDev.Dispose();
                 hv_TVecVetBelt.Dispose();
-                hv_SqurtVal.Dispose();
+                hv_SquaredDevSum.Dispose();
                 hv_DistanceTV.Dispose();
                 hv_WidthDiff.Dispose();
                 hv_deBeltWidthLess.Dispose();
@@ -336,7 +336,7 @@ namespace RalroRex
                 hv_Width.Dispose();
                 hv_Height.Dispose();
                 hv_TVec.Dispose();
-                hv_Mean1.Dispose();
+                hv_DiffInten.Dispose();
                 hv_LineCount.Dispose();
                 hv_BeltWidthStep.Dispose();
                 hv_i.Dispose();
@@ -354,7 +354,7 @@ namespace RalroRex
                 hv_TVecMean.Dispose();
                 hv_TVecDev.Dispose();
                 hv_TVecVetBelt.Dispose();
-                hv_SqurtVal.Dispose();
+                hv_SquaredDevSum.Dispose();
                 hv_DistanceTV.Dispose();
                 hv_WidthDiff.Dispose();
                 hv_deBeltWidthLess.Dispose();

@@ -44,7 +44,7 @@ namespace RalroRex
             HTuple hv_MaxCols = new HTuple(), hv_K_ = new HTuple();
             HTuple hv_out_P_Rows_ = new HTuple(), hv_out_P_Columns_ = new HTuple();
             HTuple hv_out_P_Index_ = new HTuple(), hv_out_N_Rows_ = new HTuple();
-            HTuple hv_out_N_Columns_ = new HTuple(), hv_Distance__dp = new HTuple();
+            HTuple hv_out_N_Columns_ = new HTuple(), hv_Distance_ = new HTuple();
             // Initialize local and output iconic variables 
             hv_out_P_Rows = new HTuple();
             hv_out_P_Columns = new HTuple();
@@ -520,16 +520,16 @@ namespace RalroRex
                 hv_out_P_Columns[3] = hv_EndColumn;
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
-                    hv_Distance__dp.Dispose();
+                    hv_Distance_.Dispose();
                     // D is the distance from the first falling point to the last rising point. All
                     // spacing checks scale with it. In the example (D about 200), the thresholds
                     // are 0.65 → 130, 0.2 → 40, 0.05 → 10, 0.5 → 100 and 0.15 → 30 px.
-                    HOperatorSet.DistancePp(hv_out_N_Rows.TupleSelect(0), hv_out_N_Columns.TupleSelect(0), hv_out_P_Rows.TupleSelect(3), hv_out_P_Columns.TupleSelect(3), out hv_Distance__dp);
+                    HOperatorSet.DistancePp(hv_out_N_Rows.TupleSelect(0), hv_out_N_Columns.TupleSelect(0), hv_out_P_Rows.TupleSelect(3), hv_out_P_Columns.TupleSelect(3), out hv_Distance_);
                 }
                 // If the fourth falling edge lies within 0.65*D of the first, it is moved into
                 // slot 2 and slot 3 is cleared to 0. The edge now in slot 2 is then tested against
                 // the tighter bound.
-                if ((int)(new HTuple(((hv_out_N_Columns.TupleSelect(3)) - (hv_out_N_Columns.TupleSelect(0))).TupleLess(hv_Distance__dp * 0.65))) != 0)
+                if ((int)(new HTuple(((hv_out_N_Columns.TupleSelect(3)) - (hv_out_N_Columns.TupleSelect(0))).TupleLess(hv_Distance_ * 0.65))) != 0)
                 {
                     if (hv_out_N_Columns == null)
                         hv_out_N_Columns = new HTuple();
@@ -541,7 +541,7 @@ namespace RalroRex
                 // If slot 2 lies within 0.2*D of the first falling edge, it is shifted to slot 1
                 // and slot 2 is cleared. When the previous check fired, the value tested here is
                 // the former slot 3.
-                if ((int)(new HTuple(((hv_out_N_Columns.TupleSelect(2)) - (hv_out_N_Columns.TupleSelect(0))).TupleLess(hv_Distance__dp * 0.2))) != 0)
+                if ((int)(new HTuple(((hv_out_N_Columns.TupleSelect(2)) - (hv_out_N_Columns.TupleSelect(0))).TupleLess(hv_Distance_ * 0.2))) != 0)
                 {
                     if (hv_out_N_Columns == null)
                         hv_out_N_Columns = new HTuple();
@@ -552,7 +552,7 @@ namespace RalroRex
                 }
                 // A falling edge within 0.05*D of the first is discarded with no shift. In the
                 // example, any edge less than 10 px from StartColumn is discarded.
-                if ((int)(new HTuple(((hv_out_N_Columns.TupleSelect(1)) - (hv_out_N_Columns.TupleSelect(0))).TupleLess(hv_Distance__dp * 0.05))) != 0)
+                if ((int)(new HTuple(((hv_out_N_Columns.TupleSelect(1)) - (hv_out_N_Columns.TupleSelect(0))).TupleLess(hv_Distance_ * 0.05))) != 0)
                 {
                     if (hv_out_N_Columns == null)
                         hv_out_N_Columns = new HTuple();
@@ -560,7 +560,7 @@ namespace RalroRex
                 }
                 // The rising-edge checks measure from the first falling column (StartColumn), not
                 // from a rising edge. With 0.5*D, slot 2 shifts to slot 1 and slot 2 is cleared.
-                if ((int)(new HTuple(((hv_out_P_Columns.TupleSelect(2)) - (hv_out_N_Columns.TupleSelect(0))).TupleLess(hv_Distance__dp * 0.5))) != 0)
+                if ((int)(new HTuple(((hv_out_P_Columns.TupleSelect(2)) - (hv_out_N_Columns.TupleSelect(0))).TupleLess(hv_Distance_ * 0.5))) != 0)
                 {
                     if (hv_out_P_Columns == null)
                         hv_out_P_Columns = new HTuple();
@@ -572,7 +572,7 @@ namespace RalroRex
                 // A rising edge within 0.15*D of the start shifts into slot 0 and clears slot 1.
                 // This runs after the 0.5 check, so it may test a value moved there a step
                 // earlier.
-                if ((int)(new HTuple(((hv_out_P_Columns.TupleSelect(1)) - (hv_out_N_Columns.TupleSelect(0))).TupleLess(hv_Distance__dp * 0.15))) != 0)
+                if ((int)(new HTuple(((hv_out_P_Columns.TupleSelect(1)) - (hv_out_N_Columns.TupleSelect(0))).TupleLess(hv_Distance_ * 0.15))) != 0)
                 {
                     if (hv_out_P_Columns == null)
                         hv_out_P_Columns = new HTuple();
@@ -583,7 +583,7 @@ namespace RalroRex
                 }
                 // A rising edge still within 0.05*D of the start is discarded. Slot 3 is never
                 // touched by these checks because it was pinned to EndColumn.
-                if ((int)(new HTuple(((hv_out_P_Columns.TupleSelect(0)) - (hv_out_N_Columns.TupleSelect(0))).TupleLess(hv_Distance__dp * 0.05))) != 0)
+                if ((int)(new HTuple(((hv_out_P_Columns.TupleSelect(0)) - (hv_out_N_Columns.TupleSelect(0))).TupleLess(hv_Distance_ * 0.05))) != 0)
                 {
                     if (hv_out_P_Columns == null)
                         hv_out_P_Columns = new HTuple();
@@ -648,7 +648,7 @@ namespace RalroRex
                 hv_out_P_Index_.Dispose();
                 hv_out_N_Rows_.Dispose();
                 hv_out_N_Columns_.Dispose();
-                hv_Distance__dp.Dispose();
+                hv_Distance_.Dispose();
             }
             catch (HalconException HDevExpDefaultException)
             {
@@ -709,7 +709,7 @@ namespace RalroRex
                 hv_out_P_Index_.Dispose();
                 hv_out_N_Rows_.Dispose();
                 hv_out_N_Columns_.Dispose();
-                hv_Distance__dp.Dispose();
+                hv_Distance_.Dispose();
 
                 throw HDevExpDefaultException;
             }

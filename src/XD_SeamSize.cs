@@ -25,7 +25,7 @@ namespace RalroRex
 
             // Local iconic variables 
 
-            HObject ho_FunctionPair, ho_RefEdgeRectangelContoure;
+            HObject ho_Cross, ho_RefEdgeRectangelContoure;
 
             // Local control variables 
 
@@ -42,7 +42,7 @@ namespace RalroRex
             HTuple  hv_Row3 = new HTuple(), hv_Column3 = new HTuple();
             HTuple  hv_Row4 = new HTuple(), hv_Column4 = new HTuple();
             // Initialize local and output iconic variables 
-            HOperatorSet.GenEmptyObj(out ho_FunctionPair);
+            HOperatorSet.GenEmptyObj(out ho_Cross);
             HOperatorSet.GenEmptyObj(out ho_RefEdgeRectangelContoure);
             hv_outRow = new HTuple();
             hv_outColumn = new HTuple();
@@ -85,12 +85,12 @@ namespace RalroRex
                 // seen by the caller.
                 hv_Row4 = hv_Row3 - ((new HTuple(66)) * (hv_Phi.TupleSin()));
                 hv_Column4 = hv_Column3 + ((new HTuple(66)) * (hv_Phi.TupleCos()));
-                ho_FunctionPair.Dispose();
-                HOperatorSet.GenCrossContourXld(out ho_FunctionPair, hv_Row4, hv_Column4, 6, 0.785398);
+                ho_Cross.Dispose();
+                HOperatorSet.GenCrossContourXld(out ho_Cross, hv_Row4, hv_Column4, 6, 0.785398);
                 ho_RefEdgeRectangelContoure.Dispose();
                 HOperatorSet.GenRectangle2ContourXld(out ho_RefEdgeRectangelContoure, hv_centerRow, hv_centerColumn, hv_Phi, hv_Lenght, hv_defectMeasureWidth);
 
-                ho_FunctionPair.Dispose();
+                ho_Cross.Dispose();
                 ho_RefEdgeRectangelContoure.Dispose();
                 hv_MeasureHandle.Dispose();
 
@@ -102,7 +102,7 @@ namespace RalroRex
             }
             catch (HalconException HDevExpDefaultException)
             {
-                ho_FunctionPair.Dispose();
+                ho_Cross.Dispose();
                 ho_RefEdgeRectangelContoure.Dispose();
                 hv_MeasureHandle.Dispose();
 

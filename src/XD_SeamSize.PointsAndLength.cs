@@ -111,7 +111,7 @@ namespace RalroRex
 
             HTuple hv_Sigma = new HTuple(), hv_Transition = new HTuple();
             HTuple hv_StartRow = new HTuple(), hv_StartColumn = new HTuple();
-            HTuple hv_RowMatch = new HTuple(), hv_ColMatch = new HTuple();
+            HTuple hv_EndRow = new HTuple(), hv_EndColumn = new HTuple();
             HTuple hv_RowsArray = new HTuple(), hv_ColumnsArray = new HTuple();
             HTuple hv_RectWidthArray = new HTuple(), hv_ColumnDiff = new HTuple();
             HTuple hv_Phi = new HTuple(), hv_Length1 = new HTuple();
@@ -153,34 +153,34 @@ namespace RalroRex
                     // and its half-length is 160.
                     hv_StartColumn = hv_Column - 10;
                 }
-                hv_RowMatch.Dispose();
-                hv_RowMatch = new HTuple(hv_Row);
-                hv_ColMatch.Dispose();
+                hv_EndRow.Dispose();
+                hv_EndRow = new HTuple(hv_Row);
+                hv_EndColumn.Dispose();
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
-                    hv_ColMatch = hv_Column + 310;
+                    hv_EndColumn = hv_Column + 310;
                 }
                 hv_RowsArray.Dispose();
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
                     // Both ends share hv_Row, so the centre row equals the input row and the row
                     // difference below is always 0.
-                    hv_RowsArray = 0.5 * (hv_StartRow + hv_RowMatch);
+                    hv_RowsArray = 0.5 * (hv_StartRow + hv_EndRow);
                 }
                 hv_ColumnsArray.Dispose();
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
-                    hv_ColumnsArray = 0.5 * (hv_StartColumn + hv_ColMatch);
+                    hv_ColumnsArray = 0.5 * (hv_StartColumn + hv_EndColumn);
                 }
                 hv_RectWidthArray.Dispose();
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
-                    hv_RectWidthArray = hv_StartRow - hv_RowMatch;
+                    hv_RectWidthArray = hv_StartRow - hv_EndRow;
                 }
                 hv_ColumnDiff.Dispose();
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
-                    hv_ColumnDiff = hv_ColMatch - hv_StartColumn;
+                    hv_ColumnDiff = hv_EndColumn - hv_StartColumn;
                 }
                 //判断方向 该坐标系下 用列边2半 对应参数
                 hv_Phi.Dispose();
@@ -290,8 +290,8 @@ namespace RalroRex
                 hv_Transition.Dispose();
                 hv_StartRow.Dispose();
                 hv_StartColumn.Dispose();
-                hv_RowMatch.Dispose();
-                hv_ColMatch.Dispose();
+                hv_EndRow.Dispose();
+                hv_EndColumn.Dispose();
                 hv_RowsArray.Dispose();
                 hv_ColumnsArray.Dispose();
                 hv_RectWidthArray.Dispose();
@@ -318,8 +318,8 @@ namespace RalroRex
                 hv_Transition.Dispose();
                 hv_StartRow.Dispose();
                 hv_StartColumn.Dispose();
-                hv_RowMatch.Dispose();
-                hv_ColMatch.Dispose();
+                hv_EndRow.Dispose();
+                hv_EndColumn.Dispose();
                 hv_RowsArray.Dispose();
                 hv_ColumnsArray.Dispose();
                 hv_RectWidthArray.Dispose();

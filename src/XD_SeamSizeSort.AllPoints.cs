@@ -5,7 +5,7 @@ namespace RalroRex
     partial class XD_SeamSizeSort : HBasic
     {
         /// <summary>
-        /// Cuts new_p horizontal scan lines across the image, takes the seam points between the two
+        /// Cuts hv_LineNumber horizontal scan lines across the image, takes the seam points between the two
         /// contours on each line, regroups the middle tracks and returns all points plus one spread
         /// value per track. hv_errorMessage is only set to an empty tuple; HALCON errors are
         /// rethrown.
@@ -14,7 +14,7 @@ namespace RalroRex
         {
             // Local control variables	
             HTuple hv_Width = new HTuple(), hv_Height = new HTuple();
-            HTuple hv_ImageV = new HTuple(), hv_OneLength = new HTuple();
+            HTuple hv_NextIndex = new HTuple(), hv_OneLength = new HTuple();
             HTuple hv_i = new HTuple(), hv_Rows1 = new HTuple(), hv_Columns1 = new HTuple();
             HTuple hv_IsOverlapping1 = new HTuple();
             HTuple hv_Rows2 = new HTuple(), hv_Columns2 = new HTuple();
@@ -28,14 +28,14 @@ namespace RalroRex
             HTuple hv_j = new HTuple();
             HTuple hv_all_cols_everyseg1_each = new HTuple();
             HTuple hv_outputOnlyCols_each = new HTuple();
-            HTuple hv_whichNumberDeleted = new HTuple(), hv_LastOutputPointCol_abs = new HTuple();
+            HTuple hv_LongestIndex = new HTuple(), hv_LongestLength = new HTuple();
             HTuple hv_l = new HTuple(), hv_calculateLength = new HTuple();
             HTuple hv_NumberOfVector = new HTuple(), hv_NumberOfVectorLess = new HTuple();
             HTuple hv_m = new HTuple(), hv_OriginalNumberPoints1 = new HTuple();
             HTuple hv_OriginalNumberPoints2 = new HTuple();
-            HTuple hv_ZZZZAA = new HTuple(), hv_PrevLength = new HTuple();
-            HTuple hv_ZZZAAA = new HTuple(), hv_XXXYYY = new HTuple();
-            HTuple hv_onlyRows_SortedEachVec_tmp = new HTuple(), hv_onlyCols_SortedEachVec_tmp = new HTuple();
+            HTuple hv_PrevIndex = new HTuple(), hv_PrevLength = new HTuple();
+            HTuple hv_NextLength = new HTuple(), hv_MergedLength = new HTuple();
+            HTuple hv_EvenSlotCols = new HTuple(), hv_OddSlotCols = new HTuple();
             HTuple hv_Mean = new HTuple(), hv_Tmp = new HTuple();
             HTuple hv_Pow = new HTuple(), hv_Sum = new HTuple();
 
@@ -43,7 +43,7 @@ namespace RalroRex
             HTupleVector v_all_cols_EveryVec = new HTupleVector(1);
             HTupleVector v_all_rows_EveryVec_tmp = new HTupleVector(1);
             HTupleVector v_all_cols_EveryVec_tmp = new HTupleVector(1);
-            HTuple new_p = new HTuple(hv_PointNumber);
+            HTuple hv_LineNumber = new HTuple(hv_PointNumber);
             hv_outRows = new HTuple();
             hv_outColumns = new HTuple();
             hv_outVar = new HTuple();
@@ -54,17 +54,17 @@ namespace RalroRex
                 HOperatorSet.GetImageSize(ho_Image, out hv_Width, out hv_Height);
                 // Fewer than 50 scan lines are never used; a smaller hv_PointNumber is raised to
                 // 50.
-                if ((int)(new HTuple(new_p.TupleLess(50))) != 0)
+                if ((int)(new HTuple(hv_LineNumber.TupleLess(50))) != 0)
                 {
-                    new_p.Dispose();
-                    new_p = 50;
+                    hv_LineNumber.Dispose();
+                    hv_LineNumber = 50;
                 }
                 // Eight track slots (0..7) are prepared because points are stored in pairs at 2j
                 // and 2j+1, which gives four pairs.
-                for (hv_ImageV = 0; (int)hv_ImageV <= 7; hv_ImageV = (int)hv_ImageV + 1)
+                for (hv_NextIndex = 0; (int)hv_NextIndex <= 7; hv_NextIndex = (int)hv_NextIndex + 1)
                 {
-                    v_all_rows_EveryVec[hv_ImageV] = new HTupleVector(new HTuple());
-                    v_all_cols_EveryVec[hv_ImageV] = new HTupleVector(new HTuple());
+                    v_all_rows_EveryVec[hv_NextIndex] = new HTupleVector(new HTuple());
+                    v_all_cols_EveryVec[hv_NextIndex] = new HTupleVector(new HTuple());
                 }
                 hv_InfPointsLastX.Dispose();
                 hv_InfPointsLastX = new HTuple();
@@ -77,12 +77,12 @@ namespace RalroRex
                 hv_OneLength.Dispose();
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
-                    // The image height is split into new_p equal bands. For example, Height 1000
-                    // and new_p 50 give OneLength 20, so the scan rows are 10, 30, ..., 990.
-                    hv_OneLength = hv_Height / (new_p * 1.0);
+                    // The image height is split into LineNumber equal bands. For example, Height 1000
+                    // and LineNumber 50 give OneLength 20, so the scan rows are 10, 30, ..., 990.
+                    hv_OneLength = hv_Height / (hv_LineNumber * 1.0);
                 }
                 //分段测量
-                HTuple end_valSegment = new_p - 1;
+                HTuple end_valSegment = hv_LineNumber - 1;
                 HTuple step_valSegment = 1;
                 for (hv_i = 0; hv_i.Continue(end_valSegment, step_valSegment); hv_i = hv_i.TupleAdd(step_valSegment))
                 {
@@ -217,10 +217,10 @@ namespace RalroRex
                     }
                     hv_outputOnlyCols_each.Dispose();
                     hv_outputOnlyCols_each = 0;
-                    hv_whichNumberDeleted.Dispose();
-                    hv_whichNumberDeleted = 0;
-                    hv_LastOutputPointCol_abs.Dispose();
-                    hv_LastOutputPointCol_abs = 0;
+                    hv_LongestIndex.Dispose();
+                    hv_LongestIndex = 0;
+                    hv_LongestLength.Dispose();
+                    hv_LongestLength = 0;
                     for (hv_j = 0; (int)hv_j <= (int)((new HTuple(hv_all_rows_everyseg1.TupleLength())) - 1); hv_j = (int)hv_j + 1)
                     {
                         if ((int)(new HTuple(hv_j.TupleEqual(0))) != 0)
@@ -249,20 +249,20 @@ namespace RalroRex
                             if ((int)(new HTuple(hv_calculateLength.TupleGreater(3))) != 0)
                             {
                                 // Before a group is closed, it is checked against the longest
-                                // group so far. whichNumberDeleted holds the index of the longest
-                                // group and LastOutputPointCol_abs holds its length. The test is
+                                // group so far. LongestIndex holds the index of the longest
+                                // group and LongestLength holds its length. The test is
                                 // strict, so on a tie the earlier group is kept.
-                                if ((int)(new HTuple(new HTuple(v_all_rows_EveryVec_tmp[hv_NumberOfVector - 1].T.TupleLength()).TupleGreater(hv_LastOutputPointCol_abs))) != 0)
+                                if ((int)(new HTuple(new HTuple(v_all_rows_EveryVec_tmp[hv_NumberOfVector - 1].T.TupleLength()).TupleGreater(hv_LongestLength))) != 0)
                                 {
-                                    hv_whichNumberDeleted.Dispose();
+                                    hv_LongestIndex.Dispose();
                                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                                     {
-                                        hv_whichNumberDeleted = hv_NumberOfVector - 1;
+                                        hv_LongestIndex = hv_NumberOfVector - 1;
                                     }
-                                    hv_LastOutputPointCol_abs.Dispose();
+                                    hv_LongestLength.Dispose();
                                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                                     {
-                                        hv_LastOutputPointCol_abs = new HTuple(v_all_rows_EveryVec_tmp[hv_NumberOfVector - 1].T.TupleLength()
+                                        hv_LongestLength = new HTuple(v_all_rows_EveryVec_tmp[hv_NumberOfVector - 1].T.TupleLength()
                                             );
                                     }
                                 }
@@ -294,17 +294,17 @@ namespace RalroRex
                             // the end would be missed.
                             if ((int)(new HTuple(new HTuple(new HTuple(hv_all_rows_everyseg1.TupleLength()) - 1).TupleEqual(hv_j))) != 0)
                             {
-                                if ((int)(new HTuple(new HTuple(v_all_rows_EveryVec_tmp[hv_NumberOfVector - 1].T.TupleLength()).TupleGreater(hv_LastOutputPointCol_abs))) != 0)
+                                if ((int)(new HTuple(new HTuple(v_all_rows_EveryVec_tmp[hv_NumberOfVector - 1].T.TupleLength()).TupleGreater(hv_LongestLength))) != 0)
                                 {
-                                    hv_whichNumberDeleted.Dispose();
+                                    hv_LongestIndex.Dispose();
                                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                                     {
-                                        hv_whichNumberDeleted = hv_NumberOfVector - 1;
+                                        hv_LongestIndex = hv_NumberOfVector - 1;
                                     }
-                                    hv_LastOutputPointCol_abs.Dispose();
+                                    hv_LongestLength.Dispose();
                                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                                     {
-                                        hv_LastOutputPointCol_abs = new HTuple(v_all_rows_EveryVec_tmp[hv_NumberOfVector - 1].T.TupleLength()
+                                        hv_LongestLength = new HTuple(v_all_rows_EveryVec_tmp[hv_NumberOfVector - 1].T.TupleLength()
                                             );
                                     }
                                 }
@@ -332,31 +332,31 @@ namespace RalroRex
                         hv_OriginalNumberPoints1 = 0;
                         hv_OriginalNumberPoints2.Dispose();
                         hv_OriginalNumberPoints2 = 0;
-                        hv_ZZZZAA.Dispose();
+                        hv_PrevIndex.Dispose();
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
-                            hv_ZZZZAA = hv_whichNumberDeleted - (hv_m + 1);
+                            hv_PrevIndex = hv_LongestIndex - (hv_m + 1);
                         }
-                        hv_ImageV.Dispose();
+                        hv_NextIndex.Dispose();
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
-                            hv_ImageV = hv_whichNumberDeleted + (hv_m + 1);
+                            hv_NextIndex = hv_LongestIndex + (hv_m + 1);
                         }
                         // A negative index means no group is left on the earlier side. That side
                         // is then marked as finished.
-                        if ((int)(new HTuple(hv_ZZZZAA.TupleGreater(-1))) != 0)
+                        if ((int)(new HTuple(hv_PrevIndex.TupleGreater(-1))) != 0)
                         {
                             hv_PrevLength.Dispose();
                             using (HDevDisposeHelper dh = new HDevDisposeHelper())
                             {
-                                hv_PrevLength = new HTuple(v_all_cols_EveryVec_tmp[hv_ZZZZAA].T.TupleLength()
+                                hv_PrevLength = new HTuple(v_all_cols_EveryVec_tmp[hv_PrevIndex].T.TupleLength()
                                     );
                             }
                             using (HDevDisposeHelper dh = new HDevDisposeHelper())
                             {
                                 hv_calculateLength.Dispose();
-                                HOperatorSet.TupleAbs(v_all_cols_EveryVec_tmp[hv_ZZZZAA].T.TupleSelect(
-                                    hv_PrevLength - 1) - v_all_cols_EveryVec_tmp[hv_whichNumberDeleted].T.TupleSelect(
+                                HOperatorSet.TupleAbs(v_all_cols_EveryVec_tmp[hv_PrevIndex].T.TupleSelect(
+                                    hv_PrevLength - 1) - v_all_cols_EveryVec_tmp[hv_LongestIndex].T.TupleSelect(
                                     0), out hv_calculateLength);
                             }
                             // If the end of the earlier group and the start of the longest group
@@ -370,13 +370,13 @@ namespace RalroRex
                                 {
                                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                                     {
-                                        v_all_rows_EveryVec_tmp[hv_whichNumberDeleted] = dh.Add(new HTupleVector(v_all_rows_EveryVec_tmp[hv_ZZZZAA].T.TupleSelect(
-                                            (hv_PrevLength - 1) - hv_l).TupleConcat(v_all_rows_EveryVec_tmp[hv_whichNumberDeleted].T)));
+                                        v_all_rows_EveryVec_tmp[hv_LongestIndex] = dh.Add(new HTupleVector(v_all_rows_EveryVec_tmp[hv_PrevIndex].T.TupleSelect(
+                                            (hv_PrevLength - 1) - hv_l).TupleConcat(v_all_rows_EveryVec_tmp[hv_LongestIndex].T)));
                                     }
                                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                                     {
-                                        v_all_cols_EveryVec_tmp[hv_whichNumberDeleted] = dh.Add(new HTupleVector(v_all_cols_EveryVec_tmp[hv_whichNumberDeleted].T.TupleSelect(
-                                            0).TupleConcat(v_all_cols_EveryVec_tmp[hv_whichNumberDeleted].T)));
+                                        v_all_cols_EveryVec_tmp[hv_LongestIndex] = dh.Add(new HTupleVector(v_all_cols_EveryVec_tmp[hv_LongestIndex].T.TupleSelect(
+                                            0).TupleConcat(v_all_cols_EveryVec_tmp[hv_LongestIndex].T)));
                                     }
                                 }
                             }
@@ -386,13 +386,13 @@ namespace RalroRex
                                 // front of the longest group in a single step.
                                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                                 {
-                                    v_all_rows_EveryVec_tmp[hv_whichNumberDeleted] = dh.Add(new HTupleVector(v_all_rows_EveryVec_tmp[hv_ZZZZAA].T.TupleConcat(
-                                        v_all_rows_EveryVec_tmp[hv_whichNumberDeleted].T)));
+                                    v_all_rows_EveryVec_tmp[hv_LongestIndex] = dh.Add(new HTupleVector(v_all_rows_EveryVec_tmp[hv_PrevIndex].T.TupleConcat(
+                                        v_all_rows_EveryVec_tmp[hv_LongestIndex].T)));
                                 }
                                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                                 {
-                                    v_all_cols_EveryVec_tmp[hv_whichNumberDeleted] = dh.Add(new HTupleVector(v_all_cols_EveryVec_tmp[hv_ZZZZAA].T.TupleConcat(
-                                        v_all_cols_EveryVec_tmp[hv_whichNumberDeleted].T)));
+                                    v_all_cols_EveryVec_tmp[hv_LongestIndex] = dh.Add(new HTupleVector(v_all_cols_EveryVec_tmp[hv_PrevIndex].T.TupleConcat(
+                                        v_all_cols_EveryVec_tmp[hv_LongestIndex].T)));
                                 }
                             }
                         }
@@ -403,45 +403,45 @@ namespace RalroRex
                         }
                         // A later group exists only while its index is below the group count.
                         // Otherwise that side is marked as finished.
-                        if ((int)(new HTuple(hv_ImageV.TupleLess(new HTuple(((HTupleVector)v_all_cols_EveryVec_tmp).Length)))) != 0)
+                        if ((int)(new HTuple(hv_NextIndex.TupleLess(new HTuple(((HTupleVector)v_all_cols_EveryVec_tmp).Length)))) != 0)
                         {
-                            hv_ZZZAAA.Dispose();
+                            hv_NextLength.Dispose();
                             using (HDevDisposeHelper dh = new HDevDisposeHelper())
                             {
-                                hv_ZZZAAA = new HTuple(v_all_cols_EveryVec_tmp[hv_ImageV].T.TupleLength()
+                                hv_NextLength = new HTuple(v_all_cols_EveryVec_tmp[hv_NextIndex].T.TupleLength()
                                     );
                             }
-                            hv_XXXYYY.Dispose();
+                            hv_MergedLength.Dispose();
                             using (HDevDisposeHelper dh = new HDevDisposeHelper())
                             {
-                                hv_XXXYYY = new HTuple(v_all_cols_EveryVec_tmp[hv_whichNumberDeleted].T.TupleLength()
+                                hv_MergedLength = new HTuple(v_all_cols_EveryVec_tmp[hv_LongestIndex].T.TupleLength()
                                     );
                             }
                             using (HDevDisposeHelper dh = new HDevDisposeHelper())
                             {
                                 hv_calculateLength.Dispose();
-                                HOperatorSet.TupleAbs(v_all_cols_EveryVec_tmp[hv_ImageV].T.TupleSelect(
-                                    0) - v_all_cols_EveryVec_tmp[hv_whichNumberDeleted].T.TupleSelect(hv_XXXYYY - 1),
+                                HOperatorSet.TupleAbs(v_all_cols_EveryVec_tmp[hv_NextIndex].T.TupleSelect(
+                                    0) - v_all_cols_EveryVec_tmp[hv_LongestIndex].T.TupleSelect(hv_MergedLength - 1),
                                     out hv_calculateLength);
                             }
                             // This is the same 5 px test, made between the first point of the
                             // later group and the current last point of the merged group.
                             if ((int)(new HTuple(hv_calculateLength.TupleGreater(5))) != 0)
                             {
-                                HTuple end_val162 = hv_ZZZAAA - 1;
+                                HTuple end_val162 = hv_NextLength - 1;
                                 HTuple step_val162 = 1;
                                 for (hv_l = 0; hv_l.Continue(end_val162, step_val162); hv_l = hv_l.TupleAdd(step_val162))
                                 {
                                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                                     {
-                                        v_all_rows_EveryVec_tmp[hv_whichNumberDeleted] = dh.Add(new HTupleVector(v_all_rows_EveryVec_tmp[hv_whichNumberDeleted].T.TupleConcat(
-                                            v_all_rows_EveryVec_tmp[hv_ImageV].T.TupleSelect(hv_l))));
+                                        v_all_rows_EveryVec_tmp[hv_LongestIndex] = dh.Add(new HTupleVector(v_all_rows_EveryVec_tmp[hv_LongestIndex].T.TupleConcat(
+                                            v_all_rows_EveryVec_tmp[hv_NextIndex].T.TupleSelect(hv_l))));
                                     }
                                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                                     {
-                                        v_all_cols_EveryVec_tmp[hv_whichNumberDeleted] = dh.Add(new HTupleVector(v_all_cols_EveryVec_tmp[hv_whichNumberDeleted].T.TupleConcat(
-                                            v_all_cols_EveryVec_tmp[hv_whichNumberDeleted].T.TupleSelect(
-                                            new HTuple(v_all_cols_EveryVec_tmp[hv_whichNumberDeleted].T.TupleLength()) - 1))));
+                                        v_all_cols_EveryVec_tmp[hv_LongestIndex] = dh.Add(new HTupleVector(v_all_cols_EveryVec_tmp[hv_LongestIndex].T.TupleConcat(
+                                            v_all_cols_EveryVec_tmp[hv_LongestIndex].T.TupleSelect(
+                                            new HTuple(v_all_cols_EveryVec_tmp[hv_LongestIndex].T.TupleLength()) - 1))));
                                     }
                                 }
                             }
@@ -451,13 +451,13 @@ namespace RalroRex
                                 // merged group.
                                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                                 {
-                                    v_all_rows_EveryVec_tmp[hv_whichNumberDeleted] = dh.Add(new HTupleVector(v_all_rows_EveryVec_tmp[hv_whichNumberDeleted].T.TupleConcat(
-                                        v_all_rows_EveryVec_tmp[hv_ImageV].T)));
+                                    v_all_rows_EveryVec_tmp[hv_LongestIndex] = dh.Add(new HTupleVector(v_all_rows_EveryVec_tmp[hv_LongestIndex].T.TupleConcat(
+                                        v_all_rows_EveryVec_tmp[hv_NextIndex].T)));
                                 }
                                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                                 {
-                                    v_all_cols_EveryVec_tmp[hv_whichNumberDeleted] = dh.Add(new HTupleVector(v_all_cols_EveryVec_tmp[hv_whichNumberDeleted].T.TupleConcat(
-                                        v_all_cols_EveryVec_tmp[hv_ImageV].T)));
+                                    v_all_cols_EveryVec_tmp[hv_LongestIndex] = dh.Add(new HTupleVector(v_all_cols_EveryVec_tmp[hv_LongestIndex].T.TupleConcat(
+                                        v_all_cols_EveryVec_tmp[hv_NextIndex].T)));
                                 }
                             }
                         }
@@ -477,13 +477,13 @@ namespace RalroRex
                     {
                         // Only the merged group is added to the output. Points from groups that
                         // were never reached by the loop are dropped.
-                        HTuple ExpTmpLocalVar_outRows = hv_outRows.TupleConcat(v_all_rows_EveryVec_tmp[hv_whichNumberDeleted].T);
+                        HTuple ExpTmpLocalVar_outRows = hv_outRows.TupleConcat(v_all_rows_EveryVec_tmp[hv_LongestIndex].T);
                         hv_outRows.Dispose();
                         hv_outRows = ExpTmpLocalVar_outRows;
                     }
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
-                        HTuple ExpTmpLocalVar_outColumns = hv_outColumns.TupleConcat(v_all_cols_EveryVec_tmp[hv_whichNumberDeleted].T);
+                        HTuple ExpTmpLocalVar_outColumns = hv_outColumns.TupleConcat(v_all_cols_EveryVec_tmp[hv_LongestIndex].T);
                         hv_outColumns.Dispose();
                         hv_outColumns = ExpTmpLocalVar_outColumns;
                     }
@@ -511,15 +511,15 @@ namespace RalroRex
                 // about 2.83.
                 for (hv_i = 0; (int)hv_i <= 3; hv_i = (int)hv_i + 1)
                 {
-                    hv_onlyRows_SortedEachVec_tmp.Dispose();
+                    hv_EvenSlotCols.Dispose();
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
-                        hv_onlyRows_SortedEachVec_tmp = new HTuple(v_all_cols_EveryVec[2 * hv_i].T);
+                        hv_EvenSlotCols = new HTuple(v_all_cols_EveryVec[2 * hv_i].T);
                     }
                     hv_Mean.Dispose();
-                    HOperatorSet.TupleMean(hv_onlyRows_SortedEachVec_tmp, out hv_Mean);
+                    HOperatorSet.TupleMean(hv_EvenSlotCols, out hv_Mean);
                     hv_Tmp.Dispose();
-                    HOperatorSet.TupleSub(hv_onlyRows_SortedEachVec_tmp, hv_Mean, out hv_Tmp);
+                    HOperatorSet.TupleSub(hv_EvenSlotCols, hv_Mean, out hv_Tmp);
                     hv_Pow.Dispose();
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
@@ -531,15 +531,15 @@ namespace RalroRex
                     {
                         hv_outVar = hv_outVar.TupleConcat(hv_Sum.TupleSqrt());
                     }
-                    hv_onlyCols_SortedEachVec_tmp.Dispose();
+                    hv_OddSlotCols.Dispose();
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
-                        hv_onlyCols_SortedEachVec_tmp = new HTuple(v_all_cols_EveryVec[(2 * hv_i) + 1].T);
+                        hv_OddSlotCols = new HTuple(v_all_cols_EveryVec[(2 * hv_i) + 1].T);
                     }
                     hv_Mean.Dispose();
-                    HOperatorSet.TupleMean(hv_onlyCols_SortedEachVec_tmp, out hv_Mean);
+                    HOperatorSet.TupleMean(hv_OddSlotCols, out hv_Mean);
                     hv_Tmp.Dispose();
-                    HOperatorSet.TupleSub(hv_onlyCols_SortedEachVec_tmp, hv_Mean, out hv_Tmp);
+                    HOperatorSet.TupleSub(hv_OddSlotCols, hv_Mean, out hv_Tmp);
                     hv_Pow.Dispose();
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
@@ -555,10 +555,10 @@ namespace RalroRex
 
                 // Every HALCON tuple and vector is released on the normal path. The catch block
                 // releases the same set before it rethrows.
-                new_p.Dispose();
+                hv_LineNumber.Dispose();
                 hv_Width.Dispose();
                 hv_Height.Dispose();
-                hv_ImageV.Dispose();
+                hv_NextIndex.Dispose();
                 hv_OneLength.Dispose();
                 hv_i.Dispose();
                 hv_Rows1.Dispose();
@@ -580,8 +580,8 @@ namespace RalroRex
                 hv_j.Dispose();
                 hv_all_cols_everyseg1_each.Dispose();
                 hv_outputOnlyCols_each.Dispose();
-                hv_whichNumberDeleted.Dispose();
-                hv_LastOutputPointCol_abs.Dispose();
+                hv_LongestIndex.Dispose();
+                hv_LongestLength.Dispose();
                 hv_l.Dispose();
                 hv_calculateLength.Dispose();
                 hv_NumberOfVector.Dispose();
@@ -589,12 +589,12 @@ namespace RalroRex
                 hv_m.Dispose();
                 hv_OriginalNumberPoints1.Dispose();
                 hv_OriginalNumberPoints2.Dispose();
-                hv_ZZZZAA.Dispose();
+                hv_PrevIndex.Dispose();
                 hv_PrevLength.Dispose();
-                hv_ZZZAAA.Dispose();
-                hv_XXXYYY.Dispose();
-                hv_onlyRows_SortedEachVec_tmp.Dispose();
-                hv_onlyCols_SortedEachVec_tmp.Dispose();
+                hv_NextLength.Dispose();
+                hv_MergedLength.Dispose();
+                hv_EvenSlotCols.Dispose();
+                hv_OddSlotCols.Dispose();
                 hv_Mean.Dispose();
                 hv_Tmp.Dispose();
                 hv_Pow.Dispose();
@@ -606,10 +606,10 @@ namespace RalroRex
             }
             catch (HalconException HDevExpDefaultException5)
             {
-                new_p.Dispose();
+                hv_LineNumber.Dispose();
                 hv_Width.Dispose();
                 hv_Height.Dispose();
-                hv_ImageV.Dispose();
+                hv_NextIndex.Dispose();
                 hv_OneLength.Dispose();
                 hv_i.Dispose();
                 hv_Rows1.Dispose();
@@ -631,8 +631,8 @@ namespace RalroRex
                 hv_j.Dispose();
                 hv_all_cols_everyseg1_each.Dispose();
                 hv_outputOnlyCols_each.Dispose();
-                hv_whichNumberDeleted.Dispose();
-                hv_LastOutputPointCol_abs.Dispose();
+                hv_LongestIndex.Dispose();
+                hv_LongestLength.Dispose();
                 hv_l.Dispose();
                 hv_calculateLength.Dispose();
                 hv_NumberOfVector.Dispose();
@@ -640,12 +640,12 @@ namespace RalroRex
                 hv_m.Dispose();
                 hv_OriginalNumberPoints1.Dispose();
                 hv_OriginalNumberPoints2.Dispose();
-                hv_ZZZZAA.Dispose();
+                hv_PrevIndex.Dispose();
                 hv_PrevLength.Dispose();
-                hv_ZZZAAA.Dispose();
-                hv_XXXYYY.Dispose();
-                hv_onlyRows_SortedEachVec_tmp.Dispose();
-                hv_onlyCols_SortedEachVec_tmp.Dispose();
+                hv_NextLength.Dispose();
+                hv_MergedLength.Dispose();
+                hv_EvenSlotCols.Dispose();
+                hv_OddSlotCols.Dispose();
                 hv_Mean.Dispose();
                 hv_Tmp.Dispose();
                 hv_Pow.Dispose();

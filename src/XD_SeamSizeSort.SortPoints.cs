@@ -13,11 +13,11 @@ namespace RalroRex
 
             // Local control variables 
 
-            HTuple hv_number = new HTuple(), hv_Findex = new HTuple();
-            HTuple hv_tmpFindex = new HTuple();
+            HTuple hv_number = new HTuple(), hv_BlockKeys = new HTuple();
+            HTuple hv_BlockOrder = new HTuple();
             HTuple hv_SortRow = new HTuple();
-            HTuple hv_SortCol = new HTuple(), hv_i = new HTuple(), hv_tmpR = new HTuple();
-            HTuple hv_tmpC = new HTuple();
+            HTuple hv_SortCol = new HTuple(), hv_i = new HTuple(), hv_BlockRows = new HTuple();
+            HTuple hv_BlockCols = new HTuple();
             // Initialize local and output iconic variables 
             hv_WidthCols = new HTuple();
             hv_outRows = new HTuple();
@@ -33,8 +33,8 @@ namespace RalroRex
                     hv_number = new HTuple(hv_Rows.TupleLength()) / 200;
                 }
 
-                hv_Findex.Dispose();
-                hv_Findex = new HTuple();
+                hv_BlockKeys.Dispose();
+                hv_BlockKeys = new HTuple();
                 {
                     // The sort key of each block is the column of its middle point, index
                     // 200*i+100. For example, block 1 uses Cols[300]. Each block is taken to run
@@ -47,18 +47,18 @@ namespace RalroRex
                         {
                             {
                                 HTuple ExpTmpOutVar_0;
-                                HOperatorSet.TupleConcat(hv_Findex, hv_Cols.TupleSelect(((new HTuple(2)) * hv_i + 1) * 100),
+                                HOperatorSet.TupleConcat(hv_BlockKeys, hv_Cols.TupleSelect(((new HTuple(2)) * hv_i + 1) * 100),
                                     out ExpTmpOutVar_0);
-                                hv_Findex.Dispose();
-                                hv_Findex = ExpTmpOutVar_0;
+                                hv_BlockKeys.Dispose();
+                                hv_BlockKeys = ExpTmpOutVar_0;
                             }
                         }
                     }
                 }
-                hv_tmpFindex.Dispose();
+                hv_BlockOrder.Dispose();
                 // This gives block numbers in ascending key order. Each entry i is a block number,
                 // not a point index, so it is scaled by 200 below.
-                HOperatorSet.TupleSortIndex(hv_Findex, out hv_tmpFindex);
+                HOperatorSet.TupleSortIndex(hv_BlockKeys, out hv_BlockOrder);
                 hv_SortRow.Dispose();
                 hv_SortRow = new HTuple();
                 hv_SortCol.Dispose();
@@ -73,24 +73,24 @@ namespace RalroRex
                     {
                         using (new HDevDisposeHelper())
                         {
-                            hv_tmpR.Dispose();
+                            hv_BlockRows.Dispose();
                             // The range is 200*k to 200*k+199, which is block k of the input. This
                             // stays in range only because number was derived from the input
                             // length.
-                            HOperatorSet.TupleSelectRange(hv_Rows, (new HTuple(2)) * (hv_tmpFindex.TupleSelect(
-                                hv_i)) * 100, ((new HTuple(2)) * (hv_tmpFindex.TupleSelect(hv_i)) * 100) + 199, out hv_tmpR);
+                            HOperatorSet.TupleSelectRange(hv_Rows, (new HTuple(2)) * (hv_BlockOrder.TupleSelect(
+                                hv_i)) * 100, ((new HTuple(2)) * (hv_BlockOrder.TupleSelect(hv_i)) * 100) + 199, out hv_BlockRows);
                         }
                         using (new HDevDisposeHelper())
                         {
-                            hv_tmpC.Dispose();
-                            HOperatorSet.TupleSelectRange(hv_Cols, (new HTuple(2)) * (hv_tmpFindex.TupleSelect(
-                                hv_i)) * 100, ((new HTuple(2)) * (hv_tmpFindex.TupleSelect(hv_i)) * 100) + 199, out hv_tmpC);
+                            hv_BlockCols.Dispose();
+                            HOperatorSet.TupleSelectRange(hv_Cols, (new HTuple(2)) * (hv_BlockOrder.TupleSelect(
+                                hv_i)) * 100, ((new HTuple(2)) * (hv_BlockOrder.TupleSelect(hv_i)) * 100) + 199, out hv_BlockCols);
                         }
                         using (new HDevDisposeHelper())
                         {
                             {
                                 HTuple ExpTmpOutVar_0;
-                                HOperatorSet.TupleConcat(hv_SortRow, hv_tmpR, out ExpTmpOutVar_0);
+                                HOperatorSet.TupleConcat(hv_SortRow, hv_BlockRows, out ExpTmpOutVar_0);
                                 hv_SortRow.Dispose();
                                 hv_SortRow = ExpTmpOutVar_0;
                             }
@@ -99,7 +99,7 @@ namespace RalroRex
                         {
                             {
                                 HTuple ExpTmpOutVar_0;
-                                HOperatorSet.TupleConcat(hv_SortCol, hv_tmpC, out ExpTmpOutVar_0);
+                                HOperatorSet.TupleConcat(hv_SortCol, hv_BlockCols, out ExpTmpOutVar_0);
                                 hv_SortCol.Dispose();
                                 hv_SortCol = ExpTmpOutVar_0;
                             }
@@ -115,30 +115,30 @@ namespace RalroRex
                 {
                     // These are the block keys in the same order as the reordered points. Entry j
                     // is the middle column of output block j.
-                    hv_WidthCols = hv_Findex.TupleSelect(hv_tmpFindex);
+                    hv_WidthCols = hv_BlockKeys.TupleSelect(hv_BlockOrder);
                 }
 
                 hv_number.Dispose();
-                hv_Findex.Dispose();
-                hv_tmpFindex.Dispose();
+                hv_BlockKeys.Dispose();
+                hv_BlockOrder.Dispose();
                 hv_SortRow.Dispose();
                 hv_SortCol.Dispose();
                 hv_i.Dispose();
-                hv_tmpR.Dispose();
-                hv_tmpC.Dispose();
+                hv_BlockRows.Dispose();
+                hv_BlockCols.Dispose();
 
                 return;
             }
             catch (HalconException HDevExpDefaultException)
             {
                 hv_number.Dispose();
-                hv_Findex.Dispose();
-                hv_tmpFindex.Dispose();
+                hv_BlockKeys.Dispose();
+                hv_BlockOrder.Dispose();
                 hv_SortRow.Dispose();
                 hv_SortCol.Dispose();
                 hv_i.Dispose();
-                hv_tmpR.Dispose();
-                hv_tmpC.Dispose();
+                hv_BlockRows.Dispose();
+                hv_BlockCols.Dispose();
 
                 throw HDevExpDefaultException;
             }
@@ -165,7 +165,7 @@ namespace RalroRex
             // Local control variables 
 
             HTuple hv_Width = new HTuple(), hv_Height = new HTuple();
-            HTuple hv_tmpWidth = new HTuple(), hv_DiffInten = new HTuple();
+            HTuple hv_BandWidths = new HTuple(), hv_DiffInten = new HTuple();
             HTuple hv_Num = new HTuple(), hv_Step = new HTuple(), hv_i = new HTuple();
             HTuple hv_RowBegin1 = new HTuple(), hv_ColBegin1 = new HTuple();
             HTuple hv_IsOverlapping1 = new HTuple(), hv_RowEnd1 = new HTuple();
@@ -173,9 +173,9 @@ namespace RalroRex
             HTuple hv_Dist = new HTuple();
             HTuple hv_Mean = new HTuple(), hv_Deviation = new HTuple();
             HTuple hv_Mean1 = new HTuple(), hv_Deviation1 = new HTuple();
-            HTuple avg = new HTuple(), tmpSub = new HTuple(), tmpDiff = new HTuple();
-            HTuple tmpSum = new HTuple(), tmpSqrt = new HTuple(), tmpDiff1 = new HTuple();
-            HTuple tmpLess = new HTuple(), hv_Indices = new HTuple();
+            HTuple hv_WidthMean = new HTuple(), hv_WidthDev = new HTuple(), hv_SquaredDev = new HTuple();
+            HTuple hv_SquaredDevSum = new HTuple(), hv_WidthSpread = new HTuple(), hv_WidthDiff = new HTuple();
+            HTuple hv_IsDarker = new HTuple(), hv_Indices = new HTuple();
             // Initialize local and output iconic variables 
             HOperatorSet.GenEmptyObj(out ho_Line0);
             HOperatorSet.GenEmptyObj(out ho_Rectangle4);
@@ -187,8 +187,8 @@ namespace RalroRex
                 hv_IsNg = 0;
                 hv_Width.Dispose(); hv_Height.Dispose();
                 HOperatorSet.GetImageSize(ho_Image, out hv_Width, out hv_Height);
-                hv_tmpWidth.Dispose();
-                hv_tmpWidth = new HTuple();
+                hv_BandWidths.Dispose();
+                hv_BandWidths = new HTuple();
                 hv_DiffInten.Dispose();
                 hv_DiffInten = new HTuple();
                 hv_Num.Dispose();
@@ -242,9 +242,9 @@ namespace RalroRex
                     {
                         {
                             HTuple ExpTmpOutVar_0;
-                            HOperatorSet.TupleConcat(hv_tmpWidth, hv_Dist, out ExpTmpOutVar_0);
-                            hv_tmpWidth.Dispose();
-                            hv_tmpWidth = ExpTmpOutVar_0;
+                            HOperatorSet.TupleConcat(hv_BandWidths, hv_Dist, out ExpTmpOutVar_0);
+                            hv_BandWidths.Dispose();
+                            hv_BandWidths = ExpTmpOutVar_0;
                         }
                     }
 
@@ -287,29 +287,29 @@ namespace RalroRex
                     }
                 }
 
-                avg.Dispose();
-                HOperatorSet.TupleMean(hv_tmpWidth, out avg);
-                tmpSub.Dispose();
+                hv_WidthMean.Dispose();
+                HOperatorSet.TupleMean(hv_BandWidths, out hv_WidthMean);
+                hv_WidthDev.Dispose();
                 // The next steps take the square root of the summed squared deviations from the
                 // mean width. The sum is not divided by the count, so the limit applies to the
                 // total. For example, if every one of the 30 rows is off by 6, the result is
                 // sqrt(30*36), about 32.9, which fails.
-                HOperatorSet.TupleSub(hv_tmpWidth, avg, out tmpSub);
-                tmpDiff.Dispose();
+                HOperatorSet.TupleSub(hv_BandWidths, hv_WidthMean, out hv_WidthDev);
+                hv_SquaredDev.Dispose();
                 using (new HDevDisposeHelper())
                 {
-                    tmpDiff = tmpSub.TuplePow(2);
+                    hv_SquaredDev = hv_WidthDev.TuplePow(2);
                 }
-                tmpSum.Dispose();
-                HOperatorSet.TupleSum(tmpDiff, out tmpSum);
-                tmpSqrt.Dispose();
+                hv_SquaredDevSum.Dispose();
+                HOperatorSet.TupleSum(hv_SquaredDev, out hv_SquaredDevSum);
+                hv_WidthSpread.Dispose();
                 using (new HDevDisposeHelper())
                 {
-                    tmpSqrt = tmpSum.TupleSqrt();
+                    hv_WidthSpread = hv_SquaredDevSum.TupleSqrt();
                 }
 
                 //若寬度偏差大于30，不通過
-                if ((int)(new HTuple(tmpSqrt.TupleGreater(30))) != 0)
+                if ((int)(new HTuple(hv_WidthSpread.TupleGreater(30))) != 0)
                 {
                     hv_IsNg.Dispose();
                     hv_IsNg = 1;
@@ -317,50 +317,50 @@ namespace RalroRex
                     // Every HALCON object and tuple is freed before each return, because each one
                     // holds native memory. Each early exit repeats the full list for this reason.
                     ho_Line0.Dispose(); ho_Rectangle4.Dispose(); ho_Rectangle3.Dispose();
-                    hv_Width.Dispose(); hv_Height.Dispose(); hv_tmpWidth.Dispose(); hv_DiffInten.Dispose(); hv_Num.Dispose(); hv_Step.Dispose(); hv_i.Dispose(); hv_RowBegin1.Dispose(); hv_ColBegin1.Dispose(); hv_IsOverlapping1.Dispose(); hv_RowEnd1.Dispose(); hv_ColEnd1.Dispose(); hv_IsOverlapping2.Dispose(); hv_Dist.Dispose(); hv_Mean.Dispose(); hv_Deviation.Dispose(); hv_Mean1.Dispose(); hv_Deviation1.Dispose(); avg.Dispose(); tmpSub.Dispose(); tmpDiff.Dispose(); tmpSum.Dispose(); tmpSqrt.Dispose(); tmpDiff1.Dispose(); tmpLess.Dispose(); hv_Indices.Dispose();
+                    hv_Width.Dispose(); hv_Height.Dispose(); hv_BandWidths.Dispose(); hv_DiffInten.Dispose(); hv_Num.Dispose(); hv_Step.Dispose(); hv_i.Dispose(); hv_RowBegin1.Dispose(); hv_ColBegin1.Dispose(); hv_IsOverlapping1.Dispose(); hv_RowEnd1.Dispose(); hv_ColEnd1.Dispose(); hv_IsOverlapping2.Dispose(); hv_Dist.Dispose(); hv_Mean.Dispose(); hv_Deviation.Dispose(); hv_Mean1.Dispose(); hv_Deviation1.Dispose(); hv_WidthMean.Dispose(); hv_WidthDev.Dispose(); hv_SquaredDev.Dispose(); hv_SquaredDevSum.Dispose(); hv_WidthSpread.Dispose(); hv_WidthDiff.Dispose(); hv_IsDarker.Dispose(); hv_Indices.Dispose();
                     return;
                 }
                 //取平均寬度與測量寬度比對
                 using (new HDevDisposeHelper())
                 {
-                    tmpDiff1.Dispose();
+                    hv_WidthDiff.Dispose();
                     // The average of the 30 sampled widths is compared with the expected BeltWidth
                     // in the same pixel units.
-                    HOperatorSet.TupleAbs(avg - hv_BeltWidth, out tmpDiff1);
+                    HOperatorSet.TupleAbs(hv_WidthMean - hv_BeltWidth, out hv_WidthDiff);
                 }
                 //若寬度误差值 大于60，不通过
-                if ((int)(new HTuple(tmpDiff1.TupleGreater(60))) != 0)
+                if ((int)(new HTuple(hv_WidthDiff.TupleGreater(60))) != 0)
                 {
                     hv_IsNg.Dispose();
                     hv_IsNg = 1;
 
                     ho_Line0.Dispose(); ho_Rectangle4.Dispose(); ho_Rectangle3.Dispose();
-                    hv_Width.Dispose(); hv_Height.Dispose(); hv_tmpWidth.Dispose(); hv_DiffInten.Dispose(); hv_Num.Dispose(); hv_Step.Dispose(); hv_i.Dispose(); hv_RowBegin1.Dispose(); hv_ColBegin1.Dispose(); hv_IsOverlapping1.Dispose(); hv_RowEnd1.Dispose(); hv_ColEnd1.Dispose(); hv_IsOverlapping2.Dispose(); hv_Dist.Dispose(); hv_Mean.Dispose(); hv_Deviation.Dispose(); hv_Mean1.Dispose(); hv_Deviation1.Dispose(); avg.Dispose(); tmpSub.Dispose(); tmpDiff.Dispose(); tmpSum.Dispose(); tmpSqrt.Dispose(); tmpDiff1.Dispose(); tmpLess.Dispose(); hv_Indices.Dispose();
+                    hv_Width.Dispose(); hv_Height.Dispose(); hv_BandWidths.Dispose(); hv_DiffInten.Dispose(); hv_Num.Dispose(); hv_Step.Dispose(); hv_i.Dispose(); hv_RowBegin1.Dispose(); hv_ColBegin1.Dispose(); hv_IsOverlapping1.Dispose(); hv_RowEnd1.Dispose(); hv_ColEnd1.Dispose(); hv_IsOverlapping2.Dispose(); hv_Dist.Dispose(); hv_Mean.Dispose(); hv_Deviation.Dispose(); hv_Mean1.Dispose(); hv_Deviation1.Dispose(); hv_WidthMean.Dispose(); hv_WidthDev.Dispose(); hv_SquaredDev.Dispose(); hv_SquaredDevSum.Dispose(); hv_WidthSpread.Dispose(); hv_WidthDiff.Dispose(); hv_IsDarker.Dispose(); hv_Indices.Dispose();
 
                     return;
                 }
 
-                tmpLess.Dispose();
+                hv_IsDarker.Dispose();
                 // This marks each scan row where the outside strip is darker than the band. A
                 // difference of exactly zero does not count.
-                HOperatorSet.TupleLessElem(hv_DiffInten, 0, out tmpLess);
+                HOperatorSet.TupleLessElem(hv_DiffInten, 0, out hv_IsDarker);
                 hv_Indices.Dispose();
                 // TupleFind returns -1 when no row is marked. Otherwise it returns the row
                 // indices, so any result other than -1 means at least one darker row.
-                HOperatorSet.TupleFind(tmpLess, 1, out hv_Indices);
+                HOperatorSet.TupleFind(hv_IsDarker, 1, out hv_Indices);
                 if ((int)(new HTuple(hv_Indices.TupleNotEqual(-1))) != 0)
                 {
                     hv_IsNg.Dispose();
                     hv_IsNg = 1;
 
                     ho_Line0.Dispose(); ho_Rectangle4.Dispose(); ho_Rectangle3.Dispose();
-                    hv_Width.Dispose(); hv_Height.Dispose(); hv_tmpWidth.Dispose(); hv_DiffInten.Dispose(); hv_Num.Dispose(); hv_Step.Dispose(); hv_i.Dispose(); hv_RowBegin1.Dispose(); hv_ColBegin1.Dispose(); hv_IsOverlapping1.Dispose(); hv_RowEnd1.Dispose(); hv_ColEnd1.Dispose(); hv_IsOverlapping2.Dispose(); hv_Dist.Dispose(); hv_Mean.Dispose(); hv_Deviation.Dispose(); hv_Mean1.Dispose(); hv_Deviation1.Dispose(); avg.Dispose(); tmpSub.Dispose(); tmpDiff.Dispose(); tmpSum.Dispose(); tmpSqrt.Dispose(); tmpDiff1.Dispose(); tmpLess.Dispose(); hv_Indices.Dispose();
+                    hv_Width.Dispose(); hv_Height.Dispose(); hv_BandWidths.Dispose(); hv_DiffInten.Dispose(); hv_Num.Dispose(); hv_Step.Dispose(); hv_i.Dispose(); hv_RowBegin1.Dispose(); hv_ColBegin1.Dispose(); hv_IsOverlapping1.Dispose(); hv_RowEnd1.Dispose(); hv_ColEnd1.Dispose(); hv_IsOverlapping2.Dispose(); hv_Dist.Dispose(); hv_Mean.Dispose(); hv_Deviation.Dispose(); hv_Mean1.Dispose(); hv_Deviation1.Dispose(); hv_WidthMean.Dispose(); hv_WidthDev.Dispose(); hv_SquaredDev.Dispose(); hv_SquaredDevSum.Dispose(); hv_WidthSpread.Dispose(); hv_WidthDiff.Dispose(); hv_IsDarker.Dispose(); hv_Indices.Dispose();
 
                     return;
                 }
 
                 ho_Line0.Dispose(); ho_Rectangle4.Dispose(); ho_Rectangle3.Dispose();
-                hv_Width.Dispose(); hv_Height.Dispose(); hv_tmpWidth.Dispose(); hv_DiffInten.Dispose(); hv_Num.Dispose(); hv_Step.Dispose(); hv_i.Dispose(); hv_RowBegin1.Dispose(); hv_ColBegin1.Dispose(); hv_IsOverlapping1.Dispose(); hv_RowEnd1.Dispose(); hv_ColEnd1.Dispose(); hv_IsOverlapping2.Dispose(); hv_Dist.Dispose(); hv_Mean.Dispose(); hv_Deviation.Dispose(); hv_Mean1.Dispose(); hv_Deviation1.Dispose(); avg.Dispose(); tmpSub.Dispose(); tmpDiff.Dispose(); tmpSum.Dispose(); tmpSqrt.Dispose(); tmpDiff1.Dispose(); tmpLess.Dispose(); hv_Indices.Dispose();
+                hv_Width.Dispose(); hv_Height.Dispose(); hv_BandWidths.Dispose(); hv_DiffInten.Dispose(); hv_Num.Dispose(); hv_Step.Dispose(); hv_i.Dispose(); hv_RowBegin1.Dispose(); hv_ColBegin1.Dispose(); hv_IsOverlapping1.Dispose(); hv_RowEnd1.Dispose(); hv_ColEnd1.Dispose(); hv_IsOverlapping2.Dispose(); hv_Dist.Dispose(); hv_Mean.Dispose(); hv_Deviation.Dispose(); hv_Mean1.Dispose(); hv_Deviation1.Dispose(); hv_WidthMean.Dispose(); hv_WidthDev.Dispose(); hv_SquaredDev.Dispose(); hv_SquaredDevSum.Dispose(); hv_WidthSpread.Dispose(); hv_WidthDiff.Dispose(); hv_IsDarker.Dispose(); hv_Indices.Dispose();
 
                 return;
             }
@@ -372,7 +372,7 @@ namespace RalroRex
                 ho_Rectangle4.Dispose();
                 ho_Rectangle3.Dispose();
 
-                hv_Width.Dispose(); hv_Height.Dispose(); hv_tmpWidth.Dispose(); hv_DiffInten.Dispose(); hv_Num.Dispose(); hv_Step.Dispose(); hv_i.Dispose(); hv_RowBegin1.Dispose(); hv_ColBegin1.Dispose(); hv_IsOverlapping1.Dispose(); hv_RowEnd1.Dispose(); hv_ColEnd1.Dispose(); hv_IsOverlapping2.Dispose(); hv_Dist.Dispose(); hv_Mean.Dispose(); hv_Deviation.Dispose(); hv_Mean1.Dispose(); hv_Deviation1.Dispose(); avg.Dispose(); tmpSub.Dispose(); tmpDiff.Dispose(); tmpSum.Dispose(); tmpSqrt.Dispose(); tmpDiff1.Dispose(); tmpLess.Dispose(); hv_Indices.Dispose();
+                hv_Width.Dispose(); hv_Height.Dispose(); hv_BandWidths.Dispose(); hv_DiffInten.Dispose(); hv_Num.Dispose(); hv_Step.Dispose(); hv_i.Dispose(); hv_RowBegin1.Dispose(); hv_ColBegin1.Dispose(); hv_IsOverlapping1.Dispose(); hv_RowEnd1.Dispose(); hv_ColEnd1.Dispose(); hv_IsOverlapping2.Dispose(); hv_Dist.Dispose(); hv_Mean.Dispose(); hv_Deviation.Dispose(); hv_Mean1.Dispose(); hv_Deviation1.Dispose(); hv_WidthMean.Dispose(); hv_WidthDev.Dispose(); hv_SquaredDev.Dispose(); hv_SquaredDevSum.Dispose(); hv_WidthSpread.Dispose(); hv_WidthDiff.Dispose(); hv_IsDarker.Dispose(); hv_Indices.Dispose();
                 throw HDevExpDefaultException;
             }
         }

@@ -305,16 +305,16 @@ namespace RalroRex
 
             // Local iconic variables 
 
-            HObject ho_MeasureRect1, ho_crossResult;
+            HObject ho_ImageCopy, ho_crossResult;
 
             // Local control variables 
 
             HTuple hv_MeasureHeight = new HTuple(), hv_MeasureThreshold = new HTuple();
             HTuple hv_RowBegin1 = new HTuple();
-            HTuple hv_RowEdgeFirst2 = new HTuple(), hv_ColumnBegin = new HTuple();
+            HTuple hv_RowEnd = new HTuple(), hv_ColumnBegin = new HTuple();
             HTuple hv_ColumnEnd = new HTuple(), hv_Phi = new HTuple();
-            HTuple hv_RectangleLength1 = new HTuple(), hv_Width = new HTuple();
-            HTuple hv_Height = new HTuple(), hv_MsrHandle_Measure1 = new HTuple();
+            HTuple hv_CenterRow = new HTuple(), hv_CenterColumn = new HTuple();
+            HTuple hv_DeltaColumn = new HTuple(), hv_MsrHandle_Measure1 = new HTuple();
             HTuple hv_DeltaRow = new HTuple();
             HTuple hv_MeasureLength1 = new HTuple(), hv_MeasureLength2 = new HTuple();
             HTuple hv_ImageWidth = new HTuple(), hv_ImageHeight = new HTuple();
@@ -323,7 +323,7 @@ namespace RalroRex
             HTuple hv_Length1 = new HTuple();
 
             // Initialize local and output iconic variables 
-            HOperatorSet.GenEmptyObj(out ho_MeasureRect1);
+            HOperatorSet.GenEmptyObj(out ho_ImageCopy);
             HOperatorSet.GenEmptyObj(out ho_crossResult);
             hv_ResultLengths = new HTuple();
             hv_ResultRows = new HTuple();
@@ -358,33 +358,33 @@ namespace RalroRex
                 hv_ColumnBegin.Dispose();
                 hv_ColumnBegin = hv_Column - 10;
 
-                hv_RowEdgeFirst2.Dispose();
-                hv_RowEdgeFirst2 = new HTuple(hv_Row);
+                hv_RowEnd.Dispose();
+                hv_RowEnd = new HTuple(hv_Row);
 
                 hv_ColumnEnd.Dispose();
                 hv_ColumnEnd = hv_Column + 310;
 
-                hv_RectangleLength1.Dispose();
+                hv_CenterRow.Dispose();
                 // Start and end share the row Row, so this centre row equals Row and DeltaRow
                 // below is always 0.
-                hv_RectangleLength1 = 0.5 * (hv_RowBegin1 + hv_RowEdgeFirst2);
+                hv_CenterRow = 0.5 * (hv_RowBegin1 + hv_RowEnd);
 
-                hv_Width.Dispose();
+                hv_CenterColumn.Dispose();
                 // Centre column of the span from Column - 10 to Column + 310, i.e. Column + 150.
-                hv_Width = 0.5 * (hv_ColumnBegin + hv_ColumnEnd);
+                hv_CenterColumn = 0.5 * (hv_ColumnBegin + hv_ColumnEnd);
 
                 hv_DeltaRow.Dispose();
-                hv_DeltaRow = hv_RowBegin1 - hv_RowEdgeFirst2;
+                hv_DeltaRow = hv_RowBegin1 - hv_RowEnd;
 
-                hv_Height.Dispose();
-                hv_Height = hv_ColumnEnd - hv_ColumnBegin;
+                hv_DeltaColumn.Dispose();
+                hv_DeltaColumn = hv_ColumnEnd - hv_ColumnBegin;
 
                 hv_Phi.Dispose();
-                hv_Phi = hv_DeltaRow.TupleAtan2(hv_Height);
+                hv_Phi = hv_DeltaRow.TupleAtan2(hv_DeltaColumn);
 
                 hv_MeasureLength1.Dispose();
                 // Half the span length: sqrt(0² + 320²) / 2 = 160.
-                hv_MeasureLength1 = 0.5 * ((hv_DeltaRow * hv_DeltaRow) + (hv_Height * hv_Height)).TupleSqrt();
+                hv_MeasureLength1 = 0.5 * ((hv_DeltaRow * hv_DeltaRow) + (hv_DeltaColumn * hv_DeltaColumn)).TupleSqrt();
 
                 hv_MeasureLength2.Dispose();
                 hv_MeasureLength2 = new HTuple(hv_MeasureHeight);
@@ -393,12 +393,12 @@ namespace RalroRex
                 HOperatorSet.GetImageSize(ho_image, out hv_ImageWidth, out hv_ImageHeight);
 
                 hv_MsrHandle_Measure1.Dispose();
-                HOperatorSet.GenMeasureRectangle2(hv_RectangleLength1, hv_Width, hv_Phi,
+                HOperatorSet.GenMeasureRectangle2(hv_CenterRow, hv_CenterColumn, hv_Phi,
                     hv_MeasureLength1, hv_MeasureLength2, hv_ImageWidth, hv_ImageHeight,
                     "nearest_neighbor", out hv_MsrHandle_Measure1);
 
-                ho_MeasureRect1.Dispose();
-                HOperatorSet.CopyObj(ho_image, out ho_MeasureRect1, 1, 1);
+                ho_ImageCopy.Dispose();
+                HOperatorSet.CopyObj(ho_image, out ho_ImageCopy, 1, 1);
 
                 // Up to six tries adapt the threshold until exactly 8 edges are found. More than 8
                 // raises it by 1, fewer than 8 lowers it by 3 but never below 1. If no try gives
@@ -408,7 +408,7 @@ namespace RalroRex
                     hv_RowEdgeFirst1.Dispose(); hv_ColumnEdgeFirst1.Dispose(); hv_Amplitude.Dispose(); hv_Length1.Dispose();
                     // Sigma 5 smooths the profile before edge detection. "all"/"all" accepts both
                     // transition directions and keeps every edge above the threshold.
-                    HOperatorSet.MeasurePos(ho_MeasureRect1, hv_MsrHandle_Measure1, 5, hv_MeasureThreshold,
+                    HOperatorSet.MeasurePos(ho_ImageCopy, hv_MsrHandle_Measure1, 5, hv_MeasureThreshold,
                         "all", "all", out hv_RowEdgeFirst1, out hv_ColumnEdgeFirst1, out hv_Amplitude, out hv_Length1);
                     ho_crossResult.Dispose();
                     HOperatorSet.GenCrossContourXld(out ho_crossResult, hv_RowEdgeFirst1,
@@ -480,19 +480,19 @@ namespace RalroRex
                 if (HDevWindowStack.IsOpen())
                 {
                 }
-                ho_MeasureRect1.Dispose();
+                ho_ImageCopy.Dispose();
                 ho_crossResult.Dispose();
 
                 hv_MeasureHeight.Dispose();
                 hv_MeasureThreshold.Dispose();
                 hv_RowBegin1.Dispose();
-                hv_RowEdgeFirst2.Dispose();
+                hv_RowEnd.Dispose();
                 hv_ColumnBegin.Dispose();
                 hv_ColumnEnd.Dispose();
                 hv_Phi.Dispose();
-                hv_RectangleLength1.Dispose();
-                hv_Width.Dispose();
-                hv_Height.Dispose();
+                hv_CenterRow.Dispose();
+                hv_CenterColumn.Dispose();
+                hv_DeltaColumn.Dispose();
                 hv_MsrHandle_Measure1.Dispose();
                 hv_DeltaRow.Dispose();
                 hv_MeasureLength1.Dispose();
@@ -509,18 +509,18 @@ namespace RalroRex
             }
             catch (HalconException HDevExpDefaultException)
             {
-                ho_MeasureRect1.Dispose();
+                ho_ImageCopy.Dispose();
                 ho_crossResult.Dispose();
                 hv_MeasureHeight.Dispose();
                 hv_MeasureThreshold.Dispose();
                 hv_RowBegin1.Dispose();
-                hv_RowEdgeFirst2.Dispose();
+                hv_RowEnd.Dispose();
                 hv_ColumnBegin.Dispose();
                 hv_ColumnEnd.Dispose();
                 hv_Phi.Dispose();
-                hv_RectangleLength1.Dispose();
-                hv_Width.Dispose();
-                hv_Height.Dispose();
+                hv_CenterRow.Dispose();
+                hv_CenterColumn.Dispose();
+                hv_DeltaColumn.Dispose();
                 hv_MsrHandle_Measure1.Dispose();
                 hv_DeltaRow.Dispose();
                 hv_MeasureLength1.Dispose();
@@ -560,9 +560,9 @@ namespace RalroRex
 
             HTuple hv_Width = new HTuple(), hv_Height = new HTuple(), hv_MeasureHeight = new HTuple();
             HTuple hv_MeasureThreshold = new HTuple(), hv_MeasureDistance = new HTuple();
-            HTuple hv_RowEdgeFirst2 = new HTuple(), hv_ColumnEdgeFirst = new HTuple();
-            HTuple hv_ColumnBegin = new HTuple(), hv_ColumnEnd = new HTuple(), hv_Phi = new HTuple();
-            HTuple hv_RectangleLength1 = new HTuple(), hv_RectangleLength2 = new HTuple();
+            HTuple hv_RowBegin = new HTuple(), hv_ColumnBegin = new HTuple();
+            HTuple hv_RowEnd = new HTuple(), hv_ColumnEnd = new HTuple(), hv_Phi = new HTuple();
+            HTuple hv_CenterRow = new HTuple(), hv_CenterColumn = new HTuple();
             HTuple hv_DeltaRow = new HTuple(), hv_DeltaColumn = new HTuple();
             HTuple hv_MeasureLength1 = new HTuple(), hv_MeasureLength2 = new HTuple();
             HTuple hv_MsrHandle_Measure1 = new HTuple();
@@ -584,30 +584,30 @@ namespace RalroRex
                 HOperatorSet.SetSystem("int_zooming", "false");
                 //测量参数
 
-                hv_RowEdgeFirst2.Dispose();
-                hv_RowEdgeFirst2 = new HTuple(hv_StartRow);
-                hv_ColumnEdgeFirst.Dispose();
-                // The 5-pixel offset starts the scan just right of the start point.
-                hv_ColumnEdgeFirst = hv_StartColumn + 5;
+                hv_RowBegin.Dispose();
+                hv_RowBegin = new HTuple(hv_StartRow);
                 hv_ColumnBegin.Dispose();
-                hv_ColumnBegin = new HTuple(hv_StartRow);
+                // The 5-pixel offset starts the scan just right of the start point.
+                hv_ColumnBegin = hv_StartColumn + 5;
+                hv_RowEnd.Dispose();
+                hv_RowEnd = new HTuple(hv_StartRow);
                 hv_ColumnEnd.Dispose();
                 hv_ColumnEnd = new HTuple(hv_Width);
 
-                hv_RectangleLength1.Dispose();
+                hv_CenterRow.Dispose();
                 // The rectangle runs from StartColumn + 5 to the image width. Example: StartColumn
                 // = 100 and width 1000 give a centre column of 552.5 and a half-length of 447.5.
-                hv_RectangleLength1 = 0.5 * (hv_RowEdgeFirst2 + hv_ColumnBegin);
-                hv_RectangleLength2.Dispose();
-                hv_RectangleLength2 = 0.5 * (hv_ColumnEdgeFirst + hv_ColumnEnd);
+                hv_CenterRow = 0.5 * (hv_RowBegin + hv_RowEnd);
+                hv_CenterColumn.Dispose();
+                hv_CenterColumn = 0.5 * (hv_ColumnBegin + hv_ColumnEnd);
 
                 hv_DeltaRow.Dispose();
-                // Both ends lie on StartRow (ColumnBegin holds StartRow here), so DeltaRow is 0
+                // Both ends lie on StartRow, so DeltaRow is 0
                 // and Phi is 0. The scan runs horizontally along that row.
-                hv_DeltaRow = hv_RowEdgeFirst2 - hv_ColumnBegin;
+                hv_DeltaRow = hv_RowBegin - hv_RowEnd;
 
                 hv_DeltaColumn.Dispose();
-                hv_DeltaColumn = hv_ColumnEnd - hv_ColumnEdgeFirst;
+                hv_DeltaColumn = hv_ColumnEnd - hv_ColumnBegin;
                 hv_Phi.Dispose();
                 hv_Phi = hv_DeltaRow.TupleAtan2(hv_DeltaColumn);
 
@@ -621,7 +621,7 @@ namespace RalroRex
                 hv_MsrHandle_Measure1.Dispose();
                 // Bicubic interpolation is used here, while Get_PointsAndLength uses nearest
                 // neighbour.
-                HOperatorSet.GenMeasureRectangle2(hv_RectangleLength1, hv_RectangleLength2,
+                HOperatorSet.GenMeasureRectangle2(hv_CenterRow, hv_CenterColumn,
                     hv_Phi, hv_MeasureLength1, hv_MeasureLength2, hv_Width, hv_Height, "bicubic",
                     out hv_MsrHandle_Measure1);
 
@@ -650,13 +650,13 @@ namespace RalroRex
                 hv_MeasureHeight.Dispose();
                 hv_MeasureThreshold.Dispose();
                 hv_MeasureDistance.Dispose();
-                hv_RowEdgeFirst2.Dispose();
-                hv_ColumnEdgeFirst.Dispose();
+                hv_RowBegin.Dispose();
                 hv_ColumnBegin.Dispose();
+                hv_RowEnd.Dispose();
                 hv_ColumnEnd.Dispose();
                 hv_Phi.Dispose();
-                hv_RectangleLength1.Dispose();
-                hv_RectangleLength2.Dispose();
+                hv_CenterRow.Dispose();
+                hv_CenterColumn.Dispose();
                 hv_DeltaRow.Dispose();
                 hv_DeltaColumn.Dispose();
                 hv_MeasureLength1.Dispose();
@@ -677,13 +677,13 @@ namespace RalroRex
                 hv_MeasureHeight.Dispose();
                 hv_MeasureThreshold.Dispose();
                 hv_MeasureDistance.Dispose();
-                hv_RowEdgeFirst2.Dispose();
-                hv_ColumnEdgeFirst.Dispose();
+                hv_RowBegin.Dispose();
                 hv_ColumnBegin.Dispose();
+                hv_RowEnd.Dispose();
                 hv_ColumnEnd.Dispose();
                 hv_Phi.Dispose();
-                hv_RectangleLength1.Dispose();
-                hv_RectangleLength2.Dispose();
+                hv_CenterRow.Dispose();
+                hv_CenterColumn.Dispose();
                 hv_DeltaRow.Dispose();
                 hv_DeltaColumn.Dispose();
                 hv_MeasureLength1.Dispose();

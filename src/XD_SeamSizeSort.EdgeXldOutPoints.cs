@@ -34,8 +34,8 @@ namespace RalroRex
             HTuple hv_Index = new HTuple(), hv_HomMat2D001 = new HTuple();
             HTuple hv_Row2 = new HTuple(), hv_Column2 = new HTuple();
             HTuple hv_x = new HTuple(), hv_y = new HTuple(), hv_NextX = new HTuple();
-            HTuple hv_IntensityLeft = new HTuple(), hv_SortOrder = new HTuple();
-            HTuple hv_IntensityRight = new HTuple();
+            HTuple hv_IntensityLeft = new HTuple(), hv_ProbeRows = new HTuple();
+            HTuple hv_ProbeCols = new HTuple();
             HTuple hv_Ydifference = new HTuple(), hv_xDifference = new HTuple();
             HTuple hv_Exception = new HTuple();
 
@@ -174,46 +174,46 @@ namespace RalroRex
                         // crossing, so probing reaches the right image border.
                         if ((int)(new HTuple(hv_i.TupleEqual(4))) != 0)
                         {
-                            hv_SortOrder.Dispose();
+                            hv_ProbeRows.Dispose();
                             HDevDisposeHelper dh12 = new HDevDisposeHelper();
                             try
                             {
-                                hv_SortOrder = new HTuple();
-                                hv_SortOrder = hv_SortOrder.TupleConcat(hv_x, hv_NextX);
+                                hv_ProbeRows = new HTuple();
+                                hv_ProbeRows = hv_ProbeRows.TupleConcat(hv_x, hv_NextX);
                             }
                             finally { if (dh12 != null) dh12.Dispose(); }
-                            hv_IntensityRight.Dispose();
+                            hv_ProbeCols.Dispose();
                             HDevDisposeHelper dh13 = new HDevDisposeHelper();
                             try
                             {
-                                hv_IntensityRight = new HTuple();
-                                hv_IntensityRight = hv_IntensityRight.TupleConcat(hv_y, hv_ImageWidth);
+                                hv_ProbeCols = new HTuple();
+                                hv_ProbeCols = hv_ProbeCols.TupleConcat(hv_y, hv_ImageWidth);
                             }
                             finally { if (dh13 != null) dh13.Dispose(); }
                         }
                         else
                         {
-                            hv_SortOrder.Dispose();
+                            hv_ProbeRows.Dispose();
                             HDevDisposeHelper dh14 = new HDevDisposeHelper();
                             try
                             {
-                                hv_SortOrder = new HTuple();
-                                hv_SortOrder = hv_SortOrder.TupleConcat(hv_x, hv_NextX);
+                                hv_ProbeRows = new HTuple();
+                                hv_ProbeRows = hv_ProbeRows.TupleConcat(hv_x, hv_NextX);
                             }
                             finally { if (dh14 != null) dh14.Dispose(); }
-                            hv_IntensityRight.Dispose();
+                            hv_ProbeCols.Dispose();
                             HDevDisposeHelper dh15 = new HDevDisposeHelper();
                             try
                             {
-                                hv_IntensityRight = new HTuple();
-                                hv_IntensityRight = hv_IntensityRight.TupleConcat(hv_y, hv_IntensityLeft);
+                                hv_ProbeCols = new HTuple();
+                                hv_ProbeCols = hv_ProbeCols.TupleConcat(hv_y, hv_IntensityLeft);
                             }
                             finally { if (dh15 != null) dh15.Dispose(); }
                         }
                         ho_out.Dispose();
                         // Cross marker of the probe segment. It is rebuilt each pass and is not
                         // passed out.
-                        HOperatorSet.GenCrossContourXld(out ho_out, hv_SortOrder, hv_IntensityRight,
+                        HOperatorSet.GenCrossContourXld(out ho_out, hv_ProbeRows, hv_ProbeCols,
                             20, 0.6);
 
                         hv_Rows.Dispose(); hv_Columns.Dispose();
@@ -221,7 +221,7 @@ namespace RalroRex
                         // is used with the caller's threshold and transition, and the fixed
                         // numeric settings 15, 5 and 1 are passed to Get_Edge_Points. If nothing
                         // is found, no points are added for this segment.
-                        Get_Edge_Points(ho_image, hv_SortOrder, hv_IntensityRight, 15, 5, 1, hv_MeasureThreshold,
+                        Get_Edge_Points(ho_image, hv_ProbeRows, hv_ProbeCols, 15, 5, 1, hv_MeasureThreshold,
                             "first", hv_MeasureTransition, out hv_Rows, out hv_Columns);
                         ho_out2.Dispose();
                         HOperatorSet.GenCrossContourXld(out ho_out2, hv_Rows, hv_Columns, 6, 0.785398);
@@ -288,8 +288,8 @@ namespace RalroRex
                 hv_y.Dispose();
                 hv_NextX.Dispose();
                 hv_IntensityLeft.Dispose();
-                hv_SortOrder.Dispose();
-                hv_IntensityRight.Dispose();
+                hv_ProbeRows.Dispose();
+                hv_ProbeCols.Dispose();
                 hv_Ydifference.Dispose();
                 hv_xDifference.Dispose();
                 hv_Exception.Dispose();
@@ -320,8 +320,8 @@ namespace RalroRex
                 hv_y.Dispose();
                 hv_NextX.Dispose();
                 hv_IntensityLeft.Dispose();
-                hv_SortOrder.Dispose();
-                hv_IntensityRight.Dispose();
+                hv_ProbeRows.Dispose();
+                hv_ProbeCols.Dispose();
                 hv_Ydifference.Dispose();
                 hv_xDifference.Dispose();
                 hv_Exception.Dispose();
@@ -355,7 +355,7 @@ namespace RalroRex
             HTuple hv_x = new HTuple(), hv_y = new HTuple();
             HTuple hv_Distance = new HTuple(), hv_Angle = new HTuple();
             HTuple hv_i = new HTuple(), hv_HomMat2D001 = new HTuple();
-            HTuple hv_SortOrder = new HTuple(), hv_IntensityRight = new HTuple();
+            HTuple hv_ProbeRows = new HTuple(), hv_ProbeCols = new HTuple();
             HTuple hv_Rows1 = new HTuple(), hv_Columns1 = new HTuple();
             HTuple hv_UpRows = new HTuple(), hv_UpColumns = new HTuple();
             HTuple hv_ImageWidth = new HTuple(), hv_ImageHeight = new HTuple();
@@ -416,39 +416,39 @@ namespace RalroRex
                     // of at the rotated point's column.
                     if ((int)(new HTuple(hv_i.TupleEqual(4))) != 0)
                     {
-                        hv_SortOrder.Dispose();
+                        hv_ProbeRows.Dispose();
                         HDevDisposeHelper dh2 = new HDevDisposeHelper();
                         try
                         {
-                            hv_SortOrder = new HTuple();
-                            hv_SortOrder = hv_SortOrder.TupleConcat(hv_Row, hv_Row2);
+                            hv_ProbeRows = new HTuple();
+                            hv_ProbeRows = hv_ProbeRows.TupleConcat(hv_Row, hv_Row2);
                         }
                         finally { if (dh2 != null) dh2.Dispose(); }
-                        hv_IntensityRight.Dispose();
+                        hv_ProbeCols.Dispose();
                         HDevDisposeHelper dh3 = new HDevDisposeHelper();
                         try
                         {
-                            hv_IntensityRight = new HTuple();
-                            hv_IntensityRight = hv_IntensityRight.TupleConcat(hv_Column, hv_EndColumn);
+                            hv_ProbeCols = new HTuple();
+                            hv_ProbeCols = hv_ProbeCols.TupleConcat(hv_Column, hv_EndColumn);
                         }
                         finally { if (dh3 != null) dh3.Dispose(); }
                     }
                     else
                     {
-                        hv_SortOrder.Dispose();
+                        hv_ProbeRows.Dispose();
                         HDevDisposeHelper dh4 = new HDevDisposeHelper();
                         try
                         {
-                            hv_SortOrder = new HTuple();
-                            hv_SortOrder = hv_SortOrder.TupleConcat(hv_Row, hv_Row2);
+                            hv_ProbeRows = new HTuple();
+                            hv_ProbeRows = hv_ProbeRows.TupleConcat(hv_Row, hv_Row2);
                         }
                         finally { if (dh4 != null) dh4.Dispose(); }
-                        hv_IntensityRight.Dispose();
+                        hv_ProbeCols.Dispose();
                         HDevDisposeHelper dh5 = new HDevDisposeHelper();
                         try
                         {
-                            hv_IntensityRight = new HTuple();
-                            hv_IntensityRight = hv_IntensityRight.TupleConcat(hv_Column, hv_Column2);
+                            hv_ProbeCols = new HTuple();
+                            hv_ProbeCols = hv_ProbeCols.TupleConcat(hv_Column, hv_Column2);
                         }
                         finally { if (dh5 != null) dh5.Dispose(); }
                     }
@@ -461,17 +461,17 @@ namespace RalroRex
                         // Thresholds fall back from 10 to 8 to 5, and a lower one is tried only
                         // when the higher one found nothing. If all three find nothing, the
                         // segment adds no points.
-                        Get_Edge_Points(ho_image, hv_SortOrder, hv_IntensityRight, 50, 3, 1, 10, "first",
+                        Get_Edge_Points(ho_image, hv_ProbeRows, hv_ProbeCols, 50, 3, 1, 10, "first",
                             "negative", out hv_Rows1, out hv_Columns1);
                         if ((int)(new HTuple(((hv_Rows1.TupleLength())).TupleLessEqual(0))) != 0)
                         {
                             hv_Rows1.Dispose(); hv_Columns1.Dispose();
-                            Get_Edge_Points(ho_image, hv_SortOrder, hv_IntensityRight, 50, 3, 1, 8, "first",
+                            Get_Edge_Points(ho_image, hv_ProbeRows, hv_ProbeCols, 50, 3, 1, 8, "first",
                                 "negative", out hv_Rows1, out hv_Columns1);
                             if ((int)(new HTuple(((hv_Rows1.TupleLength())).TupleLessEqual(0))) != 0)
                             {
                                 hv_Rows1.Dispose(); hv_Columns1.Dispose();
-                                Get_Edge_Points(ho_image, hv_SortOrder, hv_IntensityRight, 50, 3, 1, 5, "first",
+                                Get_Edge_Points(ho_image, hv_ProbeRows, hv_ProbeCols, 50, 3, 1, 5, "first",
                                     "negative", out hv_Rows1, out hv_Columns1);
                             }
                         }
@@ -479,17 +479,17 @@ namespace RalroRex
                     else
                     {
                         hv_Rows1.Dispose(); hv_Columns1.Dispose();
-                        Get_Edge_Points(ho_image, hv_SortOrder, hv_IntensityRight, 50, 3, 1, 10, "last",
+                        Get_Edge_Points(ho_image, hv_ProbeRows, hv_ProbeCols, 50, 3, 1, 10, "last",
                             "negative", out hv_Rows1, out hv_Columns1);
                         if ((int)(new HTuple(((hv_Rows1.TupleLength())).TupleLessEqual(0))) != 0)
                         {
                             hv_Rows1.Dispose(); hv_Columns1.Dispose();
-                            Get_Edge_Points(ho_image, hv_SortOrder, hv_IntensityRight, 50, 3, 1, 8, "last",
+                            Get_Edge_Points(ho_image, hv_ProbeRows, hv_ProbeCols, 50, 3, 1, 8, "last",
                                 "negative", out hv_Rows1, out hv_Columns1);
                             if ((int)(new HTuple(((hv_Rows1.TupleLength())).TupleLessEqual(0))) != 0)
                             {
                                 hv_Rows1.Dispose(); hv_Columns1.Dispose();
-                                Get_Edge_Points(ho_image, hv_SortOrder, hv_IntensityRight, 50, 3, 1, 5, "last",
+                                Get_Edge_Points(ho_image, hv_ProbeRows, hv_ProbeCols, 50, 3, 1, 5, "last",
                                     "negative", out hv_Rows1, out hv_Columns1);
                             }
                         }
@@ -716,8 +716,8 @@ namespace RalroRex
                 hv_Angle.Dispose();
                 hv_i.Dispose();
                 hv_HomMat2D001.Dispose();
-                hv_SortOrder.Dispose();
-                hv_IntensityRight.Dispose();
+                hv_ProbeRows.Dispose();
+                hv_ProbeCols.Dispose();
                 hv_Rows1.Dispose();
                 hv_Columns1.Dispose();
                 hv_UpRows.Dispose();
@@ -746,8 +746,8 @@ namespace RalroRex
                 hv_Angle.Dispose();
                 hv_i.Dispose();
                 hv_HomMat2D001.Dispose();
-                hv_SortOrder.Dispose();
-                hv_IntensityRight.Dispose();
+                hv_ProbeRows.Dispose();
+                hv_ProbeCols.Dispose();
                 hv_Rows1.Dispose();
                 hv_Columns1.Dispose();
                 hv_UpRows.Dispose();

@@ -37,7 +37,7 @@ namespace RalroRex
             HObject ho_Defect1 = null, ho_Defect1Blob = null, ho_Defect1Fill = null, ho_RegionOpening = null;
             HObject ho_Defect1Open = null, ho_RegionClosing = null, ho_RegionDilation = null;
             HObject ho_CheckRegion2 = null, ho_ImageSunken = null, ho_Sunken = null;
-            HObject ho_SunmkenRegionUnion = null, ho_DefectUnion = null;
+            HObject ho_CandidateUnion = null, ho_DefectUnion = null;
             HObject ho_DefectSub = null, ho_ConnectedDefect = null, ho_SelectedRegions2 = null;
             HObject ho_ObjectSelected = null, ho_DefectWkin = null, ho_SelectedDefect = null;
             HObject ho_OutLineRegion = null, ho_OutRegion = null, ho_SeamsIntersection = null;
@@ -71,7 +71,7 @@ namespace RalroRex
             HOperatorSet.GenEmptyObj(out ho_CheckRegion2);
             HOperatorSet.GenEmptyObj(out ho_ImageSunken);
             HOperatorSet.GenEmptyObj(out ho_Sunken);
-            HOperatorSet.GenEmptyObj(out ho_SunmkenRegionUnion);
+            HOperatorSet.GenEmptyObj(out ho_CandidateUnion);
             HOperatorSet.GenEmptyObj(out ho_DefectUnion);
             HOperatorSet.GenEmptyObj(out ho_DefectSub);
             HOperatorSet.GenEmptyObj(out ho_ConnectedDefect);
@@ -186,28 +186,28 @@ namespace RalroRex
                 ho_ImageSunken.Dispose(); ho_Sunken.Dispose();
                 Get_SunkenMin_Region(ho_Image, ho_InRegion, ho_CheckRegion2, out ho_ImageSunken,
                     out ho_Sunken);
-                ho_SunmkenRegionUnion.Dispose();
-                HOperatorSet.Union1(ho_CheckRegion2, out ho_SunmkenRegionUnion);
+                ho_CandidateUnion.Dispose();
+                HOperatorSet.Union1(ho_CheckRegion2, out ho_CandidateUnion);
                 ho_DefectUnion.Dispose();
                 HOperatorSet.Union1(ho_ImageSunken, out ho_DefectUnion);
                 ho_DefectSub.Dispose();
                 // This removes the regions returned by Get_SunkenMin_Region from the merged
                 // candidates. Connection below then splits the remainder into blobs, so each blob
                 // is judged on its own.
-                HOperatorSet.Difference(ho_SunmkenRegionUnion, ho_DefectUnion, out ho_DefectSub
+                HOperatorSet.Difference(ho_CandidateUnion, ho_DefectUnion, out ho_DefectSub
                     );
                 ho_ConnectedDefect.Dispose();
                 HOperatorSet.Connection(ho_DefectSub, out ho_ConnectedDefect);
-                HTuple _x = new HTuple();
+                HTuple _blobCount = new HTuple();
                
-                HOperatorSet.CountObj(ho_ConnectedDefect, out _x);
+                HOperatorSet.CountObj(ho_ConnectedDefect, out _blobCount);
                
                 ho_SelectedRegions2.Dispose();
                 HOperatorSet.GenEmptyObj(out ho_SelectedRegions2);
-                HTuple end_val127 = _x;
+                HTuple end_val127 = _blobCount;
                 HTuple step_val127 = 1;
-                // HTuple.Continue runs the index from 1 to _x inclusive. With zero blobs the body
-                // never runs and nothing is rejected.
+                // HTuple.Continue runs the index from 1 to _blobCount inclusive. With zero blobs the
+                // body never runs and nothing is rejected.
                 for (hv_Index = 1; hv_Index.Continue(end_val127, step_val127); hv_Index = hv_Index.TupleAdd(step_val127))
                 {
                     ho_SelectedDefect.Dispose();
@@ -351,13 +351,13 @@ namespace RalroRex
                     HOperatorSet.VarThreshold(ho_ImageSub, out ho_DefectCope, 150,
                         100, 0.5, hv_ImageGrayBackground + 10, "light");
                 }
-                HTuple _wd = new HTuple();
+                HTuple _keptCount = new HTuple();
                
-                HOperatorSet.CountObj(ho_DefectWkin, out _wd);
+                HOperatorSet.CountObj(ho_DefectWkin, out _keptCount);
                 ho_DefectRegion.Dispose();
                 // Copying from index 1 for the counted number of objects takes every region, so
                 // the output no longer depends on ho_DefectWkin, which is disposed below.
-                HOperatorSet.CopyObj(ho_DefectWkin, out ho_DefectRegion, 1, _wd);
+                HOperatorSet.CopyObj(ho_DefectWkin, out ho_DefectRegion, 1, _keptCount);
                 ho_SelectedApperance.Dispose();
                 // ho_OutSelectRegion is taken from ho_Defect1Open, before closing, dilation, area
                 // filtering and the edge, height and seam tests. So it can contain regions that
@@ -365,15 +365,15 @@ namespace RalroRex
                 HOperatorSet.SelectShape(ho_Defect1Open, out ho_SelectedApperance,
             "area", "and",
             (new HTuple(30)), 9999999);
-                HTuple _cout = new HTuple();
+                HTuple _selectedCount = new HTuple();
               
-                HOperatorSet.CountObj(ho_SelectedApperance, out _cout);
+                HOperatorSet.CountObj(ho_SelectedApperance, out _selectedCount);
                
                 ho_OutSelectRegion.Dispose();
                 // Like the copy above, this copies all selected regions into the output before the
                 // locals are freed.
                 HOperatorSet.CopyObj(ho_SelectedApperance, out ho_OutSelectRegion, 1,
-                    _cout);
+                    _selectedCount);
                 // This closes the top window first. The draw mode and display calls below then go
                 // to whichever window becomes active next, if one is open.
                 if (HDevWindowStack.IsOpen())
@@ -410,7 +410,7 @@ namespace RalroRex
                 ho_CheckRegion2.Dispose();
                 ho_ImageSunken.Dispose();
                 ho_Sunken.Dispose();
-                ho_SunmkenRegionUnion.Dispose();
+                ho_CandidateUnion.Dispose();
                 ho_DefectUnion.Dispose();
                 ho_DefectSub.Dispose();
                 ho_ConnectedDefect.Dispose();
@@ -458,7 +458,7 @@ namespace RalroRex
                 ho_CheckRegion2.Dispose();
                 ho_ImageSunken.Dispose();
                 ho_Sunken.Dispose();
-                ho_SunmkenRegionUnion.Dispose();
+                ho_CandidateUnion.Dispose();
                 ho_DefectUnion.Dispose();
                 ho_DefectSub.Dispose();
                 ho_ConnectedDefect.Dispose();
@@ -517,7 +517,7 @@ namespace RalroRex
             // Local control variables 
 
             HTuple _hdl = new HTuple(), _Measurement = new HTuple();
-            HTuple _Dis = new HTuple(), _length = new HTuple();
+            HTuple _Dis = new HTuple(), _measureNum = new HTuple();
             // Initialize local and output iconic variables 
             HOperatorSet.GenEmptyObj(out ho_Contour);
             hv_PointsRow = new HTuple();
@@ -555,10 +555,10 @@ namespace RalroRex
                     // TupleInt truncates, so measures are spaced roughly every hv_MeasureLength2
                     // pixels along the line. For example, a line 305 px long with
                     // hv_MeasureLength2 = 10 gives 30 measures.
-                    HOperatorSet.TupleInt(_Dis / hv_MeasureLength2, out _length);
+                    HOperatorSet.TupleInt(_Dis / hv_MeasureLength2, out _measureNum);
                 }
                 HOperatorSet.SetMetrologyObjectParam(_hdl, _Measurement, "num_measures",
-                    _length);
+                    _measureNum);
                 HOperatorSet.ApplyMetrologyModel(ho_image, _hdl);
                 ho_Contour.Dispose();
                 HTuple _Row = new HTuple();

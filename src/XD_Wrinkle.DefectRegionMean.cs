@@ -24,13 +24,13 @@ namespace RalroRex
             HObject ho_ImageSub, ho_ImageMedian, ho_ConnRegionWatershedsThreshold;
             HObject ho_ImageInvertScaled;
 
-            HObject ho_TMP_Region;
-            HOperatorSet.GenEmptyObj(out ho_TMP_Region);
+            HObject ho_BelowTopRegions;
+            HOperatorSet.GenEmptyObj(out ho_BelowTopRegions);
 
             // Local control variables 
             HTuple hv_Width = new HTuple(), hv_Height = new HTuple(), hv_I = new HTuple();
-            HTuple hv_TMP_Row = new HTuple(), hv_TMP_Column = new HTuple();
-            HTuple hv_TMP_Min = new HTuple();
+            HTuple hv_Rows = new HTuple(), hv_Columns = new HTuple();
+            HTuple hv_MinRow = new HTuple();
             HTuple hv_Number = new HTuple(), hv_Number1 = new HTuple();
             // Initialize local and output iconic variables 
             HOperatorSet.GenEmptyObj(out ho_RegionDynThresh);
@@ -75,30 +75,30 @@ namespace RalroRex
                     hv_DefectMinArea, 99999999);
                 hv_Number.Dispose();
                 HOperatorSet.CountObj(ho_SelectedRegions, out hv_Number);
-                ho_TMP_Region.Dispose();
-                HOperatorSet.GenEmptyObj(out ho_TMP_Region);
+                ho_BelowTopRegions.Dispose();
+                HOperatorSet.GenEmptyObj(out ho_BelowTopRegions);
                 // HTuple object indices start at 1. When Number is 0 the loop body never runs,
-                // TMP_Region stays empty, and nothing is subtracted by it.
+                // BelowTopRegions stays empty, and nothing is subtracted by it.
                 for (hv_I = 1; (int)hv_I <= (int)hv_Number; hv_I = (int)hv_I + 1)
                 {
                     ho_SelectedRegions_Big.Dispose();
                     HOperatorSet.SelectObj(ho_SelectedRegions, out ho_SelectedRegions_Big, hv_I);
-                    hv_TMP_Row.Dispose();
-                    hv_TMP_Column.Dispose();
-                    HOperatorSet.GetRegionPoints(ho_SelectedRegions_Big, out hv_TMP_Row, out hv_TMP_Column);
-                    hv_TMP_Min.Dispose();
-                    HOperatorSet.TupleMin(hv_TMP_Row, out hv_TMP_Min);
+                    hv_Rows.Dispose();
+                    hv_Columns.Dispose();
+                    HOperatorSet.GetRegionPoints(ho_SelectedRegions_Big, out hv_Rows, out hv_Columns);
+                    hv_MinRow.Dispose();
+                    HOperatorSet.TupleMin(hv_Rows, out hv_MinRow);
                     // Regions whose topmost row is greater than 20 are collected here, and that
                     // whole set is subtracted further down. So only regions that reach row 20 or
                     // higher survive into the result.
-                    if ((int)new HTuple(hv_TMP_Min.TupleGreater(20)) != 0)
+                    if ((int)new HTuple(hv_MinRow.TupleGreater(20)) != 0)
                     {
-                        HObject ithRegion;
+                        HObject ho_Concat;
                         // ConcatObj returns a new object. The old accumulator is disposed and then
                         // replaced, so only one native copy is held on each pass.
-                        HOperatorSet.ConcatObj(ho_TMP_Region, ho_SelectedRegions_Big, out ithRegion);
-                        ho_TMP_Region.Dispose();
-                        ho_TMP_Region = ithRegion;
+                        HOperatorSet.ConcatObj(ho_BelowTopRegions, ho_SelectedRegions_Big, out ho_Concat);
+                        ho_BelowTopRegions.Dispose();
+                        ho_BelowTopRegions = ho_Concat;
                     }
                 }
 
@@ -108,7 +108,7 @@ namespace RalroRex
                 // This runs after subtracting NoRegion, so a region is dropped if it lies in
                 // NoRegion or was collected by the row test above. The order of the two
                 // subtractions doesn't change the result.
-                HOperatorSet.Difference(ho_RegionDifference, ho_TMP_Region, out ho_RegionDifference1);
+                HOperatorSet.Difference(ho_RegionDifference, ho_BelowTopRegions, out ho_RegionDifference1);
 
                 ho_SelectedRegionsArea.Dispose();
                 // The fixed minimum of 300 pixels applies after the subtractions, on top of
@@ -175,7 +175,7 @@ namespace RalroRex
                 ho_ConnectedRegions.Dispose();
                 ho_RegionFillUp.Dispose();
                 ho_SelectedRegions.Dispose();
-                ho_TMP_Region.Dispose();
+                ho_BelowTopRegions.Dispose();
                 ho_SelectedRegions_Big.Dispose();
                 ho_RegionDifference.Dispose();
                 ho_RegionDifference1.Dispose();
@@ -191,9 +191,9 @@ namespace RalroRex
                 ho_ImageInvertScaled.Dispose();
                 hv_Number.Dispose();
                 hv_I.Dispose();
-                hv_TMP_Row.Dispose();
-                hv_TMP_Column.Dispose();
-                hv_TMP_Min.Dispose();
+                hv_Rows.Dispose();
+                hv_Columns.Dispose();
+                hv_MinRow.Dispose();
                 hv_Number1.Dispose();
                 hv_Width.Dispose();
                 hv_Height.Dispose();
@@ -205,7 +205,7 @@ namespace RalroRex
                 ho_ConnectedRegions.Dispose();
                 ho_RegionFillUp.Dispose();
                 ho_SelectedRegions.Dispose();
-                ho_TMP_Region.Dispose();
+                ho_BelowTopRegions.Dispose();
                 ho_SelectedRegions_Big.Dispose();
                 ho_RegionDifference.Dispose();
                 ho_RegionDifference1.Dispose();
@@ -222,9 +222,9 @@ namespace RalroRex
                 ho_GaussFilter.Dispose();
                 hv_Number.Dispose();
                 hv_I.Dispose();
-                hv_TMP_Row.Dispose();
-                hv_TMP_Column.Dispose();
-                hv_TMP_Min.Dispose();
+                hv_Rows.Dispose();
+                hv_Columns.Dispose();
+                hv_MinRow.Dispose();
                 hv_Number1.Dispose();
                 hv_Width.Dispose();
                 hv_Height.Dispose();

@@ -18,8 +18,8 @@ namespace RalroRex
 
             HTuple hv_Iter = new HTuple(), hv_Matrix = new HTuple();
             HTuple hv_Matrix0 = new HTuple(), hv_Matrix1 = new HTuple();
-            HTuple hv_F = new HTuple(), hv_Pose = new HTuple();
-            HTuple hv_SumSquareError = new HTuple();
+            HTuple hv_F = new HTuple(), hv_Coefficients = new HTuple();
+            HTuple hv_FittedGray = new HTuple();
             // Initialize local and output iconic variables 
             HOperatorSet.GenEmptyObj(out ho_CrossContour);
             HOperatorSet.GenEmptyObj(out ho_CrossContour1);
@@ -73,11 +73,11 @@ namespace RalroRex
                         out hv_F);
                 }
                 //计算拟合方程系数 （最小二乘拟合）
-                hv_Pose.Dispose();
+                hv_Coefficients.Dispose();
 
                 // With more rows than columns, "general" solves the system in the least-squares
                 // sense and returns a 3 x 1 coefficient vector.
-                HOperatorSet.SolveMatrix(hv_Matrix, "general", 0, hv_F, out hv_Pose);
+                HOperatorSet.SolveMatrix(hv_Matrix, "general", 0, hv_F, out hv_Coefficients);
                 //得到拟合函数
 
                 hv_Iter.Dispose();
@@ -87,26 +87,25 @@ namespace RalroRex
                         )) - 1, 1);
                 }
                 //计算参数
-                HTuple _p0 = null;//aX * X
-                HTuple _p1 = null;//bX
-                HTuple _p2 = null;
+                HTuple _a = null;//aX * X
+                HTuple _b = null;//bX
+                HTuple _c = null;
                 //计算系数
-                hv_SumSquareError.Dispose();
-                HOperatorSet.GetValueMatrix(hv_Pose, 0, 0, out _p0);
-                HOperatorSet.GetValueMatrix(hv_Pose, 1, 0, out _p1);
-                HOperatorSet.GetValueMatrix(hv_Pose, 2, 0, out _p2);
+                hv_FittedGray.Dispose();
+                HOperatorSet.GetValueMatrix(hv_Coefficients, 0, 0, out _a);
+                HOperatorSet.GetValueMatrix(hv_Coefficients, 1, 0, out _b);
+                HOperatorSet.GetValueMatrix(hv_Coefficients, 2, 0, out _c);
 
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
-                    // Evaluates the fitted curve at every index. The variable name
-                    // notwithstanding, this holds fitted gray values, not an error sum.
-                    hv_SumSquareError = _p0 * hv_Iter * hv_Iter + _p1 * hv_Iter + _p2;
+                    // Evaluates the fitted curve at every index, giving N fitted gray values.
+                    hv_FittedGray = _a * hv_Iter * hv_Iter + _b * hv_Iter + _c;
                 }
                 ho_CrossContour1.Dispose();
-                HOperatorSet.GenCrossContourXld(out ho_CrossContour1, hv_SumSquareError,
+                HOperatorSet.GenCrossContourXld(out ho_CrossContour1, hv_FittedGray,
                     hv_Iter, 6, 0.785398);
                 hv_OutGray.Dispose();
-                hv_OutGray = hv_SumSquareError.Clone();
+                hv_OutGray = hv_FittedGray.Clone();
 
 
 
@@ -119,8 +118,8 @@ namespace RalroRex
                 hv_Matrix0.Dispose();
                 hv_Matrix1.Dispose();
                 hv_F.Dispose();
-                hv_Pose.Dispose();
-                hv_SumSquareError.Dispose();
+                hv_Coefficients.Dispose();
+                hv_FittedGray.Dispose();
 
                 return;
             }
@@ -134,8 +133,8 @@ namespace RalroRex
                 hv_Matrix0.Dispose();
                 hv_Matrix1.Dispose();
                 hv_F.Dispose();
-                hv_Pose.Dispose();
-                hv_SumSquareError.Dispose();
+                hv_Coefficients.Dispose();
+                hv_FittedGray.Dispose();
 
                 throw HDevExpDefaultException;
             }
@@ -155,11 +154,11 @@ namespace RalroRex
             HTuple hv_Pairs = new HTuple(), hv_Matrix = new HTuple();
             HTuple hv_Matrix0 = new HTuple(), hv_Matrix1 = new HTuple();
             HTuple hv_Matrix2 = new HTuple(), hv_Matrix3 = new HTuple();
-            HTuple hv_F = new HTuple(), hv_Pose = new HTuple(), hv_Iter = new HTuple();
+            HTuple hv_F = new HTuple(), hv_Coefficients = new HTuple(), hv_Iter = new HTuple();
             HTuple hv_Params0 = new HTuple();
             HTuple hv_Params1 = new HTuple(), hv_Params2 = new HTuple();
             HTuple hv_Params3 = new HTuple(), hv_Params4 = new HTuple();
-            HTuple hv_SumSquareError = new HTuple();
+            HTuple hv_FittedGray = new HTuple();
             // Initialize local and output iconic variables 
             //获取拟合曲线
             //输出数据为图像上的点 色灰度值
@@ -222,10 +221,10 @@ namespace RalroRex
                         out hv_F);
                 }
                 //计算拟合方程系数 （最小二乘拟合）
-                hv_Pose.Dispose();
+                hv_Coefficients.Dispose();
                 // Solution rows follow the column order x^4, x^3, x^2, x, 1, and they are read
                 // back in that order as Params0..Params4.
-                HOperatorSet.SolveMatrix(hv_Matrix, "general", 0, hv_F, out hv_Pose);
+                HOperatorSet.SolveMatrix(hv_Matrix, "general", 0, hv_F, out hv_Coefficients);
                 //得到拟合函数
 
                 hv_Iter.Dispose();
@@ -238,22 +237,22 @@ namespace RalroRex
 
 
 
-                HOperatorSet.GetValueMatrix(hv_Pose, 0, 0, out hv_Params0);
-                HOperatorSet.GetValueMatrix(hv_Pose, 1, 0, out hv_Params1);
-                HOperatorSet.GetValueMatrix(hv_Pose, 2, 0, out hv_Params2);
-                HOperatorSet.GetValueMatrix(hv_Pose, 3, 0, out hv_Params3);
-                HOperatorSet.GetValueMatrix(hv_Pose, 4, 0, out hv_Params4);
+                HOperatorSet.GetValueMatrix(hv_Coefficients, 0, 0, out hv_Params0);
+                HOperatorSet.GetValueMatrix(hv_Coefficients, 1, 0, out hv_Params1);
+                HOperatorSet.GetValueMatrix(hv_Coefficients, 2, 0, out hv_Params2);
+                HOperatorSet.GetValueMatrix(hv_Coefficients, 3, 0, out hv_Params3);
+                HOperatorSet.GetValueMatrix(hv_Coefficients, 4, 0, out hv_Params4);
 
                 //计算系数
-                hv_SumSquareError.Dispose();
+                hv_FittedGray.Dispose();
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
                     // Evaluates Params0*x^4 + Params1*x^3 + Params2*x^2 + Params3*x + Params4 at
                     // each index, giving N fitted gray values.
-                    hv_SumSquareError = ((((((hv_Params0 * hv_Iter) * hv_Iter) * hv_Iter) * hv_Iter) + ((((hv_Params1 * hv_Iter) * hv_Iter) * hv_Iter))) + ((hv_Params2 * hv_Iter) * hv_Iter)) + (hv_Params3 * hv_Iter) + hv_Params4;
+                    hv_FittedGray = ((((((hv_Params0 * hv_Iter) * hv_Iter) * hv_Iter) * hv_Iter) + ((((hv_Params1 * hv_Iter) * hv_Iter) * hv_Iter))) + ((hv_Params2 * hv_Iter) * hv_Iter)) + (hv_Params3 * hv_Iter) + hv_Params4;
                 }
                 hv_OutGray.Dispose();
-                hv_OutGray = hv_SumSquareError.Clone();
+                hv_OutGray = hv_FittedGray.Clone();
 
                 hv_Iter1.Dispose();
                 hv_Ys1.Dispose();
@@ -264,14 +263,14 @@ namespace RalroRex
                 hv_Matrix2.Dispose();
                 hv_Matrix3.Dispose();
                 hv_F.Dispose();
-                hv_Pose.Dispose();
+                hv_Coefficients.Dispose();
                 hv_Iter.Dispose();
                 hv_Params0.Dispose();
                 hv_Params1.Dispose();
                 hv_Params2.Dispose();
                 hv_Params3.Dispose();
                 hv_Params4.Dispose();
-                hv_SumSquareError.Dispose();
+                hv_FittedGray.Dispose();
 
                 return;
             }
@@ -286,14 +285,14 @@ namespace RalroRex
                 hv_Matrix2.Dispose();
                 hv_Matrix3.Dispose();
                 hv_F.Dispose();
-                hv_Pose.Dispose();
+                hv_Coefficients.Dispose();
                 hv_Iter.Dispose();
                 hv_Params0.Dispose();
                 hv_Params1.Dispose();
                 hv_Params2.Dispose();
                 hv_Params3.Dispose();
                 hv_Params4.Dispose();
-                hv_SumSquareError.Dispose();
+                hv_FittedGray.Dispose();
 
                 throw HDevExpDefaultException;
             }
@@ -320,8 +319,8 @@ namespace RalroRex
             HTuple hv_Iter = new HTuple(), hv_H = new HTuple();
             HTuple hv_CenterLine = new HTuple(), hv_Delta = new HTuple();
             HTuple hv_ptY = new HTuple(), hv_PtsY_Abs = new HTuple();
-            HTuple hv_PointingLine = new HTuple(), hv_Alpha = new HTuple();
-            HTuple hv_Y = new HTuple(), hv_IsOverlapping = new HTuple();
+            HTuple hv_HullRows = new HTuple(), hv_Col = new HTuple();
+            HTuple hv_HullCols = new HTuple(), hv_IsOverlapping = new HTuple();
             HTuple hv_indices = new HTuple();
             HTuple hv_PtsY_Abs_Begin = new HTuple(), hv_PtsY_Abs_End = new HTuple();
             // Initialize local and output iconic variables 
@@ -414,42 +413,42 @@ namespace RalroRex
                 hv_PtsY_Abs = new HTuple();
                 //角度线 随便找一个中心点连线就行
 
-                for (hv_Alpha = 0 + 50; (int)hv_Alpha <= (int)((new HTuple(hv_Delta.TupleLength()
-                    )) + 49); hv_Alpha = (int)hv_Alpha + 1)
+                for (hv_Col = 0 + 50; (int)hv_Col <= (int)((new HTuple(hv_Delta.TupleLength()
+                    )) + 49); hv_Col = (int)hv_Col + 1)
                 {
                     //角度线
                     //配置角度起点和终点 用直线形式
-                    hv_PointingLine.Dispose();
-                    hv_Y.Dispose();
+                    hv_HullRows.Dispose();
+                    hv_HullCols.Dispose();
                     hv_IsOverlapping.Dispose();
-                    // Vertical line at column Alpha running from row 0 up to row -100000. Because
+                    // Vertical line at column Col running from row 0 up to row -100000. Because
                     // all negated gray values lie within that span, it crosses the hull wherever
                     // the hull spans that column.
-                    HOperatorSet.IntersectionLineContourXld(ho_Contours, 0, hv_Alpha, -100000,
-                        hv_Alpha, out hv_PointingLine, out hv_Y, out hv_IsOverlapping);
+                    HOperatorSet.IntersectionLineContourXld(ho_Contours, 0, hv_Col, -100000,
+                        hv_Col, out hv_HullRows, out hv_HullCols, out hv_IsOverlapping);
                     //排序对应的Y
                     hv_indices.Dispose();
                     // Sorting the intersection rows ascending puts the most negative row first,
                     // which is the highest gray value on the hull at this column.
-                    HOperatorSet.TupleSortIndex(hv_PointingLine, out hv_indices);
+                    HOperatorSet.TupleSortIndex(hv_HullRows, out hv_indices);
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
                         {
                             HTuple
-                              ExpTmpLocalVar_Alpha_Sorted = hv_PointingLine.TupleSelect(
+                              ExpTmpLocalVar_HullRows = hv_HullRows.TupleSelect(
                                 hv_indices);
-                            hv_PointingLine.Dispose();
-                            hv_PointingLine = ExpTmpLocalVar_Alpha_Sorted;
+                            hv_HullRows.Dispose();
+                            hv_HullRows = ExpTmpLocalVar_HullRows;
                         }
                     }
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
                         {
                             HTuple
-                              ExpTmpLocalVar_PointingLine = hv_Y.TupleSelect(
+                              ExpTmpLocalVar_HullCols = hv_HullCols.TupleSelect(
                                 hv_indices);
-                            hv_Y.Dispose();
-                            hv_Y = ExpTmpLocalVar_PointingLine;
+                            hv_HullCols.Dispose();
+                            hv_HullCols = ExpTmpLocalVar_HullCols;
                         }
                     }
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
@@ -457,7 +456,7 @@ namespace RalroRex
                         {
                             HTuple
                               ExpTmpLocalVar_PtsY_Abs = hv_PtsY_Abs.TupleConcat(
-                                hv_PointingLine.TupleSelect(0));
+                                hv_HullRows.TupleSelect(0));
                             hv_PtsY_Abs.Dispose();
                             hv_PtsY_Abs = ExpTmpLocalVar_PtsY_Abs;
                         }
@@ -513,9 +512,9 @@ namespace RalroRex
                 hv_Delta.Dispose();
                 hv_ptY.Dispose();
                 hv_PtsY_Abs.Dispose();
-                hv_PointingLine.Dispose();
-                hv_Alpha.Dispose();
-                hv_Y.Dispose();
+                hv_HullRows.Dispose();
+                hv_Col.Dispose();
+                hv_HullCols.Dispose();
                 hv_IsOverlapping.Dispose();
                 hv_indices.Dispose();
                 hv_PtsY_Abs_Begin.Dispose();
@@ -539,9 +538,9 @@ namespace RalroRex
                 hv_Delta.Dispose();
                 hv_ptY.Dispose();
                 hv_PtsY_Abs.Dispose();
-                hv_PointingLine.Dispose();
-                hv_Alpha.Dispose();
-                hv_Y.Dispose();
+                hv_HullRows.Dispose();
+                hv_Col.Dispose();
+                hv_HullCols.Dispose();
                 hv_IsOverlapping.Dispose();
                 hv_indices.Dispose();
                 hv_PtsY_Abs_Begin.Dispose();

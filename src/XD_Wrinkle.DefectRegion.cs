@@ -34,8 +34,8 @@ namespace RalroRex
 
             // Local control variables 
 
-            HTuple hv_LineCol1 = new HTuple(), hv_UpLocate = new HTuple();
-            HTuple hv_MaxIndices = new HTuple(), hv_Area = new HTuple();
+            HTuple hv_IsOk = new HTuple(), hv_ErrorMessage = new HTuple();
+            HTuple hv_MaxRow = new HTuple(), hv_Area = new HTuple();
             HTuple hv_Row = new HTuple(), hv_Column = new HTuple();
             HTuple hv_Index1 = new HTuple(), hv_Area1 = new HTuple();
             HTuple hv_Row1 = new HTuple(), hv_Column1 = new HTuple();
@@ -79,10 +79,10 @@ namespace RalroRex
                 HOperatorSet.GenEmptyObj(out ho_BeltRegion);
                 // An out parameter overwrites the handle, so each object must be disposed before
                 // the call that refills it, or the old HALCON object leaks.
-                ho_LocationContour.Dispose();ho_TestRegion.Dispose();ho_BeltRegion.Dispose();hv_LineCol1.Dispose();hv_UpLocate.Dispose();
+                ho_LocationContour.Dispose();ho_TestRegion.Dispose();ho_BeltRegion.Dispose();hv_IsOk.Dispose();hv_ErrorMessage.Dispose();
                 Get_TestRegion(ho_Image, out ho_LocationContour, out ho_TestRegion, out ho_BeltRegion,
-                    100, hv_StartLocation, hv_UpRetract, hv_DownRetract, 0, out hv_LineCol1,
-                    out hv_UpLocate);
+                    100, hv_StartLocation, hv_UpRetract, hv_DownRetract, 0, out hv_IsOk,
+                    out hv_ErrorMessage);
 
 
 
@@ -136,9 +136,9 @@ namespace RalroRex
                     ho_tempRegion1.Dispose();
                     ho_tempRegion2.Dispose();
 
-                    hv_LineCol1.Dispose();
-                    hv_UpLocate.Dispose();
-                    hv_MaxIndices.Dispose();
+                    hv_IsOk.Dispose();
+                    hv_ErrorMessage.Dispose();
+                    hv_MaxRow.Dispose();
                     hv_Area.Dispose();
                     hv_Row.Dispose();
                     hv_Column.Dispose();
@@ -208,12 +208,12 @@ namespace RalroRex
                         }
                         hv_TestRow.Dispose(); hv_TestColumn.Dispose();
                         HOperatorSet.GetRegionPoints(ho_DefectRegion, out hv_TestRow, out hv_TestColumn);
-                        hv_MaxIndices.Dispose();
+                        hv_MaxRow.Dispose();
                         // TupleMax returns the largest row value, not its index. TupleFind on the
                         // next line turns that value into positions within the point list.
-                        HOperatorSet.TupleMax(hv_TestRow, out hv_MaxIndices);
+                        HOperatorSet.TupleMax(hv_TestRow, out hv_MaxRow);
                         hv_DefectNumber1.Dispose();
-                        HOperatorSet.TupleFind(hv_TestRow, hv_MaxIndices, out hv_DefectNumber1);
+                        HOperatorSet.TupleFind(hv_TestRow, hv_MaxRow, out hv_DefectNumber1);
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
                             ho_tempRegion1.Dispose();
@@ -255,9 +255,9 @@ namespace RalroRex
                 ho_tempRegion1.Dispose();
                 ho_tempRegion2.Dispose();
 
-                hv_LineCol1.Dispose();
-                hv_UpLocate.Dispose();
-                hv_MaxIndices.Dispose();
+                hv_IsOk.Dispose();
+                hv_ErrorMessage.Dispose();
+                hv_MaxRow.Dispose();
                 hv_Area.Dispose();
                 hv_Row.Dispose();
                 hv_Column.Dispose();
@@ -288,9 +288,9 @@ namespace RalroRex
                 ho_tempRegion1.Dispose();
                 ho_tempRegion2.Dispose();
 
-                hv_LineCol1.Dispose();
-                hv_UpLocate.Dispose();
-                hv_MaxIndices.Dispose();
+                hv_IsOk.Dispose();
+                hv_ErrorMessage.Dispose();
+                hv_MaxRow.Dispose();
                 hv_Area.Dispose();
                 hv_Row.Dispose();
                 hv_Column.Dispose();

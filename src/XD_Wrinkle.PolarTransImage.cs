@@ -99,7 +99,7 @@ namespace RalroRex
                     // Two vertical lines, 10 pixels inside the left and right extremes of the
                     // search region, cut it so that the two end pieces come apart from the middle
                     // band. Moving the 10-pixel offset changes how much is trimmed off each end.
-                    HOperatorSet.GenRegionLine(out ho_RegionLines, new HTuple(0).TupleConcat((HTuple)0), (hv_ColMin + 10).TupleConcat(hv_ColMax - 10), hv_Height.TupleConcat(hv_Height), (hv_ColMin + 10).TupleConcat(hv_ColMax - 10));
+                    HOperatorSet.GenRegionLine(out ho_RegionLines, new HTuple(0).TupleConcat(0), (hv_ColMin + 10).TupleConcat(hv_ColMax - 10), hv_Height.TupleConcat(hv_Height), (hv_ColMin + 10).TupleConcat(hv_ColMax - 10));
                 }
                 ho_RegionDifference.Dispose();
                 HOperatorSet.Difference(ho_SearchRegion, ho_RegionLines, out ho_RegionDifference);

@@ -18,7 +18,7 @@ namespace RalroRex
             HTuple hv_index = new HTuple(), hv_RowLine = new HTuple();
             HTuple hv_ColData1 = new HTuple(), hv_Len_Width = new HTuple();
             HTuple hv_Len_Height = new HTuple(), hv_Phi_Vertical = new HTuple();
-            HTuple hv_AbsoluteHisto = new HTuple(), hv_Deviation = new HTuple();
+            HTuple hv_MeanGray = new HTuple(), hv_Deviation = new HTuple();
             HTuple hv_Function = new HTuple(), hv_FunctionSmoothed = new HTuple();
             HTuple hv_FunctionFirstDerivative = new HTuple(), hv_Max = new HTuple();
             HTuple hv_Min = new HTuple(), hv_Extrema = new HTuple();
@@ -27,7 +27,7 @@ namespace RalroRex
             HTuple hv_I = new HTuple(), hv_Min_pos_sort = new HTuple();
             HTuple hv_Less = new HTuple(), hv_Diff_Neg = new HTuple();
             HTuple hv_Pos_Min = new HTuple(), hv_J = new HTuple();
-            HTuple hv_Max_pos_sort = new HTuple(), hv_index_inner = new HTuple();
+            HTuple hv_Max_pos_sort = new HTuple(), hv_EdgeCols = new HTuple();
             HTuple hv_Row_Const = new HTuple();
 
             HOperatorSet.GenEmptyObj(out ho_Cross);
@@ -79,13 +79,13 @@ namespace RalroRex
                     // value per pixel. That gives a gray profile across the row, slightly averaged
                     // by the neighbouring pixels.
                     HOperatorSet.GenRectangle2(out ho_Rectangle, hv_RowLine, hv_ColData1, hv_Len_Width, hv_Len_Height, hv_Phi_Vertical);
-                    hv_AbsoluteHisto.Dispose(); hv_Deviation.Dispose();
-                    HOperatorSet.Intensity(ho_Rectangle, ho_Image, out hv_AbsoluteHisto, out hv_Deviation);
+                    hv_MeanGray.Dispose(); hv_Deviation.Dispose();
+                    HOperatorSet.Intensity(ho_Rectangle, ho_Image, out hv_MeanGray, out hv_Deviation);
                     hv_Function.Dispose();
                     // The function's x values are the array indices 0..Width-1. The line starts at
                     // column 0, so an x value equals an image column, and the extrema positions
                     // are used directly as columns below.
-                    HOperatorSet.CreateFunct1dArray(hv_AbsoluteHisto, out hv_Function);
+                    HOperatorSet.CreateFunct1dArray(hv_MeanGray, out hv_Function);
                     hv_FunctionSmoothed.Dispose();
                     // Gaussian smoothing with sigma 5 is applied before differentiating, so
                     // single-pixel noise does not create extrema. A larger sigma merges nearby
@@ -97,13 +97,13 @@ namespace RalroRex
                     // Only strict local extrema of the derivative are kept. Plateaus give no
                     // position.
                     HOperatorSet.LocalMinMaxFunct1d(hv_FunctionFirstDerivative, "strict_min_max",
-                        "true", out hv_Max, out hv_Min);
+                        "true", out hv_Min, out hv_Max);
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
                         hv_Extrema.Dispose();
                         // Maxima and minima are merged and sorted by position, so hv_Extrema and
                         // hv_YValues stay index-aligned for the lookups below.
-                        HOperatorSet.TupleSort(hv_Max.TupleConcat(hv_Min), out hv_Extrema);
+                        HOperatorSet.TupleSort(hv_Min.TupleConcat(hv_Max), out hv_Extrema);
                     }
                     hv_YValues.Dispose();
                     HOperatorSet.GetYValueFunct1d(hv_FunctionFirstDerivative, hv_Extrema, "constant", out hv_YValues);
@@ -119,16 +119,16 @@ namespace RalroRex
                     {
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
-                            hv_Min_pos_sort.Dispose();
+                            hv_Max_pos_sort.Dispose();
                             // TupleFind returns every position holding this value, and only the
                             // first is used. That position is zeroed below, so a later equal value
                             // in hv_Diff resolves to its next occurrence and is not matched to the
                             // same extremum again.
-                            HOperatorSet.TupleFind(hv_YValues, hv_Diff.TupleSelect(hv_I), out hv_Min_pos_sort);
+                            HOperatorSet.TupleFind(hv_YValues, hv_Diff.TupleSelect(hv_I), out hv_Max_pos_sort);
                         }
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
-                            HTuple ExpTmpLocalVar_Pos_Max = hv_Pos_Max.TupleConcat(hv_Extrema.TupleSelect(hv_Min_pos_sort.TupleSelect(0)));
+                            HTuple ExpTmpLocalVar_Pos_Max = hv_Pos_Max.TupleConcat(hv_Extrema.TupleSelect(hv_Max_pos_sort.TupleSelect(0)));
                             hv_Pos_Max.Dispose();
                             hv_Pos_Max = ExpTmpLocalVar_Pos_Max;
                         }
@@ -137,7 +137,7 @@ namespace RalroRex
                         // The zeroing also stops the value from passing the < -10 test in the
                         // negative pass. That cannot happen anyway, since it is > 10, but the
                         // negative loop depends on the same zero-after-use rule.
-                        hv_YValues[hv_Min_pos_sort.TupleSelect(0)] = 0;
+                        hv_YValues[hv_Max_pos_sort.TupleSelect(0)] = 0;
                     }
                     hv_Less.Dispose();
                     // Only derivative valleys below -10 count as falling edges, mirroring the +10
@@ -151,34 +151,34 @@ namespace RalroRex
                     {
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
-                            hv_Max_pos_sort.Dispose();
+                            hv_Min_pos_sort.Dispose();
                             // Same first-match-then-zero scheme as the positive pass, for equal
                             // negative derivative values.
-                            HOperatorSet.TupleFind(hv_YValues, hv_Diff_Neg.TupleSelect(hv_J), out hv_Max_pos_sort);
+                            HOperatorSet.TupleFind(hv_YValues, hv_Diff_Neg.TupleSelect(hv_J), out hv_Min_pos_sort);
                         }
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
-                            HTuple ExpTmpLocalVar_Pos_Min = hv_Pos_Min.TupleConcat(hv_Extrema.TupleSelect(hv_Max_pos_sort.TupleSelect(0)));
+                            HTuple ExpTmpLocalVar_Pos_Min = hv_Pos_Min.TupleConcat(hv_Extrema.TupleSelect(hv_Min_pos_sort.TupleSelect(0)));
                             hv_Pos_Min.Dispose();
                             hv_Pos_Min = ExpTmpLocalVar_Pos_Min;
                         }
                         if (hv_YValues == null)
                             hv_YValues = new HTuple();
-                        hv_YValues[hv_Max_pos_sort.TupleSelect(0)] = 0;
+                        hv_YValues[hv_Min_pos_sort.TupleSelect(0)] = 0;
                     }
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
-                        hv_index_inner.Dispose();
+                        hv_EdgeCols.Dispose();
                         // Rising and falling edge columns are combined in column order. If none
                         // passed the thresholds this is empty and the row adds no points.
-                        HOperatorSet.TupleSort(hv_Pos_Max.TupleConcat(hv_Pos_Min), out hv_index_inner);
+                        HOperatorSet.TupleSort(hv_Pos_Max.TupleConcat(hv_Pos_Min), out hv_EdgeCols);
                     }
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
                         hv_Row_Const.Dispose();
                         // Each column found on this row gets the row's index as its row
                         // coordinate, so the row and column tuples stay the same length.
-                        HOperatorSet.TupleGenConst(new HTuple(hv_index_inner.TupleLength()), hv_index,
+                        HOperatorSet.TupleGenConst(new HTuple(hv_EdgeCols.TupleLength()), hv_index,
                             out hv_Row_Const);
                     }
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
@@ -189,7 +189,7 @@ namespace RalroRex
                     }
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
-                        HTuple ExpTmpLocalVar_Center1_Col = hv_Center1_Col.TupleConcat(hv_index_inner);
+                        HTuple ExpTmpLocalVar_Center1_Col = hv_Center1_Col.TupleConcat(hv_EdgeCols);
                         hv_Center1_Col.Dispose();
                         hv_Center1_Col = ExpTmpLocalVar_Center1_Col;
                     }
@@ -220,7 +220,7 @@ namespace RalroRex
                 hv_Len_Width.Dispose();
                 hv_Len_Height.Dispose();
                 hv_Phi_Vertical.Dispose();
-                hv_AbsoluteHisto.Dispose();
+                hv_MeanGray.Dispose();
                 hv_Deviation.Dispose();
                 hv_Function.Dispose();
                 hv_FunctionSmoothed.Dispose();
@@ -239,7 +239,7 @@ namespace RalroRex
                 hv_Pos_Min.Dispose();
                 hv_J.Dispose();
                 hv_Max_pos_sort.Dispose();
-                hv_index_inner.Dispose();
+                hv_EdgeCols.Dispose();
                 hv_Row_Const.Dispose();
 
                 // Every HTuple and HObject is disposed on both the return path and the throw path.
@@ -260,7 +260,7 @@ namespace RalroRex
                 hv_Len_Width.Dispose();
                 hv_Len_Height.Dispose();
                 hv_Phi_Vertical.Dispose();
-                hv_AbsoluteHisto.Dispose();
+                hv_MeanGray.Dispose();
                 hv_Deviation.Dispose();
                 hv_Function.Dispose();
                 hv_FunctionSmoothed.Dispose();
@@ -279,7 +279,7 @@ namespace RalroRex
                 hv_Pos_Min.Dispose();
                 hv_J.Dispose();
                 hv_Max_pos_sort.Dispose();
-                hv_index_inner.Dispose();
+                hv_EdgeCols.Dispose();
                 hv_Row_Const.Dispose();
 
                 throw HDevExpDefaultException1;

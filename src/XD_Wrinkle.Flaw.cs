@@ -302,10 +302,10 @@ namespace RalroRex
             HTuple hv_Phi = new HTuple(), hv_Length1 = new HTuple();
             HTuple hv_Length2 = new HTuple(), hv_Width = new HTuple();
             HTuple hv_Height = new HTuple(), hv_MeasureHandle = new HTuple();
-            HTuple hv_ValuesSmoothold = new HTuple(), hv_Sigma = new HTuple();
+            HTuple hv_GrayValues = new HTuple(), hv_Sigma = new HTuple();
             HTuple hv_Function = new HTuple(), hv_ValuesSmooth = new HTuple();
             HTuple hv_ValuesSmoothDeriv = new HTuple(), hv_RowStart = new HTuple();
-            HTuple hv_ColStart = new HTuple(), hv_tuple = new HTuple();
+            HTuple hv_ColStart = new HTuple(), hv_Positions = new HTuple();
             HTuple hv_XMin = new HTuple(), hv_XMax = new HTuple();
             HTuple hv_L1 = new HTuple(), hv_ValuesTest = new HTuple();
             HTuple hv_Max = new HTuple(), hv_Index = new HTuple();
@@ -369,14 +369,14 @@ namespace RalroRex
                 // half-width hv_MeasureLength2. Nearest-neighbour sampling is used for the
                 // projection.
                 HOperatorSet.GenMeasureRectangle2(hv_r, hv_c, hv_Phi, hv_Length1, hv_Length2, hv_Width, hv_Height, "nearest_neighbor", out hv_MeasureHandle);
-                hv_ValuesSmoothold.Dispose();
+                hv_GrayValues.Dispose();
                 // The profile is the mean gray value across the rectangle's width, taken at each
                 // step along the line from the start point towards the end point.
-                HOperatorSet.MeasureProjection(ho_Image, hv_MeasureHandle, out hv_ValuesSmoothold);
+                HOperatorSet.MeasureProjection(ho_Image, hv_MeasureHandle, out hv_GrayValues);
                 hv_Sigma.Dispose();
                 hv_Sigma = new HTuple(hv_MeasureSigma);
                 hv_Function.Dispose();
-                HOperatorSet.CreateFunct1dArray(hv_ValuesSmoothold, out hv_Function);
+                HOperatorSet.CreateFunct1dArray(hv_GrayValues, out hv_Function);
                 hv_ValuesSmooth.Dispose();
                 HOperatorSet.SmoothFunct1dGauss(hv_Function, hv_Sigma, out hv_ValuesSmooth);
                 hv_ValuesSmoothDeriv.Dispose();
@@ -399,16 +399,16 @@ namespace RalroRex
                 // The x range of the derivative runs over the profile indices. Each index is one
                 // pixel step along the line from the start end.
                 HOperatorSet.XRangeFunct1d(hv_ValuesSmoothDeriv, out hv_XMin, out hv_XMax);
-                hv_tuple.Dispose();
+                hv_Positions.Dispose();
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
-                    hv_tuple = HTuple.TupleGenSequence(hv_XMin, hv_XMax, 1);
+                    hv_Positions = HTuple.TupleGenSequence(hv_XMin, hv_XMax, 1);
                 }
                 hv_L1.Dispose();
                 // L1 holds the smoothed first derivative at every integer position. Positive
                 // values mean the gray value rises towards the end point, and negative values mean
                 // it falls.
-                HOperatorSet.GetYValueFunct1d(hv_ValuesSmoothDeriv, hv_tuple, "constant", out hv_L1);
+                HOperatorSet.GetYValueFunct1d(hv_ValuesSmoothDeriv, hv_Positions, "constant", out hv_L1);
                 // Polarity selects which derivative sample becomes the result. Any value other
                 // than "Second", "Max" or "Min" falls back to the strongest positive slope.
                 if ((int)(hv_Polarity.TupleEqual("Second")) != 0)
@@ -474,12 +474,12 @@ namespace RalroRex
                     // The chosen position is converted back to image coordinates by walking from
                     // the start end along Phi. The row subtracts sin(Phi) for the same reason it
                     // was added above. With ties, the first occurrence is used.
-                    hv_outRow = hv_RowStart - ((hv_tuple.TupleSelect(hv_Index.TupleSelect(0))) * (hv_Phi.TupleSin()));
+                    hv_outRow = hv_RowStart - ((hv_Positions.TupleSelect(hv_Index.TupleSelect(0))) * (hv_Phi.TupleSin()));
                 }
                 hv_outColumn.Dispose();
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
-                    hv_outColumn = hv_ColStart + ((hv_tuple.TupleSelect(hv_Index.TupleSelect(0))) * (hv_Phi.TupleCos()));
+                    hv_outColumn = hv_ColStart + ((hv_Positions.TupleSelect(hv_Index.TupleSelect(0))) * (hv_Phi.TupleCos()));
                 }
 
                 hv_Row1.Dispose();
@@ -496,14 +496,14 @@ namespace RalroRex
                 hv_Width.Dispose();
                 hv_Height.Dispose();
                 hv_MeasureHandle.Dispose();
-                hv_ValuesSmoothold.Dispose();
+                hv_GrayValues.Dispose();
                 hv_Sigma.Dispose();
                 hv_Function.Dispose();
                 hv_ValuesSmooth.Dispose();
                 hv_ValuesSmoothDeriv.Dispose();
                 hv_RowStart.Dispose();
                 hv_ColStart.Dispose();
-                hv_tuple.Dispose();
+                hv_Positions.Dispose();
                 hv_XMin.Dispose();
                 hv_XMax.Dispose();
                 hv_L1.Dispose();
@@ -534,14 +534,14 @@ namespace RalroRex
                 hv_Width.Dispose();
                 hv_Height.Dispose();
                 hv_MeasureHandle.Dispose();
-                hv_ValuesSmoothold.Dispose();
+                hv_GrayValues.Dispose();
                 hv_Sigma.Dispose();
                 hv_Function.Dispose();
                 hv_ValuesSmooth.Dispose();
                 hv_ValuesSmoothDeriv.Dispose();
                 hv_RowStart.Dispose();
                 hv_ColStart.Dispose();
-                hv_tuple.Dispose();
+                hv_Positions.Dispose();
                 hv_XMin.Dispose();
                 hv_XMax.Dispose();
                 hv_L1.Dispose();

@@ -501,9 +501,9 @@ namespace RalroRex
             HTuple hv_MarginCenter_Y = new HTuple(), hv_Step = new HTuple();
             HTuple hv_Index = new HTuple(), hv_Row = new HTuple();
             HTuple hv_Column = new HTuple(), hv_Dist = new HTuple();
-            HTuple hv_SortIndex = new HTuple(), hv_MinColumn = new HTuple();
-            HTuple hv_MinColumnRow = new HTuple(), hv_MaxColumn = new HTuple();
-            HTuple hv_MaxColumnRow = new HTuple(), hv_X_inverse = new HTuple();
+            HTuple hv_SortIndex = new HTuple(), hv_MinPointRow = new HTuple();
+            HTuple hv_MinPointCol = new HTuple(), hv_MaxPointRow = new HTuple();
+            HTuple hv_MaxPointCol = new HTuple(), hv_X_inverse = new HTuple();
             HTuple hv_Y_inverse = new HTuple();
             //Initialize local and output iconic variables 
             HOperatorSet.GenEmptyObj(out ho_OutContour);
@@ -578,22 +578,22 @@ namespace RalroRex
                     }
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
-                        hv_MinColumn.Dispose(); hv_MinColumnRow.Dispose();
+                        hv_MinPointRow.Dispose(); hv_MinPointCol.Dispose();
                         // The search runs from the largest-row crossing toward the smallest-row
                         // crossing in "Min" mode, with 10 and 1 as the other arguments.
                         Get_Max_Min_Point(ho_Image, hv_Row.TupleSelect((new HTuple(hv_Row.TupleLength()
                             )) - 1), hv_Column.TupleSelect((new HTuple(hv_Row.TupleLength()
                             )) - 1), hv_Row.TupleSelect(0), hv_Column.TupleSelect(0), 10, 1, "Min",
-                            out hv_MinColumn, out hv_MinColumnRow);
+                            out hv_MinPointRow, out hv_MinPointCol);
                     }
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
-                        hv_MaxColumn.Dispose(); hv_MaxColumnRow.Dispose();
+                        hv_MaxPointRow.Dispose(); hv_MaxPointCol.Dispose();
                         // The "Max" search starts from the "Min" result and ends at the same
                         // smallest-row crossing. The second point therefore depends on the first,
                         // and the order of the two calls matters.
-                        Get_Max_Min_Point(ho_Image, hv_MinColumn, hv_MinColumnRow, hv_Row.TupleSelect(
-                            0), hv_Column.TupleSelect(0), 10, 1, "Max", out hv_MaxColumn, out hv_MaxColumnRow);
+                        Get_Max_Min_Point(ho_Image, hv_MinPointRow, hv_MinPointCol, hv_Row.TupleSelect(
+                            0), hv_Column.TupleSelect(0), 10, 1, "Max", out hv_MaxPointRow, out hv_MaxPointCol);
                     }
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
@@ -601,7 +601,7 @@ namespace RalroRex
                             HTuple ExpTmpLocalVar_MarginTop_X;
                             // Each cut appends exactly one value to all four lists, so after the
                             // loop each list holds 49 index-aligned entries.
-                            ExpTmpLocalVar_MarginTop_X = hv_MarginTop_X.TupleConcat(hv_MaxColumn);
+                            ExpTmpLocalVar_MarginTop_X = hv_MarginTop_X.TupleConcat(hv_MaxPointRow);
                             hv_MarginTop_X.Dispose();
                             hv_MarginTop_X = ExpTmpLocalVar_MarginTop_X;
                         }
@@ -610,7 +610,7 @@ namespace RalroRex
                     {
                         {
                             HTuple ExpTmpLocalVar_MarginTop_Y;
-                            ExpTmpLocalVar_MarginTop_Y = hv_MarginTop_Y.TupleConcat(hv_MaxColumnRow);
+                            ExpTmpLocalVar_MarginTop_Y = hv_MarginTop_Y.TupleConcat(hv_MaxPointCol);
                             hv_MarginTop_Y.Dispose();
                             hv_MarginTop_Y = ExpTmpLocalVar_MarginTop_Y;
                         }
@@ -619,7 +619,7 @@ namespace RalroRex
                     {
                         {
                             HTuple ExpTmpLocalVar_MarginCenter_X;
-                            ExpTmpLocalVar_MarginCenter_X = hv_MarginCenter_X.TupleConcat(hv_MinColumn);
+                            ExpTmpLocalVar_MarginCenter_X = hv_MarginCenter_X.TupleConcat(hv_MinPointRow);
                             hv_MarginCenter_X.Dispose();
                             hv_MarginCenter_X = ExpTmpLocalVar_MarginCenter_X;
                         }
@@ -628,7 +628,7 @@ namespace RalroRex
                     {
                         {
                             HTuple ExpTmpLocalVar_MarginCenter_Y;
-                            ExpTmpLocalVar_MarginCenter_Y = hv_MarginCenter_Y.TupleConcat(hv_MinColumnRow);
+                            ExpTmpLocalVar_MarginCenter_Y = hv_MarginCenter_Y.TupleConcat(hv_MinPointCol);
                             hv_MarginCenter_Y.Dispose();
                             hv_MarginCenter_Y = ExpTmpLocalVar_MarginCenter_Y;
                         }
@@ -672,10 +672,10 @@ namespace RalroRex
                 hv_Column.Dispose();
                 hv_Dist.Dispose();
                 hv_SortIndex.Dispose();
-                hv_MinColumn.Dispose();
-                hv_MinColumnRow.Dispose();
-                hv_MaxColumn.Dispose();
-                hv_MaxColumnRow.Dispose();
+                hv_MinPointRow.Dispose();
+                hv_MinPointCol.Dispose();
+                hv_MaxPointRow.Dispose();
+                hv_MaxPointCol.Dispose();
                 hv_X_inverse.Dispose();
                 hv_Y_inverse.Dispose();
 
@@ -702,10 +702,10 @@ namespace RalroRex
                 hv_Column.Dispose();
                 hv_Dist.Dispose();
                 hv_SortIndex.Dispose();
-                hv_MinColumn.Dispose();
-                hv_MinColumnRow.Dispose();
-                hv_MaxColumn.Dispose();
-                hv_MaxColumnRow.Dispose();
+                hv_MinPointRow.Dispose();
+                hv_MinPointCol.Dispose();
+                hv_MaxPointRow.Dispose();
+                hv_MaxPointCol.Dispose();
                 hv_X_inverse.Dispose();
                 hv_Y_inverse.Dispose();
 

@@ -31,7 +31,7 @@ namespace RalroRex
             HTuple hv_Qr = new HTuple(), hv_Qc = new HTuple();
             HTuple hv_Pr = new HTuple(), hv_Pc = new HTuple();
             HTuple hv_xCoords = new HTuple(), hv_yCoords = new HTuple();
-            HTuple hv_Length2 = new HTuple(), hv_angle = new HTuple();
+            HTuple hv_Distance = new HTuple(), hv_angle = new HTuple();
             HTuple hv_Index = new HTuple(), hv_Hom = new HTuple();
             HTuple hv_regionLineP2Rows = new HTuple(), hv_regionLineP2Cols = new HTuple();
             HTuple hv_TmpEdgeRow = new HTuple(), hv_TmpEdgeCol = new HTuple();
@@ -65,12 +65,12 @@ namespace RalroRex
                 hv_yCoords.Dispose();
                 hv_yCoords = new HTuple();
 
-                hv_Length2.Dispose();
-                // The full start-to-end length is cut into five steps of Length2/5. For example, a
+                hv_Distance.Dispose();
+                // The full start-to-end length is cut into five steps of Distance/5. For example, a
                 // length of 500 gives steps of 100 pixels, and the fifth step ends on the end
                 // point.
                 HOperatorSet.DistancePp(hv_StartRow, hv_StartColumn, hv_EndRow, hv_EndColumn,
-                    out hv_Length2);
+                    out hv_Distance);
                 hv_angle.Dispose();
                 // AngleLx gives the direction of the start-to-end line against the horizontal
                 // axis. Each step is rotated by this angle, so the segments follow that line
@@ -84,14 +84,14 @@ namespace RalroRex
                 {
                     hv_Hom.Dispose();
                     // The rigid transform rotates about the current segment start (Qr, Qc). The
-                    // point Length2/5 columns to its right therefore becomes the next breakpoint
+                    // point Distance/5 columns to its right therefore becomes the next breakpoint
                     // (Pr, Pc), one step along the traced direction.
                     HOperatorSet.VectorAngleToRigid(hv_Qr, hv_Qc, 0, hv_Qr, hv_Qc, hv_angle,
                         out hv_Hom);
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
                         hv_Pr.Dispose(); hv_Pc.Dispose();
-                        HOperatorSet.AffineTransPoint2d(hv_Hom, hv_Qr, hv_Qc + (hv_Length2 / 5),
+                        HOperatorSet.AffineTransPoint2d(hv_Hom, hv_Qr, hv_Qc + (hv_Distance / 5),
                             out hv_Pr, out hv_Pc);
                     }
 
@@ -103,15 +103,13 @@ namespace RalroRex
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
                             hv_regionLineP2Rows = new HTuple();
-                            HTuple[] hv_tmp_concat_0 = new HTuple[2] { hv_Qr, hv_Pr };
-                            hv_regionLineP2Rows = hv_regionLineP2Rows.TupleConcat(hv_tmp_concat_0);
+                            hv_regionLineP2Rows = hv_regionLineP2Rows.TupleConcat(hv_Qr, hv_Pr);
                         }
                         hv_regionLineP2Cols.Dispose();
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
                             hv_regionLineP2Cols = new HTuple();
-                            HTuple[] hv_tmp_concat_0 = new HTuple[2] { hv_Qc, hv_EndColumn };
-                            hv_regionLineP2Cols = hv_regionLineP2Cols.TupleConcat(hv_tmp_concat_0);
+                            hv_regionLineP2Cols = hv_regionLineP2Cols.TupleConcat(hv_Qc, hv_EndColumn);
                         }
                     }
                     else
@@ -120,15 +118,13 @@ namespace RalroRex
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
                             hv_regionLineP2Rows = new HTuple();
-                            HTuple[] hv_tmp_concat_0 = new HTuple[2] { hv_Qr, hv_Pr };
-                            hv_regionLineP2Rows = hv_regionLineP2Rows.TupleConcat(hv_tmp_concat_0);
+                            hv_regionLineP2Rows = hv_regionLineP2Rows.TupleConcat(hv_Qr, hv_Pr);
                         }
                         hv_regionLineP2Cols.Dispose();
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
                             hv_regionLineP2Cols = new HTuple();
-                            HTuple[] hv_tmp_concat_0 = new HTuple[2] { hv_Qc, hv_Pc };
-                            hv_regionLineP2Cols = hv_regionLineP2Cols.TupleConcat(hv_tmp_concat_0);
+                            hv_regionLineP2Cols = hv_regionLineP2Cols.TupleConcat(hv_Qc, hv_Pc);
                         }
                     }
 
@@ -424,7 +420,7 @@ namespace RalroRex
                 hv_Pc.Dispose();
                 hv_xCoords.Dispose();
                 hv_yCoords.Dispose();
-                hv_Length2.Dispose();
+                hv_Distance.Dispose();
                 hv_angle.Dispose();
                 hv_Index.Dispose();
                 hv_Hom.Dispose();
@@ -455,7 +451,7 @@ namespace RalroRex
                 hv_Pc.Dispose();
                 hv_xCoords.Dispose();
                 hv_yCoords.Dispose();
-                hv_Length2.Dispose();
+                hv_Distance.Dispose();
                 hv_angle.Dispose();
                 hv_Index.Dispose();
                 hv_Hom.Dispose();

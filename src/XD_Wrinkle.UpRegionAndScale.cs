@@ -116,7 +116,7 @@ namespace RalroRex
 
             HTuple hv_Width = new HTuple(), hv_Height = new HTuple();
             HTuple hv_Rows = new HTuple(), hv_Cols = new HTuple();
-            HTuple hv_RowMin = new HTuple(), hv_RowMax = new HTuple();
+            HTuple hv_ColMin = new HTuple(), hv_ColMax = new HTuple();
             HTuple hv_Height1 = new HTuple(), hv_Width1 = new HTuple();
             HTuple hv_Index = new HTuple(), hv_Row = new HTuple();
             HTuple hv_Col = new HTuple(), hv_Height2 = new HTuple();
@@ -146,17 +146,17 @@ namespace RalroRex
 
                 hv_Rows.Dispose(); hv_Cols.Dispose();
                 HOperatorSet.GetRegionPoints(ho_Region, out hv_Rows, out hv_Cols);
-                hv_RowMin.Dispose();
-                // hv_RowMin and hv_RowMax hold the smallest and largest column of the region, and
+                hv_ColMin.Dispose();
+                // hv_ColMin and hv_ColMax hold the smallest and largest column of the region, and
                 // they are used as column indices below.
-                HOperatorSet.TupleMin(hv_Cols, out hv_RowMin);
-                hv_RowMax.Dispose();
-                HOperatorSet.TupleMax(hv_Cols, out hv_RowMax);
+                HOperatorSet.TupleMin(hv_Cols, out hv_ColMin);
+                hv_ColMax.Dispose();
+                HOperatorSet.TupleMax(hv_Cols, out hv_ColMax);
 
                 ho_Line.Dispose();
                 // A vertical line from row 0 to the image height at the leftmost column. Its
                 // overlap with the region sets the output height Height1.
-                HOperatorSet.GenRegionLine(out ho_Line, 0, hv_RowMin, hv_Height, hv_RowMin);
+                HOperatorSet.GenRegionLine(out ho_Line, 0, hv_ColMin, hv_Height, hv_ColMin);
 
                 ho_Line1.Dispose();
                 HOperatorSet.Intersection(ho_Line, ho_Region, out ho_Line1);
@@ -174,12 +174,12 @@ namespace RalroRex
                 hv_Index = new HTuple();
                 // Row indices 0 to Height1-1, used for writing one output column at a time.
                 hv_Index = hv_Index.TupleConcat(HTuple.TupleGenSequence(0, hv_Height1 - 1, 1));
-                HTuple end_val30 = hv_RowMax;
+                HTuple end_val30 = hv_ColMax;
                 HTuple step_val30 = 1;
                 // hv_Rows is reused here as the column counter and walks from the leftmost to the
                 // rightmost region column inclusive. The region points read into it earlier are no
                 // longer needed at this stage.
-                for (hv_Rows = hv_RowMin; hv_Rows.Continue(end_val30, step_val30); hv_Rows = hv_Rows.TupleAdd(step_val30))
+                for (hv_Rows = hv_ColMin; hv_Rows.Continue(end_val30, step_val30); hv_Rows = hv_Rows.TupleAdd(step_val30))
                 {
                     ho_Line2.Dispose();
                     HOperatorSet.GenRegionLine(out ho_Line2, 0, hv_Rows, hv_Height, hv_Rows);
@@ -193,7 +193,7 @@ namespace RalroRex
                         // This value is the output column for the current image column. For
                         // example, a region starting at column 200 sends image column 205 to
                         // output column 5.
-                        HOperatorSet.TupleGenConst(hv_Height1, hv_Rows - hv_RowMin, out hv_Col1);
+                        HOperatorSet.TupleGenConst(hv_Height1, hv_Rows - hv_ColMin, out hv_Col1);
                     }
                     // When this column's height differs from Height1, its pixels are cropped to a
                     // one-pixel-wide strip and resized to Height1 rows. This keeps every output
@@ -290,8 +290,8 @@ namespace RalroRex
                 hv_Height.Dispose();
                 hv_Rows.Dispose();
                 hv_Cols.Dispose();
-                hv_RowMin.Dispose();
-                hv_RowMax.Dispose();
+                hv_ColMin.Dispose();
+                hv_ColMax.Dispose();
                 hv_Height1.Dispose();
                 hv_Width1.Dispose();
                 hv_Index.Dispose();
@@ -325,8 +325,8 @@ namespace RalroRex
                 hv_Height.Dispose();
                 hv_Rows.Dispose();
                 hv_Cols.Dispose();
-                hv_RowMin.Dispose();
-                hv_RowMax.Dispose();
+                hv_ColMin.Dispose();
+                hv_ColMax.Dispose();
                 hv_Height1.Dispose();
                 hv_Width1.Dispose();
                 hv_Index.Dispose();

@@ -316,9 +316,9 @@ namespace RalroRex
         {
             // Local iconic variables 
 
-            HObject ho_Region = null, ho_ImageMean = null, ho_ConnectedRegions = null;
-            HObject ho_RegionFillUp = null, ho_SelectedRegions = null;
-            HObject ho_Rectangle = null, ho_RegionDilation1 = null, ho_Regions = null;
+            HObject ho_ImageScaleMax = null, ho_ImageMean = null, ho_ConnectedRegions = null;
+            HObject ho_RegionFillUp = null, ho_RegionDynThresh = null;
+            HObject ho_SeamCandidates = null, ho_RegionDilation1 = null, ho_Regions = null;
             HObject ho_SelectedRegions1 = null, ho_Rectangle1 = null;
             HObject ho_RegionLines = null, ho_RegionIntersection = null;
 
@@ -329,12 +329,12 @@ namespace RalroRex
             HTuple hv_Feature = new HTuple(), hv_Feature1 = new HTuple();
             // Initialize local and output iconic variables 
             HOperatorSet.GenEmptyObj(out ho_NoRegion);
-            HOperatorSet.GenEmptyObj(out ho_Region);
+            HOperatorSet.GenEmptyObj(out ho_ImageScaleMax);
             HOperatorSet.GenEmptyObj(out ho_ImageMean);
             HOperatorSet.GenEmptyObj(out ho_ConnectedRegions);
             HOperatorSet.GenEmptyObj(out ho_RegionFillUp);
-            HOperatorSet.GenEmptyObj(out ho_SelectedRegions);
-            HOperatorSet.GenEmptyObj(out ho_Rectangle);
+            HOperatorSet.GenEmptyObj(out ho_RegionDynThresh);
+            HOperatorSet.GenEmptyObj(out ho_SeamCandidates);
             HOperatorSet.GenEmptyObj(out ho_RegionDilation1);
             HOperatorSet.GenEmptyObj(out ho_Regions);
             HOperatorSet.GenEmptyObj(out ho_SelectedRegions1);
@@ -347,44 +347,44 @@ namespace RalroRex
                 HOperatorSet.GenEmptyObj(out ho_NoRegion);
 
                 //先对图像均匀化处理
-                ho_Region.Dispose();
+                ho_ImageScaleMax.Dispose();
                 // The gray range is stretched to the full scale first, so the fixed dark offset
                 // means roughly the same contrast whatever the input's own range is.
-                HOperatorSet.ScaleImageMax(ho_Image, out ho_Region);
+                HOperatorSet.ScaleImageMax(ho_Image, out ho_ImageScaleMax);
                 ho_ImageMean.Dispose();
                 // The 200 x 3 mask (width x height) averages along a row. Each pixel is compared
                 // with its horizontal surroundings, so narrow dark vertical seams stand out while
                 // the slow vertical shading stays in the mean.
-                HOperatorSet.MeanImage(ho_Region, out ho_ImageMean, 200, 3);
+                HOperatorSet.MeanImage(ho_ImageScaleMax, out ho_ImageMean, 200, 3);
                 //常规的缝隙区域获取
-                ho_SelectedRegions.Dispose();
+                ho_RegionDynThresh.Dispose();
                 // "dark" keeps pixels at least hv_SeamsAutoThreshold below the local mean. With an
                 // offset of 15 and a mean of 120, a pixel of 105 or less is kept.
-                HOperatorSet.DynThreshold(ho_Region, ho_ImageMean, out ho_SelectedRegions,
+                HOperatorSet.DynThreshold(ho_ImageScaleMax, ho_ImageMean, out ho_RegionDynThresh,
                     hv_SeamsAutoThreshold, "dark");
 
                 ho_ConnectedRegions.Dispose();
-                HOperatorSet.Connection(ho_SelectedRegions, out ho_ConnectedRegions);
+                HOperatorSet.Connection(ho_RegionDynThresh, out ho_ConnectedRegions);
                 ho_RegionFillUp.Dispose();
                 HOperatorSet.FillUp(ho_ConnectedRegions, out ho_RegionFillUp);
-                ho_Rectangle.Dispose();
+                ho_SeamCandidates.Dispose();
                 // Only filled-up components of at least 2000 pixels are seam candidates. Small
                 // dark specks never reach the column test.
-                HOperatorSet.SelectShape(ho_RegionFillUp, out ho_Rectangle, "area", "and",
+                HOperatorSet.SelectShape(ho_RegionFillUp, out ho_SeamCandidates, "area", "and",
                     2000, 99999999);
                 hv_Area.Dispose(); hv_Row.Dispose(); hv_Column.Dispose();
-                HOperatorSet.AreaCenter(ho_Rectangle, out hv_Area, out hv_Row, out hv_Column);
+                HOperatorSet.AreaCenter(ho_SeamCandidates, out hv_Area, out hv_Row, out hv_Column);
                 // With no candidate the method returns with ho_NoRegion left as the empty object
                 // made above, never null.
                 if ((int)(new HTuple((new HTuple(hv_Area.TupleLength())).TupleLessEqual(
                     0))) != 0)
                 {
-                    ho_Region.Dispose();
+                    ho_ImageScaleMax.Dispose();
                     ho_ImageMean.Dispose();
                     ho_ConnectedRegions.Dispose();
                     ho_RegionFillUp.Dispose();
-                    ho_SelectedRegions.Dispose();
-                    ho_Rectangle.Dispose();
+                    ho_RegionDynThresh.Dispose();
+                    ho_SeamCandidates.Dispose();
                     ho_RegionDilation1.Dispose();
                     ho_Regions.Dispose();
                     ho_SelectedRegions1.Dispose();
@@ -412,7 +412,7 @@ namespace RalroRex
                 for (hv_Index = 1; (int)hv_Index <= (int)(new HTuple(hv_Area.TupleLength())); hv_Index = (int)hv_Index + 1)
                 {
                     ho_SelectedRegions1.Dispose();
-                    HOperatorSet.SelectObj(ho_Rectangle, out ho_SelectedRegions1, hv_Index);
+                    HOperatorSet.SelectObj(ho_SeamCandidates, out ho_SelectedRegions1, hv_Index);
                     {
                         HObject ExpTmpOutVar_0;
                         // A vertical line at the candidate's centre column, rows 0 to 1000. Cut
@@ -456,12 +456,12 @@ namespace RalroRex
                 // region, not an empty tuple.
                 HOperatorSet.Union1(ho_Regions, out ho_NoRegion);
 
-                ho_Region.Dispose();
+                ho_ImageScaleMax.Dispose();
                 ho_ImageMean.Dispose();
                 ho_ConnectedRegions.Dispose();
                 ho_RegionFillUp.Dispose();
-                ho_SelectedRegions.Dispose();
-                ho_Rectangle.Dispose();
+                ho_RegionDynThresh.Dispose();
+                ho_SeamCandidates.Dispose();
                 ho_RegionDilation1.Dispose();
                 ho_Regions.Dispose();
                 ho_SelectedRegions1.Dispose();
@@ -480,12 +480,12 @@ namespace RalroRex
             }
             catch (HalconException HDevExpDefaultException)
             {
-                ho_Region.Dispose();
+                ho_ImageScaleMax.Dispose();
                 ho_ImageMean.Dispose();
                 ho_ConnectedRegions.Dispose();
                 ho_RegionFillUp.Dispose();
-                ho_SelectedRegions.Dispose();
-                ho_Rectangle.Dispose();
+                ho_RegionDynThresh.Dispose();
+                ho_SeamCandidates.Dispose();
                 ho_RegionDilation1.Dispose();
                 ho_Regions.Dispose();
                 ho_SelectedRegions1.Dispose();

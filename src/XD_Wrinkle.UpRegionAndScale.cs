@@ -119,7 +119,7 @@ namespace RalroRex
             HTuple hv_ColMin = new HTuple(), hv_ColMax = new HTuple();
             HTuple hv_Height1 = new HTuple(), hv_Width1 = new HTuple();
             HTuple hv_Index = new HTuple(), hv_Row = new HTuple();
-            HTuple hv_Col = new HTuple(), hv_Height2 = new HTuple();
+            HTuple hv_Grayval = new HTuple(), hv_Height2 = new HTuple();
             HTuple hv_Row1 = new HTuple(), hv_Col1 = new HTuple();
             HTuple hv_Row2 = new HTuple(), hv_Col2 = new HTuple();
             HTuple hv_offset = new HTuple(), hv_fungray = new HTuple();
@@ -211,10 +211,10 @@ namespace RalroRex
                         // The resized strip is one column wide, so every sample is read from its
                         // column 0.
                         HOperatorSet.TupleGenConst(hv_Height1, 0, out hv_Row1);
-                        hv_Col.Dispose();
-                        HOperatorSet.GetGrayval(ho_ImagePart2, hv_Index, hv_Row1, out hv_Col);
+                        hv_Grayval.Dispose();
+                        HOperatorSet.GetGrayval(ho_ImagePart2, hv_Index, hv_Row1, out hv_Grayval);
                         HOperatorSet.SetGrayval(ho_OriginalImage, hv_Index, hv_Col1,
-                            hv_Col);
+                            hv_Grayval);
                     }
                     else
                     {
@@ -222,10 +222,10 @@ namespace RalroRex
                         // Equal height means the column's own pixels are copied directly, in the
                         // order the region points are returned.
                         HOperatorSet.GetRegionPoints(ho_SubRegion, out hv_Row2, out hv_Col2);
-                        hv_Col.Dispose();
-                        HOperatorSet.GetGrayval(ho_Image, hv_Row2, hv_Col2, out hv_Col);
+                        hv_Grayval.Dispose();
+                        HOperatorSet.GetGrayval(ho_Image, hv_Row2, hv_Col2, out hv_Grayval);
                         HOperatorSet.SetGrayval(ho_OriginalImage, hv_Index, hv_Col1,
-                            hv_Col);
+                            hv_Grayval);
                     }
                 }
                 ho_ChangeImage.Dispose();
@@ -248,12 +248,12 @@ namespace RalroRex
                     // The row number repeated once per column, so one call reads or writes a whole
                     // output row.
                     HOperatorSet.TupleGenConst(hv_Width1, hv_Rows, out hv_Row);
-                    hv_Col.Dispose();
-                    HOperatorSet.GetGrayval(ho_OriginalImage, hv_Row, hv_Index, out hv_Col);
+                    hv_Grayval.Dispose();
+                    HOperatorSet.GetGrayval(ho_OriginalImage, hv_Row, hv_Index, out hv_Grayval);
                    
 
                     hv_offset.Dispose();
-                    hv_offset = new HTuple(hv_Col);
+                    hv_offset = new HTuple(hv_Grayval);
                     hv_fungray.Dispose();
                     // The fitted curve has one value per sample in the row, and subtracting it
                     // leaves the residual around the row's trend.
@@ -296,7 +296,7 @@ namespace RalroRex
                 hv_Width1.Dispose();
                 hv_Index.Dispose();
                 hv_Row.Dispose();
-                hv_Col.Dispose();
+                hv_Grayval.Dispose();
                 hv_Height2.Dispose();
                 hv_Row1.Dispose();
                 hv_Col1.Dispose();
@@ -331,7 +331,7 @@ namespace RalroRex
                 hv_Width1.Dispose();
                 hv_Index.Dispose();
                 hv_Row.Dispose();
-                hv_Col.Dispose();
+                hv_Grayval.Dispose();
                 hv_Height2.Dispose();
                 hv_Row1.Dispose();
                 hv_Col1.Dispose();

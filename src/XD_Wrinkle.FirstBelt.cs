@@ -103,13 +103,15 @@ namespace RalroRex
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
                             hv_regionLineP2Rows = new HTuple();
-                            hv_regionLineP2Rows = hv_regionLineP2Rows.TupleConcat(hv_Qr, hv_Pr);
+                            HTuple[] hv_tmp_concat_0 = new HTuple[2] { hv_Qr, hv_Pr };
+                            hv_regionLineP2Rows = hv_regionLineP2Rows.TupleConcat(hv_tmp_concat_0);
                         }
                         hv_regionLineP2Cols.Dispose();
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
                             hv_regionLineP2Cols = new HTuple();
-                            hv_regionLineP2Cols = hv_regionLineP2Cols.TupleConcat(hv_Qc, hv_EndColumn);
+                            HTuple[] hv_tmp_concat_0 = new HTuple[2] { hv_Qc, hv_EndColumn };
+                            hv_regionLineP2Cols = hv_regionLineP2Cols.TupleConcat(hv_tmp_concat_0);
                         }
                     }
                     else
@@ -118,13 +120,15 @@ namespace RalroRex
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
                             hv_regionLineP2Rows = new HTuple();
-                            hv_regionLineP2Rows = hv_regionLineP2Rows.TupleConcat(hv_Qr, hv_Pr);
+                            HTuple[] hv_tmp_concat_0 = new HTuple[2] { hv_Qr, hv_Pr };
+                            hv_regionLineP2Rows = hv_regionLineP2Rows.TupleConcat(hv_tmp_concat_0);
                         }
                         hv_regionLineP2Cols.Dispose();
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
                             hv_regionLineP2Cols = new HTuple();
-                            hv_regionLineP2Cols = hv_regionLineP2Cols.TupleConcat(hv_Qc, hv_Pc);
+                            HTuple[] hv_tmp_concat_0 = new HTuple[2] { hv_Qc, hv_Pc };
+                            hv_regionLineP2Cols = hv_regionLineP2Cols.TupleConcat(hv_tmp_concat_0);
                         }
                     }
 

@@ -62,7 +62,7 @@ namespace RalroRex
                 for (; hv_i.Continue(end_val101, step_val101); hv_i = hv_i.TupleAdd(step_val101))
                 {
                     {
-                        HDevDisposeHelper dh101 = new HDevDisposeHelper();
+                        HDevDisposeHelper dh = new HDevDisposeHelper();
                         hv_RowBegin.Dispose();
                         hv_ColBegin.Dispose();
                         hv_IsOverlapping.Dispose();
@@ -71,7 +71,7 @@ namespace RalroRex
                         // the columns.
                         HOperatorSet.IntersectionLineContourXld(ho_Contour, hv_i * hv_Number,
                             0, hv_i * hv_Number, hv_Width, out hv_RowBegin, out hv_ColBegin, out hv_IsOverlapping);
-                        dh101.Dispose();
+                        dh.Dispose();
                     }
                     hv_OutRow.Dispose(); hv_OutColumn.Dispose();
                     // All intersections on this row are passed on, not just the first. Whatever
@@ -81,12 +81,12 @@ namespace RalroRex
                         out hv_OutColumn);
 
                     {
-                        HDevDisposeHelper dh201 = new HDevDisposeHelper();
-                        using (dh201) { HTuple ExpTmpOutVar_0 = hv_outRowsX.TupleConcat(hv_OutRow); hv_outRowsX.Dispose(); hv_outRowsX = ExpTmpOutVar_0; }
+                        HDevDisposeHelper dh = new HDevDisposeHelper();
+                        using (dh) { HTuple ExpTmpOutVar_0 = hv_outRowsX.TupleConcat(hv_OutRow); hv_outRowsX.Dispose(); hv_outRowsX = ExpTmpOutVar_0; }
                     }
                     {
-                        HDevDisposeHelper dh201 = new HDevDisposeHelper();
-                        using (dh201) { HTuple ExpTmpOutVar_0 = hv_outColumnsX.TupleConcat(hv_OutColumn); hv_outColumnsX.Dispose(); hv_outColumnsX = ExpTmpOutVar_0; }
+                        HDevDisposeHelper dh = new HDevDisposeHelper();
+                        using (dh) { HTuple ExpTmpOutVar_0 = hv_outColumnsX.TupleConcat(hv_OutColumn); hv_outColumnsX.Dispose(); hv_outColumnsX = ExpTmpOutVar_0; }
                     }
                 }
 
@@ -228,7 +228,7 @@ namespace RalroRex
                 for (; hv_i.Continue(end_val120, step_val120); hv_i = hv_i.TupleAdd(step_val120))
                 {
                     {
-                        HDevDisposeHelper dh120 = new HDevDisposeHelper();
+                        HDevDisposeHelper dh = new HDevDisposeHelper();
                         hv_RowBegin.Dispose();
                         hv_ColBegin.Dispose();
                         hv_IsOverlapping.Dispose();
@@ -237,17 +237,17 @@ namespace RalroRex
                         // columns, and the third is the overlap flags.
                         HOperatorSet.IntersectionLineContourXld(ho_Contour, hv_i * hv_Number,
                             0, hv_i * hv_Number, hv_Width, out hv_RowBegin, out hv_ColBegin, out hv_IsOverlapping);
-                        dh120.Dispose();
+                        dh.Dispose();
                     }
                     {
-                        HDevDisposeHelper dh120 = new HDevDisposeHelper();
+                        HDevDisposeHelper dh = new HDevDisposeHelper();
                         hv_OutRowY.Dispose(); hv_OutColumnY.Dispose();
                         // Only the first intersection of the line with the contour is used. If the
                         // line misses the contour, TupleSelect(0) throws a HalconException, which
                         // is rethrown after cleanup.
                         Get_Right_Point(ho_Image, hv_RowBegin.TupleSelect(0), hv_ColBegin.TupleSelect(
                             0), hv_MeasureTransition, out hv_OutRowY, out hv_OutColumnY);
-                        dh120.Dispose();
+                        dh.Dispose();
                     }
 
 
@@ -266,11 +266,11 @@ namespace RalroRex
                             for (hv_j = 0; (int)hv_j <= 10; hv_j = (int)hv_j + 1)
                             {
                                 {
-                                    HDevDisposeHelper dh124 = new HDevDisposeHelper();
+                                    HDevDisposeHelper dh = new HDevDisposeHelper();
                                     hv_OutRowY.Dispose(); hv_OutColumnY.Dispose();
                                     Get_Right_Point(ho_Image, 5 * hv_j, hv_ColBegin.TupleSelect(0), hv_MeasureTransition,
                                         out hv_OutRowY, out hv_OutColumnY);
-                                    dh124.Dispose();
+                                    dh.Dispose();
                                 }
                                 if ((int)(new HTuple(((new HTuple(hv_OutRowY.TupleLength())).TupleGreater(0)))) != 0)
                                 {
@@ -294,32 +294,32 @@ namespace RalroRex
                     if ((int)(new HTuple(((new HTuple(hv_OutRowY.TupleLength())).TupleGreater(0)))) != 0)
                     {
                         {
-                            HDevDisposeHelper dh138 = new HDevDisposeHelper();
-                            using (dh138) { HTuple ExpTmpOutVar_0 = hv_outRowsX.TupleConcat(hv_OutRowY); hv_outRowsX.Dispose(); hv_outRowsX = ExpTmpOutVar_0; }
+                            HDevDisposeHelper dh = new HDevDisposeHelper();
+                            using (dh) { HTuple ExpTmpOutVar_0 = hv_outRowsX.TupleConcat(hv_OutRowY); hv_outRowsX.Dispose(); hv_outRowsX = ExpTmpOutVar_0; }
                         }
                         {
-                            HDevDisposeHelper dh138 = new HDevDisposeHelper();
-                            using (dh138) { HTuple ExpTmpOutVar_0 = hv_outColumnsX.TupleConcat(hv_OutColumnY); hv_outColumnsX.Dispose(); hv_outColumnsX = ExpTmpOutVar_0; }
+                            HDevDisposeHelper dh = new HDevDisposeHelper();
+                            using (dh) { HTuple ExpTmpOutVar_0 = hv_outColumnsX.TupleConcat(hv_OutColumnY); hv_outColumnsX.Dispose(); hv_outColumnsX = ExpTmpOutVar_0; }
                         }
                         {
-                            HDevDisposeHelper dh138 = new HDevDisposeHelper();
-                            using (dh138) { HTuple ExpTmpOutVar_0 = hv_outRowsY.TupleConcat(hv_OutRowY); hv_outRowsY.Dispose(); hv_outRowsY = ExpTmpOutVar_0; }
+                            HDevDisposeHelper dh = new HDevDisposeHelper();
+                            using (dh) { HTuple ExpTmpOutVar_0 = hv_outRowsY.TupleConcat(hv_OutRowY); hv_outRowsY.Dispose(); hv_outRowsY = ExpTmpOutVar_0; }
                         }
                         {
-                            HDevDisposeHelper dh138 = new HDevDisposeHelper();
-                            using (dh138) { HTuple ExpTmpOutVar_0 = hv_outColumnsY.TupleConcat(hv_OutColumnY); hv_outColumnsY.Dispose(); hv_outColumnsY = ExpTmpOutVar_0; }
+                            HDevDisposeHelper dh = new HDevDisposeHelper();
+                            using (dh) { HTuple ExpTmpOutVar_0 = hv_outColumnsY.TupleConcat(hv_OutColumnY); hv_outColumnsY.Dispose(); hv_outColumnsY = ExpTmpOutVar_0; }
                         }
                         if ((int)(new HTuple(((new HTuple(hv_outColumnsX.TupleLength())).TupleGreater(1)))) != 0)
                         {
                             {
-                                HDevDisposeHelper dh140 = new HDevDisposeHelper();
+                                HDevDisposeHelper dh = new HDevDisposeHelper();
                                 hv_Diff.Dispose();
                                 // Indexing by i assumes exactly one point was appended per earlier
                                 // row, which the if/else here keeps. Each branch appends one value
                                 // per iteration, so outColumnsX[i] is this row's point.
                                 HOperatorSet.TupleAbs(hv_outColumnsX.TupleSelect(hv_i) - hv_outColumnsX.TupleSelect(
                                     hv_i - 1), out hv_Diff);
-                                dh140.Dispose();
+                                dh.Dispose();
                             }
                             // A column jump of more than 5 pixels between neighbouring rows is
                             // treated as an outlier. Only the Y copy is corrected; outColumnsX
@@ -339,21 +339,21 @@ namespace RalroRex
                     else
                     {
                         {
-                            HDevDisposeHelper dh140 = new HDevDisposeHelper();
-                            using (dh140) { HTuple ExpTmpOutVar_0 = hv_outRowsX.TupleConcat(hv_i * hv_Number); hv_outRowsX.Dispose(); hv_outRowsX = ExpTmpOutVar_0; }
+                            HDevDisposeHelper dh = new HDevDisposeHelper();
+                            using (dh) { HTuple ExpTmpOutVar_0 = hv_outRowsX.TupleConcat(hv_i * hv_Number); hv_outRowsX.Dispose(); hv_outRowsX = ExpTmpOutVar_0; }
                         }
                         {
-                            HDevDisposeHelper dh140 = new HDevDisposeHelper();
-                            using (dh140) { HTuple ExpTmpOutVar_0 = hv_outColumnsX.TupleConcat(hv_outColumnsX.TupleSelect(
+                            HDevDisposeHelper dh = new HDevDisposeHelper();
+                            using (dh) { HTuple ExpTmpOutVar_0 = hv_outColumnsX.TupleConcat(hv_outColumnsX.TupleSelect(
                                 hv_i - 1)); hv_outColumnsX.Dispose(); hv_outColumnsX = ExpTmpOutVar_0; }
                         }
                         {
-                            HDevDisposeHelper dh140 = new HDevDisposeHelper();
-                            using (dh140) { HTuple ExpTmpOutVar_0 = hv_outRowsY.TupleConcat(hv_i * hv_Number); hv_outRowsY.Dispose(); hv_outRowsY = ExpTmpOutVar_0; }
+                            HDevDisposeHelper dh = new HDevDisposeHelper();
+                            using (dh) { HTuple ExpTmpOutVar_0 = hv_outRowsY.TupleConcat(hv_i * hv_Number); hv_outRowsY.Dispose(); hv_outRowsY = ExpTmpOutVar_0; }
                         }
                         {
-                            HDevDisposeHelper dh140 = new HDevDisposeHelper();
-                            using (dh140) { HTuple ExpTmpOutVar_0 = hv_outColumnsY.TupleConcat(hv_outColumnsY.TupleSelect(
+                            HDevDisposeHelper dh = new HDevDisposeHelper();
+                            using (dh) { HTuple ExpTmpOutVar_0 = hv_outColumnsY.TupleConcat(hv_outColumnsY.TupleSelect(
                                 hv_i - 1)); hv_outColumnsY.Dispose(); hv_outColumnsY = ExpTmpOutVar_0; }
                         }
                     }
@@ -482,7 +482,7 @@ namespace RalroRex
                 HOperatorSet.SetMetrologyModelImageSize(hv_MetrologyHandle, hv_width, hv_height);
                 //Add a line measurement:
                 {
-                    HDevDisposeHelper dh244 = new HDevDisposeHelper();
+                    HDevDisposeHelper dh = new HDevDisposeHelper();
                     hv_Index.Dispose();
                     // MeasureLength1 is the half-length of each measure region across the line,
                     // and MeasureLength2 is its half-width along the line. Sigma and threshold
@@ -491,7 +491,7 @@ namespace RalroRex
                         0), hv_Columns.TupleSelect(0), hv_Rows.TupleSelect(1), hv_Columns.TupleSelect(
                         1), hv_MeasureLength1, hv_MeasureLength2, hv_MeasureSigma, hv_MeasureThreshold,
                         new HTuple(), new HTuple(), out hv_Index);
-                    dh244.Dispose();
+                    dh.Dispose();
                 }
 
                 //Set the measure transition
@@ -503,11 +503,11 @@ namespace RalroRex
                     hv_MeasureTransition);
 
                 {
-                    HDevDisposeHelper dh252 = new HDevDisposeHelper();
+                    HDevDisposeHelper dh = new HDevDisposeHelper();
                     hv_Length.Dispose();
                     HOperatorSet.DistancePp(hv_Rows.TupleSelect(0), hv_Columns.TupleSelect(0),
                         hv_Rows.TupleSelect(1), hv_Columns.TupleSelect(1), out hv_Length);
-                    dh252.Dispose();
+                    dh.Dispose();
                 }
                 hv_MeasureNum.Dispose();
                 // The number of measure regions is the line length divided by MeasureLength2,
@@ -614,13 +614,13 @@ namespace RalroRex
                 HOperatorSet.SetMetrologyModelImageSize(hv_MetrologyHandle, hv_width, hv_height);
                 //Add a line measurement:
                 {
-                    HDevDisposeHelper dh244 = new HDevDisposeHelper();
+                    HDevDisposeHelper dh = new HDevDisposeHelper();
                     hv_Index.Dispose();
                     HOperatorSet.AddMetrologyObjectLineMeasure(hv_MetrologyHandle, hv_Rows.TupleSelect(
                         0), hv_Columns.TupleSelect(0), hv_Rows.TupleSelect(1), hv_Columns.TupleSelect(
                         1), hv_MeasureLength1, hv_MeasureLength2, hv_MeasureSigma, hv_MeasureThreshold,
                         new HTuple(), new HTuple(), out hv_Index);
-                    dh244.Dispose();
+                    dh.Dispose();
                 }
 
                 //Set the measure transition
@@ -629,11 +629,11 @@ namespace RalroRex
                 HOperatorSet.SetMetrologyObjectParam(hv_MetrologyHandle, hv_Index, "measure_transition",
                     hv_MeasureTransition);
                 {
-                    HDevDisposeHelper dh250 = new HDevDisposeHelper();
+                    HDevDisposeHelper dh = new HDevDisposeHelper();
                     hv_Length.Dispose();
                     HOperatorSet.DistancePp(hv_Rows.TupleSelect(0), hv_Columns.TupleSelect(0),
                         hv_Rows.TupleSelect(1), hv_Columns.TupleSelect(1), out hv_Length);
-                    dh250.Dispose();
+                    dh.Dispose();
                 }
                 hv_MeasureNum.Dispose();
                 // The region count is the line length divided by MeasureLength2, truncated. For

@@ -29,7 +29,7 @@ namespace RalroRex
 
             HTuple hv_Width = new HTuple(), hv_Height = new HTuple();
             HTuple hv_Rows01 = new HTuple(), hv_Columns01 = new HTuple();
-            HTuple hv_i = new HTuple(), hv_RowBegin = new HTuple(), hv_ColBegin = new HTuple(), hv_RowEnd = new HTuple();
+            HTuple hv_i = new HTuple(), hv_RowBegin = new HTuple(), hv_ColBegin = new HTuple(), hv_IsOverlapping = new HTuple();
             HTuple hv_inRows1 = new HTuple(), hv_inColumns1 = new HTuple();
             // Initialize local and output iconic variables 
             HOperatorSet.GenEmptyObj(out ho_Cross01);
@@ -58,11 +58,11 @@ namespace RalroRex
                 {
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
-                        hv_RowBegin.Dispose(); hv_ColBegin.Dispose(); hv_RowEnd.Dispose();
+                        hv_RowBegin.Dispose(); hv_ColBegin.Dispose(); hv_IsOverlapping.Dispose();
                         // Each scan line runs horizontally across the full image width at row i*5,
                         // so the contour is sampled every 5 pixels from top to bottom.
                         HOperatorSet.IntersectionLineContourXld(ho_Contour, hv_i * 5, 0, hv_i * 5,
-                            hv_Width, out hv_RowBegin, out hv_ColBegin, out hv_RowEnd);
+                            hv_Width, out hv_RowBegin, out hv_ColBegin, out hv_IsOverlapping);
                     }
 
 
@@ -137,7 +137,7 @@ namespace RalroRex
                 hv_i.Dispose();
                 hv_RowBegin.Dispose();
                 hv_ColBegin.Dispose();
-                hv_RowEnd.Dispose();
+                hv_IsOverlapping.Dispose();
                 hv_inRows1.Dispose();
                 hv_inColumns1.Dispose();
 
@@ -157,7 +157,7 @@ namespace RalroRex
                 hv_i.Dispose();
                 hv_RowBegin.Dispose();
                 hv_ColBegin.Dispose();
-                hv_RowEnd.Dispose();
+                hv_IsOverlapping.Dispose();
                 hv_inRows1.Dispose();
                 hv_inColumns1.Dispose();
 
@@ -193,7 +193,7 @@ namespace RalroRex
             HTuple hv_Rows01 = new HTuple(), hv_Columns01 = new HTuple();
             HTuple hv_Rows02 = new HTuple(), hv_Columns02 = new HTuple(), hv_i = new HTuple();
             HTuple hv_RowBegin = new HTuple(), hv_ColBegin = new HTuple();
-            HTuple hv_RowEnd = new HTuple(), hv_inRows1 = new HTuple(), hv_inColumns1 = new HTuple();
+            HTuple hv_IsOverlapping = new HTuple(), hv_inRows1 = new HTuple(), hv_inColumns1 = new HTuple();
             HTuple hv_ptPointRows = new HTuple(), hv_Diff = new HTuple();
             // Initialize local and output iconic variables 
             HOperatorSet.GenEmptyObj(out ho_Cross01);
@@ -227,11 +227,11 @@ namespace RalroRex
                 {
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
-                        hv_RowBegin.Dispose(); hv_ColBegin.Dispose(); hv_RowEnd.Dispose();
+                        hv_RowBegin.Dispose(); hv_ColBegin.Dispose(); hv_IsOverlapping.Dispose();
                         // The scan is the same as in the other variant: one horizontal line every
                         // 5 rows, across the full width.
                         HOperatorSet.IntersectionLineContourXld(ho_Contour, hv_i * 5, 0, hv_i * 5,
-                            hv_Width, out hv_RowBegin, out hv_ColBegin, out hv_RowEnd);
+                            hv_Width, out hv_RowBegin, out hv_ColBegin, out hv_IsOverlapping);
                     }
 
 
@@ -463,7 +463,7 @@ namespace RalroRex
                 hv_i.Dispose();
                 hv_RowBegin.Dispose();
                 hv_ColBegin.Dispose();
-                hv_RowEnd.Dispose();
+                hv_IsOverlapping.Dispose();
                 hv_inRows1.Dispose();
                 hv_inColumns1.Dispose();
                 hv_ptPointRows.Dispose();
@@ -488,7 +488,7 @@ namespace RalroRex
                 hv_i.Dispose();
                 hv_RowBegin.Dispose();
                 hv_ColBegin.Dispose();
-                hv_RowEnd.Dispose();
+                hv_IsOverlapping.Dispose();
                 hv_inRows1.Dispose();
                 hv_inColumns1.Dispose();
                 hv_ptPointRows.Dispose();

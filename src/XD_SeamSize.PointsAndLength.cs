@@ -113,7 +113,7 @@ namespace RalroRex
             HTuple hv_StartRow = new HTuple(), hv_StartColumn = new HTuple();
             HTuple hv_EndRow = new HTuple(), hv_EndColumn = new HTuple();
             HTuple hv_RowsArray = new HTuple(), hv_ColumnsArray = new HTuple();
-            HTuple hv_RectWidthArray = new HTuple(), hv_ColumnDiff = new HTuple();
+            HTuple hv_RowDiff = new HTuple(), hv_ColumnDiff = new HTuple();
             HTuple hv_Phi = new HTuple(), hv_Length1 = new HTuple();
             HTuple hv_MeasureWidth = new HTuple(), hv_Width = new HTuple();
             HTuple hv_Height = new HTuple(), hv_MeasureHandle = new HTuple();
@@ -172,10 +172,10 @@ namespace RalroRex
                 {
                     hv_ColumnsArray = 0.5 * (hv_StartColumn + hv_EndColumn);
                 }
-                hv_RectWidthArray.Dispose();
+                hv_RowDiff.Dispose();
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
-                    hv_RectWidthArray = hv_StartRow - hv_EndRow;
+                    hv_RowDiff = hv_StartRow - hv_EndRow;
                 }
                 hv_ColumnDiff.Dispose();
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
@@ -189,14 +189,14 @@ namespace RalroRex
                     // A row difference of 0 and a positive column difference of 320 give atan2(0,
                     // 320) = 0. The measure axis therefore runs left to right, and edges come back
                     // ordered by increasing column.
-                    hv_Phi = hv_RectWidthArray.TupleAtan2(hv_ColumnDiff);
+                    hv_Phi = hv_RowDiff.TupleAtan2(hv_ColumnDiff);
                 }
                 hv_Length1.Dispose();
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
                     // This is half the strip length, which is what GenMeasureRectangle2 expects.
                     // It is always 160 here.
-                    hv_Length1 = 0.5 * ((hv_RectWidthArray * hv_RectWidthArray) + (hv_ColumnDiff * hv_ColumnDiff)).TupleSqrt();
+                    hv_Length1 = 0.5 * ((hv_RowDiff * hv_RowDiff) + (hv_ColumnDiff * hv_ColumnDiff)).TupleSqrt();
                 }
                 hv_MeasureWidth.Dispose();
                 // The transition value of 15 is reused as the rectangle's half-width perpendicular
@@ -294,7 +294,7 @@ namespace RalroRex
                 hv_EndColumn.Dispose();
                 hv_RowsArray.Dispose();
                 hv_ColumnsArray.Dispose();
-                hv_RectWidthArray.Dispose();
+                hv_RowDiff.Dispose();
                 hv_ColumnDiff.Dispose();
                 hv_Phi.Dispose();
                 hv_Length1.Dispose();
@@ -322,7 +322,7 @@ namespace RalroRex
                 hv_EndColumn.Dispose();
                 hv_RowsArray.Dispose();
                 hv_ColumnsArray.Dispose();
-                hv_RectWidthArray.Dispose();
+                hv_RowDiff.Dispose();
                 hv_ColumnDiff.Dispose();
                 hv_Phi.Dispose();
                 hv_Length1.Dispose();
@@ -356,7 +356,7 @@ namespace RalroRex
             HTuple hv_StartRow1 = new HTuple(), hv_StartColumn2 = new HTuple();
             HTuple hv_EndRow1 = new HTuple(), hv_EndCol2 = new HTuple();
             HTuple hv_RowsArray = new HTuple(), hv_ColumnsArray = new HTuple();
-            HTuple hv_RectWidthArray = new HTuple(), hv_ColumnDiff = new HTuple();
+            HTuple hv_RowDiff = new HTuple(), hv_ColumnDiff = new HTuple();
             HTuple hv_PhiArray = new HTuple(), hv_RectLengthArray = new HTuple();
             HTuple hv_MeasureWidth3 = new HTuple(), hv_MeasureArrayHandle2 = new HTuple();
             HTuple hv_RowEdge = new HTuple(), hv_ColumnEdge = new HTuple();
@@ -401,10 +401,10 @@ namespace RalroRex
                 {
                     hv_ColumnsArray = 0.5 * (hv_StartColumn2 + hv_EndCol2);
                 }
-                hv_RectWidthArray.Dispose();
+                hv_RowDiff.Dispose();
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
-                    hv_RectWidthArray = hv_StartRow1 - hv_EndRow1;
+                    hv_RowDiff = hv_StartRow1 - hv_EndRow1;
                 }
                 hv_ColumnDiff.Dispose();
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
@@ -416,12 +416,12 @@ namespace RalroRex
                 {
                     // Start and end share a row, so phi is 0 and measuring proceeds left to right.
                     // This is what makes "first" mean the nearest edge to the right.
-                    hv_PhiArray = hv_RectWidthArray.TupleAtan2(hv_ColumnDiff);
+                    hv_PhiArray = hv_RowDiff.TupleAtan2(hv_ColumnDiff);
                 }
                 hv_RectLengthArray.Dispose();
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
-                    hv_RectLengthArray = 0.5 * ((hv_RectWidthArray * hv_RectWidthArray) + (hv_ColumnDiff * hv_ColumnDiff)).TupleSqrt();
+                    hv_RectLengthArray = 0.5 * ((hv_RowDiff * hv_RowDiff) + (hv_ColumnDiff * hv_ColumnDiff)).TupleSqrt();
                 }
 
                 hv_MeasureWidth3.Dispose();
@@ -455,7 +455,7 @@ namespace RalroRex
                 hv_EndCol2.Dispose();
                 hv_RowsArray.Dispose();
                 hv_ColumnsArray.Dispose();
-                hv_RectWidthArray.Dispose();
+                hv_RowDiff.Dispose();
                 hv_ColumnDiff.Dispose();
                 hv_PhiArray.Dispose();
                 hv_RectLengthArray.Dispose();
@@ -481,7 +481,7 @@ namespace RalroRex
                 hv_EndCol2.Dispose();
                 hv_RowsArray.Dispose();
                 hv_ColumnsArray.Dispose();
-                hv_RectWidthArray.Dispose();
+                hv_RowDiff.Dispose();
                 hv_ColumnDiff.Dispose();
                 hv_PhiArray.Dispose();
                 hv_RectLengthArray.Dispose();

@@ -26,7 +26,7 @@ namespace RalroRex
 
             HTuple hv_Width = new HTuple(), hv_Height = new HTuple();
             HTuple hv_TVec = new HTuple(), hv_DiffInten = new HTuple();
-            HTuple hv_LineCount = new HTuple(), hv_BeltWidthStep = new HTuple();
+            HTuple hv_LineCount = new HTuple(), hv_LineStep = new HTuple();
             HTuple hv_i = new HTuple();
             HTuple hv_Q1Rows = new HTuple(), hv_Q1Cols = new HTuple();
             HTuple hv_Q1x = new HTuple();
@@ -69,11 +69,11 @@ namespace RalroRex
                 hv_DiffInten = new HTuple();
                 hv_LineCount.Dispose();
                 hv_LineCount = 30;
-                hv_BeltWidthStep.Dispose();
+                hv_LineStep.Dispose();
                 // Thirty lines split the height into 31 equal bands, so the first and last lines
                 // keep one band away from the top and bottom edges. With a height of 1240 the step
                 // is 40 and the lines fall on rows 40 to 1200.
-                hv_BeltWidthStep = hv_Height / (hv_LineCount + 1);
+                hv_LineStep = hv_Height / (hv_LineCount + 1);
                 HTuple end_val = hv_LineCount;
                 HTuple step_val = 1;
                 for (hv_i = 1; hv_i.Continue(end_val, step_val); hv_i = hv_i.TupleAdd(step_val))
@@ -82,17 +82,17 @@ namespace RalroRex
                     ho_Line.Dispose();
                     // The line region is regenerated on each pass and not read afterwards; the
                     // intersections use the same row coordinates directly.
-                    HOperatorSet.GenRegionLine(out ho_Line, hv_BeltWidthStep * hv_i, 0,
-                        hv_BeltWidthStep * hv_i, hv_Width);
+                    HOperatorSet.GenRegionLine(out ho_Line, hv_LineStep * hv_i, 0,
+                        hv_LineStep * hv_i, hv_Width);
                     //*生成一条横向的线
                     //获得直线与左侧Board——1的交点
                     hv_Q1Rows.Dispose(); hv_Q1Cols.Dispose(); hv_Q1x.Dispose();
-                    HOperatorSet.IntersectionLineContourXld(ho_Contour1, hv_BeltWidthStep * hv_i, 0, hv_BeltWidthStep * hv_i
+                    HOperatorSet.IntersectionLineContourXld(ho_Contour1, hv_LineStep * hv_i, 0, hv_LineStep * hv_i
                         , hv_Width, out hv_Q1Rows, out hv_Q1Cols, out hv_Q1x);
                     //*求直线和皮带边缘线的交点
                     //获得直线与左侧Board——2的交点
                     hv_Q2Rows.Dispose(); hv_Q2Cols.Dispose(); hv_Q2x.Dispose();
-                    HOperatorSet.IntersectionLineContourXld(ho_Contour2, hv_BeltWidthStep * hv_i, 0, hv_BeltWidthStep * hv_i
+                    HOperatorSet.IntersectionLineContourXld(ho_Contour2, hv_LineStep * hv_i, 0, hv_LineStep * hv_i
                         , hv_Width, out hv_Q2Rows, out hv_Q2Cols, out hv_Q2x);
                     
                     hv_Distance.Dispose();
@@ -173,7 +173,7 @@ namespace RalroRex
                     hv_TVec.Dispose();
                     hv_DiffInten.Dispose();
                     hv_LineCount.Dispose();
-                    hv_BeltWidthStep.Dispose();
+                    hv_LineStep.Dispose();
                     hv_i.Dispose();
                     hv_Q1Rows.Dispose();
                     hv_Q1Cols.Dispose();
@@ -217,7 +217,7 @@ namespace RalroRex
                     hv_TVec.Dispose();
                     hv_DiffInten.Dispose();
                     hv_LineCount.Dispose();
-                    hv_BeltWidthStep.Dispose();
+                    hv_LineStep.Dispose();
                     hv_i.Dispose();
                     hv_Q1Rows.Dispose();
                     hv_Q1Cols.Dispose();
@@ -262,7 +262,7 @@ namespace RalroRex
                     hv_TVec.Dispose();
                     hv_DiffInten.Dispose();
                     hv_LineCount.Dispose();
-                    hv_BeltWidthStep.Dispose();
+                    hv_LineStep.Dispose();
                     hv_i.Dispose();
                     hv_Q1Rows.Dispose();
                     hv_Q1Cols.Dispose();
@@ -303,7 +303,7 @@ namespace RalroRex
                 hv_TVec.Dispose();
                 hv_DiffInten.Dispose();
                 hv_LineCount.Dispose();
-                hv_BeltWidthStep.Dispose();
+                hv_LineStep.Dispose();
                 hv_i.Dispose();
                 hv_Q1Rows.Dispose();
                 hv_Q1Cols.Dispose();
@@ -338,7 +338,7 @@ namespace RalroRex
                 hv_TVec.Dispose();
                 hv_DiffInten.Dispose();
                 hv_LineCount.Dispose();
-                hv_BeltWidthStep.Dispose();
+                hv_LineStep.Dispose();
                 hv_i.Dispose();
                 hv_Q1Rows.Dispose();
                 hv_Q1Cols.Dispose();

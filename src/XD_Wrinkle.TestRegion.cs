@@ -43,11 +43,11 @@ namespace RalroRex
             HTuple hv_MaxValue = new HTuple(), hv_Range = new HTuple();
             HTuple hv_Row = new HTuple(), hv_Column = new HTuple();
             HTuple hv_RegionPointsRows = new HTuple(), hv_RegionPointsCols = new HTuple();
-            HTuple hv_MaxRowsCols = new HTuple(), hv_MaxRowsColsDown = new HTuple();
+            HTuple hv_MaxRow = new HTuple(), hv_MaxRegionRow = new HTuple();
             HTuple hv_StartRows = new HTuple(), hv_StartCols = new HTuple();
             HTuple hv_EndRows = new HTuple(), hv_EndCols = new HTuple();
-            HTuple hv_Length = new HTuple(), hv_MaxWidth = new HTuple();
-            HTuple hv_NGFind = new HTuple(), hv_BoundaryRows = new HTuple();
+            HTuple hv_Widths = new HTuple(), hv_MaxWidth = new HTuple();
+            HTuple hv_WidestIndices = new HTuple(), hv_BoundaryRows = new HTuple();
             HTuple hv_BoundaryCols = new HTuple(), hv_MinCol = new HTuple();
             HTuple hv_MaxCol = new HTuple(), hv_LocationRows = new HTuple();
             HTuple hv_LocationCols = new HTuple(), hv_MaxLocationCol = new HTuple();
@@ -218,15 +218,15 @@ namespace RalroRex
                     hv_Column.Dispose();
                     hv_RegionPointsRows.Dispose();
                     hv_RegionPointsCols.Dispose();
-                    hv_MaxRowsCols.Dispose();
-                    hv_MaxRowsColsDown.Dispose();
+                    hv_MaxRow.Dispose();
+                    hv_MaxRegionRow.Dispose();
                     hv_StartRows.Dispose();
                     hv_StartCols.Dispose();
                     hv_EndRows.Dispose();
                     hv_EndCols.Dispose();
-                    hv_Length.Dispose();
+                    hv_Widths.Dispose();
                     hv_MaxWidth.Dispose();
-                    hv_NGFind.Dispose();
+                    hv_WidestIndices.Dispose();
                     hv_BoundaryRows.Dispose();
                     hv_BoundaryCols.Dispose();
                     hv_MinCol.Dispose();
@@ -254,18 +254,18 @@ namespace RalroRex
 
                 //===============================================================
                 //轮廓搜索区域，生成矩形轮廓缩小搜索范围，提高速度
-                hv_MaxRowsCols.Dispose();
+                hv_MaxRow.Dispose();
                 // The lowest row of the whole reference region becomes the end row of the slanted
                 // top edge.
-                HOperatorSet.TupleMax(hv_Row, out hv_MaxRowsCols);
-                hv_MaxRowsColsDown.Dispose();
-                HOperatorSet.TupleMax(hv_RegionPointsRows, out hv_MaxRowsColsDown);
+                HOperatorSet.TupleMax(hv_Row, out hv_MaxRow);
+                hv_MaxRegionRow.Dispose();
+                HOperatorSet.TupleMax(hv_RegionPointsRows, out hv_MaxRegionRow);
                 hv_StartRows.Dispose();
-                hv_StartRows = new HTuple(hv_MaxRowsColsDown);
+                hv_StartRows = new HTuple(hv_MaxRegionRow);
                 hv_StartCols.Dispose();
                 hv_StartCols = 0;
                 hv_EndRows.Dispose();
-                hv_EndRows = new HTuple(hv_MaxRowsCols);
+                hv_EndRows = new HTuple(hv_MaxRow);
                 hv_EndCols.Dispose();
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
@@ -305,21 +305,21 @@ namespace RalroRex
                 ho_ConnectedRegions1.Dispose();
                 HOperatorSet.Connection(ho_RegionClosing1, out ho_ConnectedRegions1);
 
-                hv_Length.Dispose();
+                hv_Widths.Dispose();
                 // Width is the column extent of each component. The widest component is taken as
                 // the edge to locate.
-                HOperatorSet.RegionFeatures(ho_ConnectedRegions1, "width", out hv_Length);
+                HOperatorSet.RegionFeatures(ho_ConnectedRegions1, "width", out hv_Widths);
                 hv_MaxWidth.Dispose();
-                HOperatorSet.TupleMax(hv_Length, out hv_MaxWidth);
-                hv_NGFind.Dispose();
+                HOperatorSet.TupleMax(hv_Widths, out hv_MaxWidth);
+                hv_WidestIndices.Dispose();
                 // TupleFind gives 0-based indices but SelectObj counts from 1, hence the +1. If
                 // several regions share the maximum width, all of them are selected, and the
                 // max_area step below reduces them to one.
-                HOperatorSet.TupleFind(hv_Length, hv_MaxWidth, out hv_NGFind);
+                HOperatorSet.TupleFind(hv_Widths, hv_MaxWidth, out hv_WidestIndices);
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
                     ho_SelectedRegions1.Dispose();
-                    HOperatorSet.SelectObj(ho_ConnectedRegions1, out ho_SelectedRegions1, hv_NGFind + 
+                    HOperatorSet.SelectObj(ho_ConnectedRegions1, out ho_SelectedRegions1, hv_WidestIndices + 
                         1);
                 }
 
@@ -376,11 +376,11 @@ namespace RalroRex
                 HOperatorSet.TupleMin(hv_LocationRows, out hv_MinLocationRow);
 
                 hv_StartRows.Dispose();
-                hv_StartRows = new HTuple(hv_MaxRowsColsDown);
+                hv_StartRows = new HTuple(hv_MaxRegionRow);
                 hv_StartCols.Dispose();
                 hv_StartCols = 0;
                 hv_EndRows.Dispose();
-                hv_EndRows = new HTuple(hv_MaxRowsCols);
+                hv_EndRows = new HTuple(hv_MaxRow);
                 hv_EndCols.Dispose();
                 // The contour reaches right only as far as the located edge's rightmost column,
                 // not the full image width.
@@ -457,15 +457,15 @@ namespace RalroRex
                     hv_Column.Dispose();
                     hv_RegionPointsRows.Dispose();
                     hv_RegionPointsCols.Dispose();
-                    hv_MaxRowsCols.Dispose();
-                    hv_MaxRowsColsDown.Dispose();
+                    hv_MaxRow.Dispose();
+                    hv_MaxRegionRow.Dispose();
                     hv_StartRows.Dispose();
                     hv_StartCols.Dispose();
                     hv_EndRows.Dispose();
                     hv_EndCols.Dispose();
-                    hv_Length.Dispose();
+                    hv_Widths.Dispose();
                     hv_MaxWidth.Dispose();
-                    hv_NGFind.Dispose();
+                    hv_WidestIndices.Dispose();
                     hv_BoundaryRows.Dispose();
                     hv_BoundaryCols.Dispose();
                     hv_MinCol.Dispose();
@@ -555,15 +555,15 @@ namespace RalroRex
                     hv_Column.Dispose();
                     hv_RegionPointsRows.Dispose();
                     hv_RegionPointsCols.Dispose();
-                    hv_MaxRowsCols.Dispose();
-                    hv_MaxRowsColsDown.Dispose();
+                    hv_MaxRow.Dispose();
+                    hv_MaxRegionRow.Dispose();
                     hv_StartRows.Dispose();
                     hv_StartCols.Dispose();
                     hv_EndRows.Dispose();
                     hv_EndCols.Dispose();
-                    hv_Length.Dispose();
+                    hv_Widths.Dispose();
                     hv_MaxWidth.Dispose();
-                    hv_NGFind.Dispose();
+                    hv_WidestIndices.Dispose();
                     hv_BoundaryRows.Dispose();
                     hv_BoundaryCols.Dispose();
                     hv_MinCol.Dispose();
@@ -633,15 +633,15 @@ namespace RalroRex
                 hv_Column.Dispose();
                 hv_RegionPointsRows.Dispose();
                 hv_RegionPointsCols.Dispose();
-                hv_MaxRowsCols.Dispose();
-                hv_MaxRowsColsDown.Dispose();
+                hv_MaxRow.Dispose();
+                hv_MaxRegionRow.Dispose();
                 hv_StartRows.Dispose();
                 hv_StartCols.Dispose();
                 hv_EndRows.Dispose();
                 hv_EndCols.Dispose();
-                hv_Length.Dispose();
+                hv_Widths.Dispose();
                 hv_MaxWidth.Dispose();
-                hv_NGFind.Dispose();
+                hv_WidestIndices.Dispose();
                 hv_BoundaryRows.Dispose();
                 hv_BoundaryCols.Dispose();
                 hv_MinCol.Dispose();
@@ -702,15 +702,15 @@ namespace RalroRex
                 hv_Column.Dispose();
                 hv_RegionPointsRows.Dispose();
                 hv_RegionPointsCols.Dispose();
-                hv_MaxRowsCols.Dispose();
-                hv_MaxRowsColsDown.Dispose();
+                hv_MaxRow.Dispose();
+                hv_MaxRegionRow.Dispose();
                 hv_StartRows.Dispose();
                 hv_StartCols.Dispose();
                 hv_EndRows.Dispose();
                 hv_EndCols.Dispose();
-                hv_Length.Dispose();
+                hv_Widths.Dispose();
                 hv_MaxWidth.Dispose();
-                hv_NGFind.Dispose();
+                hv_WidestIndices.Dispose();
                 hv_BoundaryRows.Dispose();
                 hv_BoundaryCols.Dispose();
                 hv_MinCol.Dispose();

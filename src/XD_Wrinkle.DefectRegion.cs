@@ -40,7 +40,7 @@ namespace RalroRex
             HTuple hv_Index1 = new HTuple(), hv_Area1 = new HTuple();
             HTuple hv_Row1 = new HTuple(), hv_Column1 = new HTuple();
             HTuple hv_ConvexHullHeight = new HTuple(), hv_TestRow = new HTuple();
-            HTuple hv_TestColumn = new HTuple(), hv_DefectNumber1 = new HTuple();
+            HTuple hv_TestColumn = new HTuple(), hv_MaxRowIndices = new HTuple();
             HTuple hv_tempRegion2 = new HTuple();
             // Initialize local and output iconic variables 
             HOperatorSet.GenEmptyObj(out ho_LocationContour);
@@ -149,7 +149,7 @@ namespace RalroRex
                     hv_ConvexHullHeight.Dispose();
                     hv_TestRow.Dispose();
                     hv_TestColumn.Dispose();
-                    hv_DefectNumber1.Dispose();
+                    hv_MaxRowIndices.Dispose();
                     hv_tempRegion2.Dispose();
 
                     // Only locals are disposed on this path; the out objects stay alive for the
@@ -212,17 +212,17 @@ namespace RalroRex
                         // TupleMax returns the largest row value, not its index. TupleFind on the
                         // next line turns that value into positions within the point list.
                         HOperatorSet.TupleMax(hv_TestRow, out hv_MaxRow);
-                        hv_DefectNumber1.Dispose();
-                        HOperatorSet.TupleFind(hv_TestRow, hv_MaxRow, out hv_DefectNumber1);
+                        hv_MaxRowIndices.Dispose();
+                        HOperatorSet.TupleFind(hv_TestRow, hv_MaxRow, out hv_MaxRowIndices);
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
                             ho_tempRegion1.Dispose();
                             // Several points can share the bottom row; the first one found sets
                             // the column. The line runs from row 0 down to the defect's lowest
                             // pixel.
-                            HOperatorSet.GenRegionLine(out ho_tempRegion1, 0, hv_TestColumn.TupleSelect(hv_DefectNumber1.TupleSelect(
-                                0)), hv_TestRow.TupleSelect(hv_DefectNumber1.TupleSelect(0)), hv_TestColumn.TupleSelect(
-                                hv_DefectNumber1.TupleSelect(0)));
+                            HOperatorSet.GenRegionLine(out ho_tempRegion1, 0, hv_TestColumn.TupleSelect(hv_MaxRowIndices.TupleSelect(
+                                0)), hv_TestRow.TupleSelect(hv_MaxRowIndices.TupleSelect(0)), hv_TestColumn.TupleSelect(
+                                hv_MaxRowIndices.TupleSelect(0)));
                         }
                         ho_tempRegion2.Dispose();
                         // Clipping that line to the hull measures from the hull top down to the
@@ -268,7 +268,7 @@ namespace RalroRex
                 hv_ConvexHullHeight.Dispose();
                 hv_TestRow.Dispose();
                 hv_TestColumn.Dispose();
-                hv_DefectNumber1.Dispose();
+                hv_MaxRowIndices.Dispose();
                 hv_tempRegion2.Dispose();
 
                 return;
@@ -301,7 +301,7 @@ namespace RalroRex
                 hv_ConvexHullHeight.Dispose();
                 hv_TestRow.Dispose();
                 hv_TestColumn.Dispose();
-                hv_DefectNumber1.Dispose();
+                hv_MaxRowIndices.Dispose();
                 hv_tempRegion2.Dispose();
 
                 // Locals are released before the exception is rethrown; out objects created so far
@@ -328,7 +328,7 @@ namespace RalroRex
             HObject ho_MeanImage2, ho_MeanImage, ho_SeamsRegion;
             HObject ho_ThresholdRegion, ho_ConnectedDefectsRegion, ho_FilledDefectsRegion;
             HObject ho_ClosingRegion, ho_DefectDilaRegion, ho_UnionRegion;
-            HObject ho_ConnectedSeamsRegion, ho_InspectRegion, ho_DotsRegion;
+            HObject ho_MergedDefectsRegion, ho_InspectRegion, ho_DotsRegion;
             HObject ho_SelectRegion, ho_RemoveSeamsRegion, ho_RemoveDotsRegion;
             HObject ho_ConnectedResultRegion, ho_SelectResultRegion;
 
@@ -349,7 +349,7 @@ namespace RalroRex
             HOperatorSet.GenEmptyObj(out ho_ClosingRegion);
             HOperatorSet.GenEmptyObj(out ho_DefectDilaRegion);
             HOperatorSet.GenEmptyObj(out ho_UnionRegion);
-            HOperatorSet.GenEmptyObj(out ho_ConnectedSeamsRegion);
+            HOperatorSet.GenEmptyObj(out ho_MergedDefectsRegion);
             HOperatorSet.GenEmptyObj(out ho_InspectRegion);
             HOperatorSet.GenEmptyObj(out ho_DotsRegion);
             HOperatorSet.GenEmptyObj(out ho_SelectRegion);
@@ -395,10 +395,10 @@ namespace RalroRex
                     2);
                 ho_UnionRegion.Dispose();
                 HOperatorSet.Union1(ho_DefectDilaRegion, out ho_UnionRegion);
-                ho_ConnectedSeamsRegion.Dispose();
-                HOperatorSet.Connection(ho_UnionRegion, out ho_ConnectedSeamsRegion);
+                ho_MergedDefectsRegion.Dispose();
+                HOperatorSet.Connection(ho_UnionRegion, out ho_MergedDefectsRegion);
                 ho_InspectRegion.Dispose();
-                HOperatorSet.SelectShape(ho_ConnectedSeamsRegion, out ho_InspectRegion,
+                HOperatorSet.SelectShape(ho_MergedDefectsRegion, out ho_InspectRegion,
                     "area", "and", hv_DefectMinArea, 99999999);
                 hv_Number.Dispose();
                 HOperatorSet.CountObj(ho_InspectRegion, out hv_Number);
@@ -463,7 +463,7 @@ namespace RalroRex
                 ho_ClosingRegion.Dispose();
                 ho_DefectDilaRegion.Dispose();
                 ho_UnionRegion.Dispose();
-                ho_ConnectedSeamsRegion.Dispose();
+                ho_MergedDefectsRegion.Dispose();
                 ho_InspectRegion.Dispose();
                 ho_DotsRegion.Dispose();
                 ho_SelectRegion.Dispose();
@@ -493,7 +493,7 @@ namespace RalroRex
                 ho_ClosingRegion.Dispose();
                 ho_DefectDilaRegion.Dispose();
                 ho_UnionRegion.Dispose();
-                ho_ConnectedSeamsRegion.Dispose();
+                ho_MergedDefectsRegion.Dispose();
                 ho_InspectRegion.Dispose();
                 ho_DotsRegion.Dispose();
                 ho_SelectRegion.Dispose();

@@ -35,7 +35,7 @@ namespace RalroRex
             HObject ho_ImageRed = null, ho_ImageMean = null, ho_Seams = null;
             HObject ho_Defect1 = null, ho_Defect1Blob = null, ho_Defect1Fill = null, ho_RegionOpening = null;
             HObject ho_Defect1Open = null, ho_RegionClosing = null, ho_RegionDilation = null;
-            HObject ho_CheckRegion2 = null, ho_ImageSunken = null, ho_Sunken = null;
+            HObject ho_CheckRegion2 = null, ho_SunkenRegion = null, ho_Sunken = null;
             HObject ho_CandidateUnion = null, ho_DefectUnion = null;
             HObject ho_DefectSub = null, ho_ConnectedDefect = null, ho_SelectedRegions2 = null;
             HObject ho_ObjectSelected = null, ho_DefectWkin = null, ho_SelectedDefect = null;
@@ -68,7 +68,7 @@ namespace RalroRex
             HOperatorSet.GenEmptyObj(out ho_RegionClosing);
             HOperatorSet.GenEmptyObj(out ho_RegionDilation);
             HOperatorSet.GenEmptyObj(out ho_CheckRegion2);
-            HOperatorSet.GenEmptyObj(out ho_ImageSunken);
+            HOperatorSet.GenEmptyObj(out ho_SunkenRegion);
             HOperatorSet.GenEmptyObj(out ho_Sunken);
             HOperatorSet.GenEmptyObj(out ho_CandidateUnion);
             HOperatorSet.GenEmptyObj(out ho_DefectUnion);
@@ -182,13 +182,13 @@ namespace RalroRex
                     HOperatorSet.SelectShape(ho_RegionDilation, out ho_CheckRegion2, "area",
                         "and", hv_DefectMinArea, 99999999);
                 }
-                ho_ImageSunken.Dispose(); ho_Sunken.Dispose();
-                Get_SunkenMin_Region(ho_Image, ho_InRegion, ho_CheckRegion2, out ho_ImageSunken,
+                ho_SunkenRegion.Dispose(); ho_Sunken.Dispose();
+                Get_SunkenMin_Region(ho_Image, ho_InRegion, ho_CheckRegion2, out ho_SunkenRegion,
                     out ho_Sunken);
                 ho_CandidateUnion.Dispose();
                 HOperatorSet.Union1(ho_CheckRegion2, out ho_CandidateUnion);
                 ho_DefectUnion.Dispose();
-                HOperatorSet.Union1(ho_ImageSunken, out ho_DefectUnion);
+                HOperatorSet.Union1(ho_SunkenRegion, out ho_DefectUnion);
                 ho_DefectSub.Dispose();
                 // This removes the regions returned by Get_SunkenMin_Region from the merged
                 // candidates. Connection below then splits the remainder into blobs, so each blob
@@ -407,7 +407,7 @@ namespace RalroRex
                 ho_RegionClosing.Dispose();
                 ho_RegionDilation.Dispose();
                 ho_CheckRegion2.Dispose();
-                ho_ImageSunken.Dispose();
+                ho_SunkenRegion.Dispose();
                 ho_Sunken.Dispose();
                 ho_CandidateUnion.Dispose();
                 ho_DefectUnion.Dispose();
@@ -455,7 +455,7 @@ namespace RalroRex
                 ho_RegionClosing.Dispose();
                 ho_RegionDilation.Dispose();
                 ho_CheckRegion2.Dispose();
-                ho_ImageSunken.Dispose();
+                ho_SunkenRegion.Dispose();
                 ho_Sunken.Dispose();
                 ho_CandidateUnion.Dispose();
                 ho_DefectUnion.Dispose();

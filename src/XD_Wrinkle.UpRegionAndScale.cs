@@ -362,7 +362,7 @@ namespace RalroRex
 
             HTuple hv_Rows = new HTuple(), hv_Cols = new HTuple();
 
-            HTuple hv_RowMin = new HTuple(), hv_RowMax = new HTuple();
+            HTuple hv_ColMin = new HTuple(), hv_ColMax = new HTuple();
 
             HTuple hv_Width = new HTuple(), hv_Height = new HTuple();
 
@@ -395,18 +395,18 @@ namespace RalroRex
                 HOperatorSet.Boundary(ho_Region, out ho_Boudry, "outer");
                 hv_Rows.Dispose(); hv_Cols.Dispose();
                 HOperatorSet.GetRegionPoints(ho_Boudry, out hv_Rows, out hv_Cols);
-                hv_RowMin.Dispose();
-                HOperatorSet.TupleMin(hv_Cols, out hv_RowMin);
-                hv_RowMax.Dispose();
-                HOperatorSet.TupleMax(hv_Cols, out hv_RowMax);
+                hv_ColMin.Dispose();
+                HOperatorSet.TupleMin(hv_Cols, out hv_ColMin);
+                hv_ColMax.Dispose();
+                HOperatorSet.TupleMax(hv_Cols, out hv_ColMax);
                 hv_Width.Dispose(); hv_Height.Dispose();
                 HOperatorSet.GetImageSize(ho_Image, out hv_Width, out hv_Height);
                 ho_Line.Dispose();
                 // Vertical cuts 5 columns inside the boundary's leftmost and rightmost columns
                 // split the boundary into its upper and lower runs.
-                HOperatorSet.GenRegionLine(out ho_Line, 0, hv_RowMin + 5, hv_Height, hv_RowMin + 5);
+                HOperatorSet.GenRegionLine(out ho_Line, 0, hv_ColMin + 5, hv_Height, hv_ColMin + 5);
                 ho_Line1.Dispose();
-                HOperatorSet.GenRegionLine(out ho_Line1, 0, hv_RowMax - 5, hv_Height, hv_RowMax - 5);
+                HOperatorSet.GenRegionLine(out ho_Line1, 0, hv_ColMax - 5, hv_Height, hv_ColMax - 5);
                 ho_Difference.Dispose();
                 HOperatorSet.Difference(ho_Boudry, ho_Line, out ho_Difference);
                 ho_Difference1.Dispose();
@@ -470,8 +470,8 @@ namespace RalroRex
 
                 hv_Rows.Dispose();
                 hv_Cols.Dispose();
-                hv_RowMin.Dispose();
-                hv_RowMax.Dispose();
+                hv_ColMin.Dispose();
+                hv_ColMax.Dispose();
                 hv_Width.Dispose();
                 hv_Height.Dispose();
                 hv_Rows1.Dispose();
@@ -501,8 +501,8 @@ namespace RalroRex
 
                 hv_Rows.Dispose();
                 hv_Cols.Dispose();
-                hv_RowMin.Dispose();
-                hv_RowMax.Dispose();
+                hv_ColMin.Dispose();
+                hv_ColMax.Dispose();
                 hv_Width.Dispose();
                 hv_Height.Dispose();
                 hv_Rows1.Dispose();

@@ -29,7 +29,7 @@ namespace RalroRex
             HTuple hv_all_cols_everyseg1_each = new HTuple();
             HTuple hv_outputOnlyCols_each = new HTuple();
             HTuple hv_LongestIndex = new HTuple(), hv_LongestLength = new HTuple();
-            HTuple hv_l = new HTuple(), hv_calculateLength = new HTuple();
+            HTuple hv_l = new HTuple(), hv_ColumnGap = new HTuple();
             HTuple hv_NumberOfVector = new HTuple(), hv_NumberOfVectorLess = new HTuple();
             HTuple hv_m = new HTuple(), hv_OriginalNumberPoints1 = new HTuple();
             HTuple hv_OriginalNumberPoints2 = new HTuple();
@@ -235,8 +235,8 @@ namespace RalroRex
                         {
                             using (HDevDisposeHelper dh = new HDevDisposeHelper())
                             {
-                                hv_calculateLength.Dispose();
-                                HOperatorSet.TupleAbs(hv_all_cols_everyseg1_each.TupleSelect(hv_j) - hv_outputOnlyCols_each, out hv_calculateLength);
+                                hv_ColumnGap.Dispose();
+                                HOperatorSet.TupleAbs(hv_all_cols_everyseg1_each.TupleSelect(hv_j) - hv_outputOnlyCols_each, out hv_ColumnGap);
                             }
                             hv_NumberOfVector.Dispose();
                             using (HDevDisposeHelper dh = new HDevDisposeHelper())
@@ -246,7 +246,7 @@ namespace RalroRex
                             // A column jump of more than 3 px from the previous point starts a new
                             // group. For example, columns 100, 101, 106 give the groups [100, 101]
                             // and [106].
-                            if ((int)(new HTuple(hv_calculateLength.TupleGreater(3))) != 0)
+                            if ((int)(new HTuple(hv_ColumnGap.TupleGreater(3))) != 0)
                             {
                                 // Before a group is closed, it is checked against the longest
                                 // group so far. LongestIndex holds the index of the longest
@@ -354,15 +354,15 @@ namespace RalroRex
                             }
                             using (HDevDisposeHelper dh = new HDevDisposeHelper())
                             {
-                                hv_calculateLength.Dispose();
+                                hv_ColumnGap.Dispose();
                                 HOperatorSet.TupleAbs(v_all_cols_EveryVec_tmp[hv_PrevIndex].T.TupleSelect(
                                     hv_PrevLength - 1) - v_all_cols_EveryVec_tmp[hv_LongestIndex].T.TupleSelect(
-                                    0), out hv_calculateLength);
+                                    0), out hv_ColumnGap);
                             }
                             // If the end of the earlier group and the start of the longest group
                             // are more than 5 px apart, the earlier rows are prepended one at a
                             // time, last element first, so they end up in their original order.
-                            if ((int)(new HTuple(hv_calculateLength.TupleGreater(5))) != 0)
+                            if ((int)(new HTuple(hv_ColumnGap.TupleGreater(5))) != 0)
                             {
                                 HTuple end_val129 = hv_PrevLength - 1;
                                 HTuple step_val129 = 1;
@@ -419,14 +419,14 @@ namespace RalroRex
                             }
                             using (HDevDisposeHelper dh = new HDevDisposeHelper())
                             {
-                                hv_calculateLength.Dispose();
+                                hv_ColumnGap.Dispose();
                                 HOperatorSet.TupleAbs(v_all_cols_EveryVec_tmp[hv_NextIndex].T.TupleSelect(
                                     0) - v_all_cols_EveryVec_tmp[hv_LongestIndex].T.TupleSelect(hv_MergedLength - 1),
-                                    out hv_calculateLength);
+                                    out hv_ColumnGap);
                             }
                             // This is the same 5 px test, made between the first point of the
                             // later group and the current last point of the merged group.
-                            if ((int)(new HTuple(hv_calculateLength.TupleGreater(5))) != 0)
+                            if ((int)(new HTuple(hv_ColumnGap.TupleGreater(5))) != 0)
                             {
                                 HTuple end_val162 = hv_NextLength - 1;
                                 HTuple step_val162 = 1;
@@ -583,7 +583,7 @@ namespace RalroRex
                 hv_LongestIndex.Dispose();
                 hv_LongestLength.Dispose();
                 hv_l.Dispose();
-                hv_calculateLength.Dispose();
+                hv_ColumnGap.Dispose();
                 hv_NumberOfVector.Dispose();
                 hv_NumberOfVectorLess.Dispose();
                 hv_m.Dispose();
@@ -634,7 +634,7 @@ namespace RalroRex
                 hv_LongestIndex.Dispose();
                 hv_LongestLength.Dispose();
                 hv_l.Dispose();
-                hv_calculateLength.Dispose();
+                hv_ColumnGap.Dispose();
                 hv_NumberOfVector.Dispose();
                 hv_NumberOfVectorLess.Dispose();
                 hv_m.Dispose();

@@ -34,9 +34,9 @@ namespace RalroRex
             HTuple hv_Index = new HTuple(), hv_HomMat2D001 = new HTuple();
             HTuple hv_Row2 = new HTuple(), hv_Column2 = new HTuple();
             HTuple hv_x = new HTuple(), hv_y = new HTuple(), hv_NextX = new HTuple();
-            HTuple hv_IntensityLeft = new HTuple(), hv_ProbeRows = new HTuple();
+            HTuple hv_NextY = new HTuple(), hv_ProbeRows = new HTuple();
             HTuple hv_ProbeCols = new HTuple();
-            HTuple hv_Ydifference = new HTuple(), hv_xDifference = new HTuple();
+            HTuple hv_ContourRows = new HTuple(), hv_ContourCols = new HTuple();
             HTuple hv_Exception = new HTuple();
 
             HOperatorSet.GenEmptyObj(out ho_ResultContour);
@@ -75,8 +75,8 @@ namespace RalroRex
                     hv_y = 0;
                     hv_NextX.Dispose();
                     hv_NextX = 0;
-                    hv_IntensityLeft.Dispose();
-                    hv_IntensityLeft = 0;
+                    hv_NextY.Dispose();
+                    hv_NextY = 0;
                     // If the vertical line missed the contour, the row of the contour's first
                     // point is used instead. Without this, hv_x would be empty and the transforms
                     // below would get no start point.
@@ -85,15 +85,15 @@ namespace RalroRex
                         HDevDisposeHelper dh3 = new HDevDisposeHelper();
                         try
                         {
-                            hv_Ydifference.Dispose(); hv_xDifference.Dispose();
-                            HOperatorSet.GetContourXld(ho_UpContour, out hv_Ydifference, out hv_xDifference);
+                            hv_ContourRows.Dispose(); hv_ContourCols.Dispose();
+                            HOperatorSet.GetContourXld(ho_UpContour, out hv_ContourRows, out hv_ContourCols);
                         }
                         finally { if (dh3 != null) dh3.Dispose(); }
                         hv_x.Dispose();
                         HDevDisposeHelper dh4 = new HDevDisposeHelper();
                         try
                         {
-                            hv_x = (hv_Ydifference.TupleSelect(0)) + hv_MeasureLength;
+                            hv_x = (hv_ContourRows.TupleSelect(0)) + hv_MeasureLength;
                         }
                         finally { if (dh4 != null) dh4.Dispose(); }
                         hv_y.Dispose();
@@ -168,8 +168,8 @@ namespace RalroRex
                             hv_NextX = hv_UpRows + hv_MeasureLength;
                         }
                         finally { if (dh11 != null) dh11.Dispose(); }
-                        hv_IntensityLeft.Dispose();
-                        hv_IntensityLeft = new HTuple(hv_UpColumns);
+                        hv_NextY.Dispose();
+                        hv_NextY = new HTuple(hv_UpColumns);
                         // The last segment ends at column ImageWidth instead of the contour
                         // crossing, so probing reaches the right image border.
                         if ((int)(new HTuple(hv_i.TupleEqual(4))) != 0)
@@ -206,7 +206,7 @@ namespace RalroRex
                             try
                             {
                                 hv_ProbeCols = new HTuple();
-                                hv_ProbeCols = hv_ProbeCols.TupleConcat(hv_y, hv_IntensityLeft);
+                                hv_ProbeCols = hv_ProbeCols.TupleConcat(hv_y, hv_NextY);
                             }
                             finally { if (dh15 != null) dh15.Dispose(); }
                         }
@@ -248,7 +248,7 @@ namespace RalroRex
                         // segments form one continuous path.
                         hv_x = new HTuple(hv_NextX);
                         hv_y.Dispose();
-                        hv_y = new HTuple(hv_IntensityLeft);
+                        hv_y = new HTuple(hv_NextY);
                     }
                     ho_out4.Dispose();
                     // With no edge points at all, this builds a polygon from empty tuples.
@@ -287,11 +287,11 @@ namespace RalroRex
                 hv_x.Dispose();
                 hv_y.Dispose();
                 hv_NextX.Dispose();
-                hv_IntensityLeft.Dispose();
+                hv_NextY.Dispose();
                 hv_ProbeRows.Dispose();
                 hv_ProbeCols.Dispose();
-                hv_Ydifference.Dispose();
-                hv_xDifference.Dispose();
+                hv_ContourRows.Dispose();
+                hv_ContourCols.Dispose();
                 hv_Exception.Dispose();
                 return;
             }
@@ -319,11 +319,11 @@ namespace RalroRex
                 hv_x.Dispose();
                 hv_y.Dispose();
                 hv_NextX.Dispose();
-                hv_IntensityLeft.Dispose();
+                hv_NextY.Dispose();
                 hv_ProbeRows.Dispose();
                 hv_ProbeCols.Dispose();
-                hv_Ydifference.Dispose();
-                hv_xDifference.Dispose();
+                hv_ContourRows.Dispose();
+                hv_ContourCols.Dispose();
                 hv_Exception.Dispose();
 
                 throw HDevExpDefaultException;

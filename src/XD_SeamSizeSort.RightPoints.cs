@@ -23,16 +23,16 @@ namespace RalroRex
             HTuple hv_Width = new HTuple(), hv_Height = new HTuple();
             HTuple hv_MeasureHandle = new HTuple(), hv_MeasureValues = new HTuple();
             HTuple hv_Sigma = new HTuple(), hv_Function = new HTuple();
-            HTuple hv_Sigma1 = new HTuple(), hv_Function1 = new HTuple();
+            HTuple hv_SmoothedFunction = new HTuple(), hv_Function1 = new HTuple();
             HTuple hv_Function2 = new HTuple();
             HTuple hv_MeasureRow = new HTuple(), hv_MeasureColumn = new HTuple();
             HTuple hv_Min = new HTuple(), hv_Max = new HTuple();
             HTuple hv_GoodMaxMin = new HTuple(), hv_ExtremaIndex = new HTuple();
-            HTuple hv_ExtremaValues = new HTuple(), hv_0 = new HTuple();
+            HTuple hv_ExtremaValues = new HTuple(), hv_I = new HTuple();
             HTuple hv_i = new HTuple(), hv_check = new HTuple();
             HTuple hv_GoodResults = new HTuple(), hv_PosClusterIndex = new HTuple();
             HTuple hv_tmp = new HTuple(), hv_MaxIndex = new HTuple();
-            HTuple hv_Foot = new HTuple(), hv_LastCoordinate = new HTuple();
+            HTuple hv_Foot = new HTuple(), hv_ExtremaStrengths = new HTuple();
             HTuple hv_PosFoot = new HTuple(), hv_PosValues = new HTuple();
             HTuple hv_NegFoot = new HTuple(), hv_NegValues = new HTuple();
             HTuple hv_i_UP = new HTuple();
@@ -125,12 +125,12 @@ namespace RalroRex
                 hv_Sigma = new HTuple(hv_MeasureSigma);
                 hv_Function.Dispose();
                 HOperatorSet.CreateFunct1dArray(hv_MeasureValues, out hv_Function);
-                hv_Sigma1.Dispose();
+                hv_SmoothedFunction.Dispose();
                 //使用高斯滤波器对投影灰度函数进行平滑
-                HOperatorSet.SmoothFunct1dGauss(hv_Function, hv_Sigma, out hv_Sigma1);
+                HOperatorSet.SmoothFunct1dGauss(hv_Function, hv_Sigma, out hv_SmoothedFunction);
                 hv_Function1.Dispose();
                 //导数方式1
-                HOperatorSet.DerivateFunct1d(hv_Sigma1, "first", out hv_Function1);
+                HOperatorSet.DerivateFunct1d(hv_SmoothedFunction, "first", out hv_Function1);
                 //导数方式2
                 hv_Function2.Dispose();
                 HOperatorSet.DerivateFunct1d(hv_Function, "first", out hv_Function2);
@@ -168,8 +168,8 @@ namespace RalroRex
                 HOperatorSet.GetYValueFunct1d(hv_Function1, hv_ExtremaIndex, "constant", out hv_ExtremaValues);
                 hv_Foot.Dispose();
                 hv_Foot = new HTuple();
-                hv_LastCoordinate.Dispose();
-                hv_LastCoordinate = new HTuple();
+                hv_ExtremaStrengths.Dispose();
+                hv_ExtremaStrengths = new HTuple();
                 hv_check.Dispose();
                 hv_check = new HTuple();
                 hv_GoodResults.Dispose();
@@ -177,25 +177,25 @@ namespace RalroRex
                 //筛选优质局部点
                 HTuple end_val43 = (new HTuple(hv_ExtremaValues.TupleLength())) - 1;
                 HTuple step_val43 = 1;
-                for (hv_0 = 0; hv_0.Continue(end_val43, step_val43); hv_0 = hv_0.TupleAdd(step_val43))
+                for (hv_I = 0; hv_I.Continue(end_val43, step_val43); hv_I = hv_I.TupleAdd(step_val43))
                 {
                     if ((int)(new HTuple((new HTuple(hv_check.TupleLength())).TupleGreater(0))) != 0)
                     {
-                        if ((int)(((((hv_ExtremaValues.TupleSelect(hv_0))).TupleLess(0)).TupleAnd(((hv_check.TupleSelect(0)).TupleLess(0)))).TupleOr(
-                            (((hv_ExtremaValues.TupleSelect(hv_0))).TupleGreaterEqual(0)).TupleAnd(((hv_check.TupleSelect(0)).TupleGreaterEqual(0))))) != 0)
+                        if ((int)(((((hv_ExtremaValues.TupleSelect(hv_I))).TupleLess(0)).TupleAnd(((hv_check.TupleSelect(0)).TupleLess(0)))).TupleOr(
+                            (((hv_ExtremaValues.TupleSelect(hv_I))).TupleGreaterEqual(0)).TupleAnd(((hv_check.TupleSelect(0)).TupleGreaterEqual(0))))) != 0)
                         {
                             using (HDevDisposeHelper dh = new HDevDisposeHelper())
                             {
-                                hv_check = hv_check.TupleConcat(hv_ExtremaValues.TupleSelect(hv_0));
+                                hv_check = hv_check.TupleConcat(hv_ExtremaValues.TupleSelect(hv_I));
                             }
                             using (HDevDisposeHelper dh = new HDevDisposeHelper())
                             {
-                                hv_GoodResults = hv_GoodResults.TupleConcat(hv_ExtremaIndex.TupleSelect(hv_0));
+                                hv_GoodResults = hv_GoodResults.TupleConcat(hv_ExtremaIndex.TupleSelect(hv_I));
                             }
                             // On the last extremum the open cluster has to be closed here, because
                             // no later sign change would close it; a cluster of one that it opens
                             // is closed at the end of the loop.
-                            if ((int)(hv_0.TupleEqual((new HTuple(hv_ExtremaValues.TupleLength())) - 1)) != 0)
+                            if ((int)(hv_I.TupleEqual((new HTuple(hv_ExtremaValues.TupleLength())) - 1)) != 0)
                             {
                                 hv_tmp.Dispose();
                                 HOperatorSet.TupleAbs(hv_check, out hv_tmp);
@@ -231,14 +231,14 @@ namespace RalroRex
                                 {
                                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                                     {
-                                        hv_LastCoordinate = hv_LastCoordinate.TupleConcat(-hv_Max.TupleSelect(0));
+                                        hv_ExtremaStrengths = hv_ExtremaStrengths.TupleConcat(-hv_Max.TupleSelect(0));
                                     }
                                 }
                                 else
                                 {
                                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                                     {
-                                        hv_LastCoordinate = hv_LastCoordinate.TupleConcat(hv_Max.TupleSelect(0));
+                                        hv_ExtremaStrengths = hv_ExtremaStrengths.TupleConcat(hv_Max.TupleSelect(0));
                                     }
                                 }
                             }
@@ -272,14 +272,14 @@ namespace RalroRex
                             {
                                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                                 {
-                                    hv_LastCoordinate = hv_LastCoordinate.TupleConcat(-hv_Max.TupleSelect(0));
+                                    hv_ExtremaStrengths = hv_ExtremaStrengths.TupleConcat(-hv_Max.TupleSelect(0));
                                 }
                             }
                             else
                             {
                                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                                 {
-                                    hv_LastCoordinate = hv_LastCoordinate.TupleConcat(hv_Max.TupleSelect(0));
+                                    hv_ExtremaStrengths = hv_ExtremaStrengths.TupleConcat(hv_Max.TupleSelect(0));
                                 }
                             }
                             // The extremum that broke the sign run becomes the first member of the
@@ -287,12 +287,12 @@ namespace RalroRex
                             hv_check.Dispose();
                             using (HDevDisposeHelper dh = new HDevDisposeHelper())
                             {
-                                hv_check = hv_ExtremaValues.TupleSelect(hv_0);
+                                hv_check = hv_ExtremaValues.TupleSelect(hv_I);
                             }
                             hv_GoodResults.Dispose();
                             using (HDevDisposeHelper dh = new HDevDisposeHelper())
                             {
-                                hv_GoodResults = hv_ExtremaIndex.TupleSelect(hv_0);
+                                hv_GoodResults = hv_ExtremaIndex.TupleSelect(hv_I);
                             }
                         }
                     }
@@ -300,21 +300,21 @@ namespace RalroRex
                     {
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
-                            hv_check = hv_check.TupleConcat(hv_ExtremaValues.TupleSelect(hv_0));
+                            hv_check = hv_check.TupleConcat(hv_ExtremaValues.TupleSelect(hv_I));
                         }
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
-                            hv_GoodResults = hv_GoodResults.TupleConcat(hv_ExtremaIndex.TupleSelect(hv_0));
+                            hv_GoodResults = hv_GoodResults.TupleConcat(hv_ExtremaIndex.TupleSelect(hv_I));
                         }
                     }
                     // A cluster of one opened by the last extremum is closed as it stands: its
                     // position and its signed strength.
-                    if ((int)((hv_0.TupleEqual((new HTuple(hv_ExtremaValues.TupleLength())) - 1)).TupleAnd((new HTuple(hv_check.TupleLength())).TupleEqual(1))) != 0)
+                    if ((int)((hv_I.TupleEqual((new HTuple(hv_ExtremaValues.TupleLength())) - 1)).TupleAnd((new HTuple(hv_check.TupleLength())).TupleEqual(1))) != 0)
                     {
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
                             hv_Foot = hv_Foot.TupleConcat(hv_GoodResults);
-                            hv_LastCoordinate = hv_LastCoordinate.TupleConcat(hv_check);
+                            hv_ExtremaStrengths = hv_ExtremaStrengths.TupleConcat(hv_check);
                         }
                     }
                 }
@@ -336,7 +336,7 @@ namespace RalroRex
                 HTuple step_val196 = 1;
                 for (hv_i_UP = 0; hv_i_UP.Continue(end_val196, step_val196); hv_i_UP = hv_i_UP.TupleAdd(step_val196))
                 {
-                    if ((int)(((hv_LastCoordinate.TupleSelect(hv_i_UP))).TupleLess(0)) != 0)
+                    if ((int)(((hv_ExtremaStrengths.TupleSelect(hv_i_UP))).TupleLess(0)) != 0)
                     {
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
@@ -344,7 +344,7 @@ namespace RalroRex
                         }
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
-                            hv_NegValues = hv_NegValues.TupleConcat(hv_LastCoordinate.TupleSelect(hv_i_UP));
+                            hv_NegValues = hv_NegValues.TupleConcat(hv_ExtremaStrengths.TupleSelect(hv_i_UP));
                         }
                     }
                     else
@@ -355,7 +355,7 @@ namespace RalroRex
                         }
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
-                            hv_PosValues = hv_PosValues.TupleConcat(hv_LastCoordinate.TupleSelect(hv_i_UP));
+                            hv_PosValues = hv_PosValues.TupleConcat(hv_ExtremaStrengths.TupleSelect(hv_i_UP));
                         }
                     }
                 }
@@ -392,17 +392,17 @@ namespace RalroRex
                 //坐标还原
                 end_val43 = 3;
                 step_val43 = 1;
-                for (hv_0 = 0; hv_0.Continue(end_val43, step_val43); hv_0 = hv_0.TupleAdd(step_val43))
+                for (hv_I = 0; hv_I.Continue(end_val43, step_val43); hv_I = hv_I.TupleAdd(step_val43))
                 {
                     hv_y_L1.Dispose();
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
-                        hv_y_L1 = hv_MeasureRow - (hv_PosFoot.TupleSelect(hv_0) * (hv_Phi.TupleSin()));
+                        hv_y_L1 = hv_MeasureRow - (hv_PosFoot.TupleSelect(hv_I) * (hv_Phi.TupleSin()));
                     }
                     hv_x_L1.Dispose();
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
-                        hv_x_L1 = hv_MeasureColumn + (hv_PosFoot.TupleSelect(hv_0) * (hv_Phi.TupleCos()));
+                        hv_x_L1 = hv_MeasureColumn + (hv_PosFoot.TupleSelect(hv_I) * (hv_Phi.TupleCos()));
                     }
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
@@ -415,12 +415,12 @@ namespace RalroRex
                     hv_y_L1.Dispose();
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
-                        hv_y_L1 = hv_MeasureRow - (hv_NegFoot.TupleSelect(hv_0) * (hv_Phi.TupleSin()));
+                        hv_y_L1 = hv_MeasureRow - (hv_NegFoot.TupleSelect(hv_I) * (hv_Phi.TupleSin()));
                     }
                     hv_x_L1.Dispose();
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
-                        hv_x_L1 = hv_MeasureColumn + (hv_NegFoot.TupleSelect(hv_0) * (hv_Phi.TupleCos()));
+                        hv_x_L1 = hv_MeasureColumn + (hv_NegFoot.TupleSelect(hv_I) * (hv_Phi.TupleCos()));
                     }
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
@@ -492,7 +492,7 @@ namespace RalroRex
                 hv_MeasureValues.Dispose();
                 hv_Sigma.Dispose();
                 hv_Function.Dispose();
-                hv_Sigma1.Dispose();
+                hv_SmoothedFunction.Dispose();
                 hv_Function1.Dispose();
                 hv_Function2.Dispose();
                 hv_MeasureRow.Dispose();
@@ -502,7 +502,7 @@ namespace RalroRex
                 hv_GoodMaxMin.Dispose();
                 hv_ExtremaIndex.Dispose();
                 hv_ExtremaValues.Dispose();
-                hv_0.Dispose();
+                hv_I.Dispose();
                 hv_i.Dispose();
                 hv_check.Dispose();
                 hv_GoodResults.Dispose();
@@ -510,7 +510,7 @@ namespace RalroRex
                 hv_tmp.Dispose();
                 hv_MaxIndex.Dispose();
                 hv_Foot.Dispose();
-                hv_LastCoordinate.Dispose();
+                hv_ExtremaStrengths.Dispose();
                 hv_PosFoot.Dispose();
                 hv_PosValues.Dispose();
                 hv_NegFoot.Dispose();
@@ -550,7 +550,7 @@ namespace RalroRex
                 hv_MeasureValues.Dispose();
                 hv_Sigma.Dispose();
                 hv_Function.Dispose();
-                hv_Sigma1.Dispose();
+                hv_SmoothedFunction.Dispose();
                 hv_Function1.Dispose();
                 hv_Function2.Dispose();
                 hv_MeasureRow.Dispose();
@@ -560,7 +560,7 @@ namespace RalroRex
                 hv_GoodMaxMin.Dispose();
                 hv_ExtremaIndex.Dispose();
                 hv_ExtremaValues.Dispose();
-                hv_0.Dispose();
+                hv_I.Dispose();
                 hv_i.Dispose();
                 hv_check.Dispose();
                 hv_GoodResults.Dispose();
@@ -568,7 +568,7 @@ namespace RalroRex
                 hv_tmp.Dispose();
                 hv_MaxIndex.Dispose();
                 hv_Foot.Dispose();
-                hv_LastCoordinate.Dispose();
+                hv_ExtremaStrengths.Dispose();
                 hv_PosFoot.Dispose();
                 hv_PosValues.Dispose();
                 hv_NegFoot.Dispose();

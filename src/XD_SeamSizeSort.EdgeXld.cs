@@ -26,7 +26,7 @@ namespace RalroRex
             HTuple hv_TmpPointX = new HTuple();
             HTuple hv_TmpPointY = new HTuple(), hv_TmpUpPointX = new HTuple();
             HTuple hv_TmpUpPointY = new HTuple();
-            HTuple hv_L_Angle = new HTuple(), hv_TmpRows = new HTuple();
+            HTuple hv_Distance = new HTuple(), hv_TmpRows = new HTuple();
             HTuple hv_TmpColumns = new HTuple(), hv_T_Angle = new HTuple();
             HTuple hv_HomMat2D = new HTuple(), hv_TransRow = new HTuple(), hv_TransCol = new HTuple();
             HTuple hv_RowsXLD = new HTuple();
@@ -80,17 +80,17 @@ namespace RalroRex
                         hv_Column1 = ((hv_TmpUpPointY.TupleSelect(0))) + hv_MeasureLength;
                     }
                 }
-                // Despite its name, L_Angle holds a length: the start-to-end distance minus 10,
+                // Distance is the start-to-end distance minus 10,
                 // split into five steps below. For example, a distance of 510 gives 500, so each
                 // step is 100 pixels.
-                hv_L_Angle.Dispose(); HOperatorSet.DistancePp(hv_StartRow, hv_StartColumn, hv_EndRow, hv_EndColumn, out hv_L_Angle);
+                hv_Distance.Dispose(); HOperatorSet.DistancePp(hv_StartRow, hv_StartColumn, hv_EndRow, hv_EndColumn, out hv_Distance);
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
                     {
                         HTuple ExpTmpOutVar_0;
-                        ExpTmpOutVar_0 = hv_L_Angle - 10;
-                        hv_L_Angle.Dispose();
-                        hv_L_Angle = ExpTmpOutVar_0;
+                        ExpTmpOutVar_0 = hv_Distance - 10;
+                        hv_Distance.Dispose();
+                        hv_Distance = ExpTmpOutVar_0;
                     }
                 }
                 // T_Angle is the direction of the start-to-end line against the x axis, and it
@@ -109,10 +109,10 @@ namespace RalroRex
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
                         hv_TransRow.Dispose(); hv_TransCol.Dispose();
-                        // Shifts the current point one fifth of L_Angle along the columns and then
+                        // Shifts the current point one fifth of Distance along the columns and then
                         // rotates it. The result is the next nominal position on the start-to-end
                         // line.
-                        HOperatorSet.AffineTransPoint2d(hv_HomMat2D, hv_Row1.TupleSelect(0), hv_Column1.TupleSelect(0) + (hv_L_Angle / 5), out hv_TransRow, out hv_TransCol);
+                        HOperatorSet.AffineTransPoint2d(hv_HomMat2D, hv_Row1.TupleSelect(0), hv_Column1.TupleSelect(0) + (hv_Distance / 5), out hv_TransRow, out hv_TransCol);
                     }
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
@@ -290,7 +290,7 @@ namespace RalroRex
                 hv_Column2.Dispose();
                 hv_TmpUpPointX.Dispose();
                 hv_TmpUpPointY.Dispose();
-                hv_L_Angle.Dispose();
+                hv_Distance.Dispose();
                 hv_T_Angle.Dispose();
                 hv_Index.Dispose();
                 hv_HomMat2D.Dispose();
@@ -319,7 +319,7 @@ namespace RalroRex
                 hv_Column2.Dispose();
                 hv_TmpUpPointX.Dispose();
                 hv_TmpUpPointY.Dispose();
-                hv_L_Angle.Dispose();
+                hv_Distance.Dispose();
                 hv_T_Angle.Dispose();
                 hv_Index.Dispose();
                 hv_HomMat2D.Dispose();
@@ -356,7 +356,7 @@ namespace RalroRex
             HTuple hv_Row1 = new HTuple(), hv_Column1 = new HTuple();
             HTuple hv_Row2 = new HTuple(), hv_Column2 = new HTuple();
             HTuple hv_Width = new HTuple(),
-                hv_Height = new HTuple(), hv_L_Angle = new HTuple();
+                hv_Height = new HTuple(), hv_Distance = new HTuple();
             HTuple hv_T_Angle = new HTuple(), hv_Index = new HTuple();
             HTuple hv_HomMat2D = new HTuple();
             HTuple hv_PointXload = new HTuple(), hv_PointYload = new HTuple();
@@ -404,15 +404,15 @@ namespace RalroRex
                     hv_Width.Dispose();
                     hv_Height.Dispose();
                     HOperatorSet.GetImageSize(ho_image, out hv_Width, out hv_Height);
-                    hv_L_Angle.Dispose();
-                    HOperatorSet.DistancePp(hv_StartRow, hv_StartColumn, hv_EndRow, hv_EndColumn, out hv_L_Angle);
+                    hv_Distance.Dispose();
+                    HOperatorSet.DistancePp(hv_StartRow, hv_StartColumn, hv_EndRow, hv_EndColumn, out hv_Distance);
                     using (HDevDisposeHelper dh = new HDevDisposeHelper())
                     {
                         {
                             HTuple ExpTmpOutVar_0;
-                            ExpTmpOutVar_0 = hv_L_Angle - 10;
-                            hv_L_Angle.Dispose();
-                            hv_L_Angle = ExpTmpOutVar_0;
+                            ExpTmpOutVar_0 = hv_Distance - 10;
+                            hv_Distance.Dispose();
+                            hv_Distance = ExpTmpOutVar_0;
                         }
                     }
                     hv_T_Angle.Dispose(); HOperatorSet.AngleLx(hv_StartRow, hv_StartColumn, hv_EndRow, hv_EndColumn, out hv_T_Angle);
@@ -425,7 +425,7 @@ namespace RalroRex
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
                             hv_PointXload.Dispose(); hv_PointYload.Dispose();
-                            HOperatorSet.AffineTransPoint2d(hv_HomMat2D, hv_Row1, hv_Column1 + (hv_L_Angle / 5), out hv_PointXload, out hv_PointYload);
+                            HOperatorSet.AffineTransPoint2d(hv_HomMat2D, hv_Row1, hv_Column1 + (hv_Distance / 5), out hv_PointXload, out hv_PointYload);
                         }
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
@@ -529,7 +529,7 @@ namespace RalroRex
                 hv_Column2.Dispose();
                 hv_Width.Dispose();
                 hv_Height.Dispose();
-                hv_L_Angle.Dispose();
+                hv_Distance.Dispose();
                 hv_T_Angle.Dispose();
                 hv_Index.Dispose();
                 hv_HomMat2D.Dispose();
@@ -557,7 +557,7 @@ namespace RalroRex
                 hv_Column2.Dispose();
                 hv_Width.Dispose();
                 hv_Height.Dispose();
-                hv_L_Angle.Dispose();
+                hv_Distance.Dispose();
                 hv_T_Angle.Dispose();
                 hv_Index.Dispose();
                 hv_HomMat2D.Dispose();

@@ -1,20 +1,10 @@
-
-
 using HalconDotNet;
-
 using PRLib;
 
-
-
-
-
 namespace RalroRex
-
 {
     internal partial class XD_Wrinkle
-
     {
-
         private void Get_Defect_Region_New(
                   HObject ho_Image,
                   HObject ho_ChangeImage,
